@@ -536,13 +536,13 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 		
 		private void ResetFile()
 		{
+			// The views are closed first, as a user closes them: a view saving on close re-files
+			// its item in the tree, which is cleared after.
+			foreach (DWDocumentWindow window in dwManager.Documents)
+				window.Close();
 			FileName = "";
 			m_tree.ResetFile();
 			Modified = false;
-			// Disposing a child removes it from MdiChildren, so the array is re-read each pass
-			// until it is empty.
-			while (this.MdiChildren.Length > 0)
-				this.MdiChildren[0].Dispose();
 			this.m_doc = new System.Xml.XmlDocument();
 			XmlElement docElem = m_doc.CreateElement( TableHelpers.SR3Prefix, "NPCsAndCritters", TableHelpers.SR3Namespace );
 			m_doc.AppendChild( docElem );

@@ -406,9 +406,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Toolbars
 				PropertyTreeNode node = (PropertyTreeNode)tree.SelectedNode;
 				if (node.GetProperty(GetPropertyName(ViewType.NPCView)) != null)
 					return true;
-				// Also treats a node with an "armor" property as deletable, though this file never
-				// sets that key.
-				if (node.GetProperty("armor") != null)
+				if (node.GetProperty(GetPropertyName(ViewType.CritterView)) != null)
 					return true;
 
 				return false;				

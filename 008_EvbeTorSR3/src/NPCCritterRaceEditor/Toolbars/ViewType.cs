@@ -11,6 +11,10 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Toolbars
         RootCrittersView = 2,
         RootRacesView = 2,
         /// <summary>
+        /// A node whose double-click opens an ItemListView of the entries under it.
+        /// </summary>
+        ListView = 3,
+        /// <summary>
         /// Detail views for a single item are numbered from 100, apart from the grouping and root
         /// views.
         /// </summary>

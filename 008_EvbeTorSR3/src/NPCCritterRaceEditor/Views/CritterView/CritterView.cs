@@ -8,6 +8,7 @@ using EvbeTor.ReusableCode.TabStrip;
 using EvbeTor.ReusableCode.Forms;
 using EvbeTor.SR3.Shared;
 using EvbeTor.SR3.Shared.Tables;
+using EvbeTor.SR3.GearEditor.Views;
 
 namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.CritterView
 {
@@ -107,7 +108,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.CritterView
 			m_modified = false;
 			UpdateText();
 			//Refresh
-			MainFrame.Current.ReshowCritter(m_node, this.Text, "", "", this);
+			MainFrame.Current.ReshowCritter(m_node, m_node.GetAttribute("name"), m_node.GetAttribute("book"), "", this);
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -122,7 +123,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.CritterView
 			tabStripItemManager.AddTab(m_dt, false);
 
 			UpdateText();
-			MainFrame.Current.ReshowCritter(m_node, this.Text, "", "", this);
+			MainFrame.Current.ReshowCritter(m_node, m_node.GetAttribute("name"), m_node.GetAttribute("book"), "", this);
 		}
 		#endregion
 

@@ -227,6 +227,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
             this.bRemoveBioware.Size = new System.Drawing.Size(136, 23);
             this.bRemoveBioware.TabIndex = 2;
             this.bRemoveBioware.Text = "<-- Remove &Bioware";
+            this.bRemoveBioware.Click += new System.EventHandler(this.bRemoveBioware_Click);
             // 
             // biowareList
             // 
@@ -248,6 +249,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
             this.biowareList.TabIndex = 1;
             this.biowareList.View = System.Windows.Forms.View.Details;
             this.biowareList.SelectedIndexChanged += new System.EventHandler(this.biowareList_SelectedIndexChanged);
+            this.biowareList.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.gearList_ItemCheck);
             // 
             // chBiowareName
             // 
@@ -304,6 +306,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
             this.bRemoveCyberware.Size = new System.Drawing.Size(136, 23);
             this.bRemoveCyberware.TabIndex = 2;
             this.bRemoveCyberware.Text = "<-- Remove &Cyberware";
+            this.bRemoveCyberware.Click += new System.EventHandler(this.bRemoveCyberware_Click);
             // 
             // cyberwareList
             // 
@@ -324,6 +327,8 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
             this.cyberwareList.Size = new System.Drawing.Size(568, 136);
             this.cyberwareList.TabIndex = 1;
             this.cyberwareList.View = System.Windows.Forms.View.Details;
+            this.cyberwareList.SelectedIndexChanged += new System.EventHandler(this.cyberwareList_SelectedIndexChanged);
+            this.cyberwareList.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.gearList_ItemCheck);
             // 
             // chCyberwareName
             // 
@@ -817,6 +822,39 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 					// The total has to be recomputed after removal, because rows are only summed
 					// when UpdateWeight runs.
 					UpdateWeight();
+				}
+			}
+		}
+
+		private void bRemoveCyberware_Click(object sender, System.EventArgs e)
+		{
+			RemoveSelectedItems(cyberwareList, "cyberware");
+		}
+
+		private void bRemoveBioware_Click(object sender, System.EventArgs e)
+		{
+			RemoveSelectedItems(biowareList, "bioware");
+		}
+
+		/// <summary>
+		/// Removes the selected rows of a list after the user confirms, as Remove Gear does.
+		/// </summary>
+		private void RemoveSelectedItems(ListView list, string what)
+		{
+			DialogResult result = MessageBox.Show(this, 
+				"Are you sure you want to remove the selected " + what + "?", "Confirm Remove", 
+				MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+			if (result == DialogResult.Yes) 
+			{
+				ArrayList remList = new ArrayList(list.SelectedItems);
+				foreach (PropertyListViewItem item in remList) 
+				{
+					list.Items.Remove(item);
+				}
+
+				if (remList.Count > 0) 
+				{
+					SetModified();
 				}
 			}
 		}

@@ -10,6 +10,7 @@ using EvbeTor.ReusableCode.Forms;
 using EvbeTor.ReusableCode.TabStrip;
 using EvbeTor.ReusableCode.Util;
 using EvbeTor.SR3;
+using EvbeTor.SR3.GearEditor.Views;
 using EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView;
 
 namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
@@ -27,7 +28,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 		MainNPCInfoTab m_mnit;
 		NPCSkillTab m_nst;
 		NPCGearTab m_ngt;
-		NPCDescriptionTab m_dt;
+		DescriptionTab m_dt;
 		 	
 		private System.Xml.XmlElement m_node;
 		
@@ -139,7 +140,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 			m_ngt.Modified += new EventHandler(OnTabModified);
 			this.tabStripItemManager.AddTab(m_ngt, false);					
 
-			m_dt = new NPCDescriptionTab(m_node);
+			m_dt = new DescriptionTab(m_node);
 			m_dt.Text = "Description";
 			m_dt.Modified += new EventHandler(OnTabModified);
 			this.tabStripItemManager.AddTab(m_dt, false);

@@ -1314,13 +1314,20 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
             foreach (XmlElement race in races) 
             {
                 // Only races without a metahumanVariant attribute are listed as possible primary
-                // races. Two races whose names differ only in case would make the case-insensitive
-                // Add throw.
+                // races. Races of the same name, in any letter case, share the last one's Latin
+                // name.
                 if (race.GetAttribute("metahumanVariant").Length == 0) 
                 {
                     primaryRace.Items.Add(race.GetAttribute("name"));
-                    latinNames.Add(race.GetAttribute("name"), race.GetAttribute("latinName"));
+                    latinNames[race.GetAttribute("name")] = race.GetAttribute("latinName");
                 }
+            }
+
+            // A shapeshifter's animal form is one of the file's critters.
+            query = "./" + TableHelpers.SR3Prefix + ":Critters/" + TableHelpers.SR3Prefix + ":Critter";
+            foreach (XmlElement critter in MainFrame.Current.Document.DocumentElement.SelectNodes(query, TableHelpers.NSManager)) 
+            {
+                animalRace.Items.Add(critter.GetAttribute("name"));
             }
         }
 
