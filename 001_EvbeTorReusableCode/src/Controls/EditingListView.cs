@@ -324,6 +324,12 @@ namespace EvbeTor.ReusableCode.Controls
 		#endregion
 
 		#region Message Processing
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			m_point = new Point(e.X, e.Y);
+			base.OnMouseDown (e);
+		}
+
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp (e);

@@ -190,6 +190,8 @@ namespace EvbeTor.ReusableCode.TabStrip {
                             newPanel = new HighContrastTabStripPanel();
                             break;
                         case TabStripItemManagerStyle.Hover:
+                        // The other styles (the editor views') get the hover strip: no close button.
+                        default:
                             newPanel = new HoverTabStripPanel();
                             break;
                     }

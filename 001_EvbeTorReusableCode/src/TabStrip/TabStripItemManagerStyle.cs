@@ -11,5 +11,10 @@ namespace EvbeTor.ReusableCode.TabStrip
 		Fit=1,
 		HighContrast=2,
 		Hover=3,
+		Flat=4,
+		Outlook2003=5,
+		HorizontalLeftToRight=6,
+		Office2003=7,
+		MsWord=8,
 	}
 }

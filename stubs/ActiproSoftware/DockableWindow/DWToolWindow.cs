@@ -1,0 +1,149 @@
+// Stand-in for the commercial docking library (namespace ActiproSoftware.DockableWindow), which no
+// package registry serves: a tool window, shown in a pane docked to a side of its manager. Windows
+// attached to each other share one pane, a tab each. Hiding takes the window out of its pane (its
+// Parent is then null) and Activate puts it back. Its child control is never disposed.
+
+using System.Drawing;
+using System.Windows.Forms;
+using ActiproSoftware.TabStripPanel;
+
+namespace ActiproSoftware.DockableWindow
+{
+	public class DWToolWindow
+	{
+		private DWManager m_manager;
+		private string m_key;
+		private string m_text;
+		private int m_imageIndex;
+		private Control m_child;
+		/// <summary>
+		/// The pane the window belongs to, even while hidden; null before it is first docked.
+		/// </summary>
+		internal DWToolPane m_pane;
+		/// <summary>
+		/// The window's tab in its pane, or null while hidden.
+		/// </summary>
+		internal TabStripPanelItem m_item;
+
+		internal DWToolWindow(DWManager manager, string key, string text, int imageIndex, Control child)
+		{
+			m_manager = manager;
+			m_key = key;
+			m_text = text;
+			m_imageIndex = imageIndex;
+			m_child = child;
+		}
+
+		internal string Key
+		{
+			get { return m_key; }
+		}
+
+		internal string Text
+		{
+			get { return m_text; }
+		}
+
+		internal int ImageIndex
+		{
+			get { return m_imageIndex; }
+		}
+
+		internal Control Child
+		{
+			get { return m_child; }
+		}
+
+		/// <summary>
+		/// True while the window is shown in its pane.
+		/// </summary>
+		public bool Visible
+		{
+			get { return m_item != null; }
+		}
+
+		/// <summary>
+		/// The pane showing the window, or null while it is hidden.
+		/// </summary>
+		public Control Parent
+		{
+			get { return m_item != null ? m_pane : null; }
+		}
+
+		/// <summary>
+		/// Moves the window into a new pane docked to the given side of the manager, size giving
+		/// its width (left, right) or height (top, bottom), and shows it.
+		/// </summary>
+		public void DockTo(DWManager manager, DockStyle dockStyle, Size size)
+		{
+			MoveTo(manager.CreatePane(dockStyle, size), true);
+		}
+
+		/// <summary>
+		/// Moves the window into the pane of another window and shows it there.
+		/// </summary>
+		public void Attach(DWToolWindow window)
+		{
+			if (window.m_pane == null)
+			{
+				window.DockTo(m_manager, DockStyle.Left, new Size(200, 300));
+			}
+			MoveTo(window.m_pane, true);
+		}
+
+		/// <summary>
+		/// Shows the window if it was hidden (in a new pane on the left if it never had one) and
+		/// brings its tab to the front.
+		/// </summary>
+		public void Activate()
+		{
+			if (m_pane == null)
+			{
+				m_pane = m_manager.CreatePane(DockStyle.Left, new Size(200, 300));
+				m_pane.Windows.Add(this);
+			}
+			m_pane.ShowWindow(this, true);
+		}
+
+		/// <summary>
+		/// Takes the window out of view; it keeps its pane for Activate.
+		/// </summary>
+		public void Hide()
+		{
+			if (m_pane != null)
+			{
+				m_pane.HideWindow(this);
+			}
+		}
+
+		/// <summary>
+		/// Puts the window in a pane, shown or hidden; a pane left with no window goes away.
+		/// </summary>
+		internal void MoveTo(DWToolPane pane, bool visible)
+		{
+			if (m_pane != pane)
+			{
+				DWToolPane old = m_pane;
+				if (old != null)
+				{
+					old.HideWindow(this);
+					old.Windows.Remove(this);
+				}
+				m_pane = pane;
+				m_pane.Windows.Add(this);
+				if (old != null && old.Windows.Count == 0)
+				{
+					m_manager.RemovePane(old);
+				}
+			}
+			if (visible)
+			{
+				m_pane.ShowWindow(this, false);
+			}
+			else
+			{
+				m_pane.HideWindow(this);
+			}
+		}
+	}
+}
