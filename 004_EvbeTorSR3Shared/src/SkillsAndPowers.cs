@@ -25,15 +25,13 @@ namespace EvbeTor.SR3.Shared {
         }
 
         /// <summary>
-        /// The data file must sit in the same folder as this assembly, because the path is built
-        /// from the assembly location up to its last backslash.
+        /// The data file must sit in the same folder as this assembly.
         /// </summary>
         private static string FileLocation {
 			get {
-				return Assembly.GetAssembly(typeof(SkillsAndPowers)).Location.Substring(
-					0,
-					Assembly.GetAssembly(typeof(SkillsAndPowers)).Location.LastIndexOf("\\")) +
-					"\\Skills And Powers.sr3sp";
+				return System.IO.Path.Combine(
+					System.IO.Path.GetDirectoryName(Assembly.GetAssembly(typeof(SkillsAndPowers)).Location),
+					"Skills And Powers.sr3sp");
 			}
 		}
 
@@ -187,8 +185,8 @@ namespace EvbeTor.SR3.Shared {
         }
 
         /// <summary>
-        /// Clears all six lists. The benefits are read, but nothing is added to any list, so after
-        /// this call every list is empty.
+        /// Clears all six lists, then adds each passive ability benefit to the list of the ability
+        /// it names (Strength, Dexterity, Constitution, Intelligence, Wisdom or Charisma).
         /// </summary>
         public static void ApplyFeatsToAttributes(ArrayList featInfos, ArrayList strAmounts, ArrayList dexAmounts, ArrayList conAmounts,
             ArrayList intAmounts, ArrayList wisAmounts, ArrayList chaAmounts) {
@@ -211,6 +209,19 @@ namespace EvbeTor.SR3.Shared {
                         if (currBenefit.GetAttribute("activated").ToLower().Equals(false.ToString().ToLower())) {
                             benefitTo = currBenefit.GetAttribute("benefitTo");
                             amount = int.Parse(currBenefit.GetAttribute("amount"));
+                            if (benefitTo.Equals("Strength")) {
+                                strAmounts.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
+                            } else if (benefitTo.Equals("Dexterity")) {
+                                dexAmounts.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
+                            } else if (benefitTo.Equals("Constitution")) {
+                                conAmounts.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
+                            } else if (benefitTo.Equals("Intelligence")) {
+                                intAmounts.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
+                            } else if (benefitTo.Equals("Wisdom")) {
+                                wisAmounts.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
+                            } else if (benefitTo.Equals("Charisma")) {
+                                chaAmounts.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
+                            }
                         }
                     }
                 }

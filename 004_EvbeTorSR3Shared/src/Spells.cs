@@ -20,10 +20,9 @@ namespace EvbeTor.SR3.Shared {
 
         private static string FileLocation {
 			get {
-				return Assembly.GetAssembly(typeof(Spells)).Location.Substring(
-					0,
-					Assembly.GetAssembly(typeof(Spells)).Location.LastIndexOf("\\")) +
-					"\\Spells.sr3s";
+				return System.IO.Path.Combine(
+					System.IO.Path.GetDirectoryName(Assembly.GetAssembly(typeof(Spells)).Location),
+					"Spells.sr3s");
 			}
         }
 

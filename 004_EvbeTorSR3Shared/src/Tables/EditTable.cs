@@ -10,11 +10,8 @@ using System.Resources;
 using System.Security.Cryptography;
 
 using EvbeTor.ReusableCode;
-using EvbeTor.ReusableCode.Drawing;
 using EvbeTor.ReusableCode.AppConfig;
-using EvbeTor.ReusableCode.IO;
 using EvbeTor.ReusableCode.Forms;
-using EvbeTor.ReusableCode.WinCtrls;
 
 namespace EvbeTor.SR3.Shared.Tables {
 	/// <summary>Define and Edit a SR3 Table</summary>

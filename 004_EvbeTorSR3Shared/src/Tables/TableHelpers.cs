@@ -49,7 +49,7 @@ namespace EvbeTor.SR3.Shared.Tables {
 		private static string FileLocation{
 			get{
 				// MainTables.sr3ta is expected in the same folder as this assembly.
-				return Assembly.GetAssembly( typeof(TableHelpers) ).Location.Substring( 0, Assembly.GetAssembly( typeof(TableHelpers) ).Location.LastIndexOf( @"\" ) ) + @"\MainTables.sr3ta";
+				return Path.Combine( Path.GetDirectoryName( Assembly.GetAssembly( typeof(TableHelpers) ).Location ), "MainTables.sr3ta" );
 			}
 		}
 		public static System.Xml.XmlDocument LoadMainTables(){

@@ -13,8 +13,7 @@ namespace EvbeTor.SR3.Shared.Util
 				string fileName = @"spacer.gif";
 				// The spacer image is looked for in the folder of the assembly that holds this
 				// class.
-				int slashIndex = Assembly.GetAssembly(typeof(HTMLGenerationUtils)).Location.LastIndexOf(@"\");
-				return Assembly.GetAssembly(typeof(HTMLGenerationUtils)).Location.Substring(0,slashIndex) + @"\" + fileName;
+				return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetAssembly(typeof(HTMLGenerationUtils)).Location), fileName);
 			}
 		}
 		static string SpacerSrcPath
