@@ -16,7 +16,7 @@ namespace ActiproSoftware.DockableWindow
 	{
 		private Panel m_captionPanel;
 		private Label m_caption;
-		private Button m_hideButton;
+		private Label m_hideButton;
 		private FitTabStripPanel m_strip;
 		private Panel m_content;
 		private Splitter m_splitter;
@@ -29,7 +29,7 @@ namespace ActiproSoftware.DockableWindow
 		{
 			m_captionPanel = new Panel();
 			m_caption = new Label();
-			m_hideButton = new Button();
+			m_hideButton = new Label();
 			m_strip = new FitTabStripPanel();
 			m_content = new Panel();
 			m_splitter = new Splitter();
@@ -40,7 +40,9 @@ namespace ActiproSoftware.DockableWindow
 			m_caption.ForeColor = SystemColors.ActiveCaptionText;
 			m_hideButton.Dock = DockStyle.Right;
 			m_hideButton.Width = 20;
-			m_hideButton.FlatStyle = FlatStyle.Flat;
+			m_hideButton.TextAlign = ContentAlignment.MiddleCenter;
+			m_hideButton.BackColor = SystemColors.ActiveCaption;
+			m_hideButton.ForeColor = SystemColors.ActiveCaptionText;
 			m_hideButton.Text = "x";
 			m_hideButton.Click += new EventHandler(hideButton_Click);
 			m_captionPanel.Dock = DockStyle.Top;
