@@ -1,4 +1,4 @@
-using OleIdl;
+using EvbeTor.OleIdl;
 using EvbeTor.ReusableCode.MSHTMLHost.Events;
 
 namespace EvbeTor.ReusableCode.MSHTMLHost

@@ -29,6 +29,8 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         private const int WM_KEYUP = 0x0101;
         private const int DISPID_READYSTATE = -525;
         private const int E_NOTIMPL = unchecked((int)0x80004001);
+        // user32 is only there on Windows: elsewhere the focus is left where it is.
+        private static readonly bool s_hasUser32 = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
         public TridentCommandExecution TridentCommands;
 
@@ -146,9 +148,10 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         {
             // Loading can move keyboard focus into the engine window, so the window that had focus
             // before is given it back afterwards.
-            IntPtr ptr = GetFocus();
+            IntPtr ptr = s_hasUser32 ? GetFocus() : IntPtr.Zero;
             m_site.LoadHTMLIntoTrident(html);
-            SetFocus(ptr);
+            if (s_hasUser32)
+                SetFocus(ptr);
         }
         
         /// <summary>
@@ -159,9 +162,10 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         public void LoadUrlIntoTrident(string url)
         {
             // Focus is saved and restored here for the same reason as when loading markup.
-            IntPtr ptr = GetFocus();
+            IntPtr ptr = s_hasUser32 ? GetFocus() : IntPtr.Zero;
             m_site.LoadUrlIntoTrident(url);
-            SetFocus(ptr);
+            if (s_hasUser32)
+                SetFocus(ptr);
         }
 
         /// <summary>
@@ -511,7 +515,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                     MSHTMLHostHelpers.OleCommands curCommand = (MSHTMLHostHelpers.OleCommands)curCmd->cmdID;
                     switch(curCommand)
                     {
-                        case MSHTMLHostHelpers.OleCommands.OLECMDID_SHOWSCRIPTERROR:
+                        case MSHTMLHostHelpers.OleCommands.OLECMD_SHOWSCRIPTERROR:
                             // Only script-error display is reported as supported; every other
                             // command gets flags of 0. Exec then shows the script error text in
                             // the status control.
@@ -534,11 +538,11 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             {
                 // Progress position and download state are silently accepted. Open, progress max
                 // and every other command are reported as unsupported.
-                case MSHTMLHostHelpers.OleCommands.OLECMDID_OPEN:
+                case MSHTMLHostHelpers.OleCommands.OLECMD_OPEN:
                     throw new CommandUnsupportedException();
-                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETPROGRESSPOS:
+                case MSHTMLHostHelpers.OleCommands.OLECMD_SETPROGRESSPOS:
                     break;
-                case MSHTMLHostHelpers.OleCommands.OLECMDID_SHOWSCRIPTERROR:
+                case MSHTMLHostHelpers.OleCommands.OLECMD_SHOWSCRIPTERROR:
                     try
                     {
                         // Script error text goes to the status control when one is set. Input that
@@ -552,9 +556,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                     }
 
                     break;
-                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETPROGRESSMAX:
+                case MSHTMLHostHelpers.OleCommands.OLECMD_SETPROGRESSMAX:
                     throw new CommandUnsupportedException();
-                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETDOWNLOADSTATE:
+                case MSHTMLHostHelpers.OleCommands.OLECMD_SETDOWNLOADSTATE:
                     break;
 
                 default:

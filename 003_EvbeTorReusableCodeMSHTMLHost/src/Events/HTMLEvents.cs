@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using EvbeTor.ReusableCode.MSHTMLHost.Helpers;
-using OleIdl;
+using EvbeTor.OleIdl;
 
 namespace EvbeTor.ReusableCode.MSHTMLHost.Events
 {

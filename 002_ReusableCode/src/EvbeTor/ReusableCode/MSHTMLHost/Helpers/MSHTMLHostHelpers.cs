@@ -1,7 +1,13 @@
 using System;
+using System.Net;
+using System.Text;
+using EvbeTor.OleIdl;
+using mshtml;
 
 namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
     public class MSHTMLHostHelpers {
+
+        private const uint OLECMDEXECOPT_DODEFAULT = 0;
 
         /// <summary>
         /// Download-control flags are OR-ed together, with high bits for offline and silent
@@ -559,7 +565,71 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// handle bits above 32 are lost in both directions.
         /// </summary>
         public static unsafe int SetFocus(int hWnd) {
-            return (int)Module.SetFocus((HWND__*)hWnd);
+            // user32 is only there on Windows: elsewhere the focus is left where it is.
+            return Environment.OSVersion.Platform == PlatformID.Win32NT ? (int)Module.SetFocus((HWND__*)hWnd) : 0;
+        }
+
+        /// <summary>
+        /// The group of the engine's own commands, CGID_MSHTML {DE4BA900-59CA-11CF-9592-444553540000}.
+        /// </summary>
+        private static GUID MSHTMLCommandGroup() {
+            GUID group = new GUID();
+            group.Data1 = 0xDE4BA900;
+            group.Data2 = 0x59CA;
+            group.Data3 = 0x11CF;
+            group.Data4 = new byte[] { 0x95, 0x92, 0x44, 0x45, 0x53, 0x54, 0x00, 0x00 };
+            return group;
+        }
+
+        /// <summary>
+        /// Writes the markup into the document and closes it; writing to a loaded document
+        /// replaces it, and closing lets the document finish loading.
+        /// </summary>
+        public static void InsertHTMLIntoTrident(object trident, string html) {
+            IHTMLDocument2 document = (IHTMLDocument2)trident;
+            document.write(html);
+            document.close();
+        }
+
+        /// <summary>
+        /// Reads the page at the URL (a file path or a file, http or https URL) and writes it into
+        /// the document.
+        /// </summary>
+        public static void InsertUrlIntoTrident(object trident, string url) {
+            using (WebClient client = new WebClient()) {
+                client.Encoding = Encoding.UTF8;
+                InsertHTMLIntoTrident(trident, client.DownloadString(url));
+            }
+        }
+
+        /// <summary>
+        /// Asks the document for one command's state and reads the OLECMDF flags back.
+        /// </summary>
+        public static void QueryStatus(object trident, TridentCommands cmd, ref bool enabled, ref bool latched, ref bool ninched) {
+            GUID group = MSHTMLCommandGroup();
+            _tagOLECMD command = new _tagOLECMD();
+            command.cmdID = (uint)cmd;
+            _tagOLECMDTEXT text = new _tagOLECMDTEXT();
+            ((IOleCommandTarget)trident).QueryStatus(ref group, 1, ref command, ref text);
+            OleCommandState state = (OleCommandState)command.cmdf;
+            enabled = (state & OleCommandState.OCMDF_ENABLED) != 0;
+            latched = (state & OleCommandState.OCMDF_LATCHED) != 0;
+            ninched = (state & OleCommandState.OCMDF_NINCHED) != 0;
+        }
+
+        public static void ExecCommand(object trident, TridentCommands cmd) {
+            ExecCommand(trident, cmd, null);
+        }
+
+        /// <summary>
+        /// Carries out a command with the engine's default prompting; param goes in, and what the
+        /// command hands out comes back.
+        /// </summary>
+        public static object ExecCommand(object trident, TridentCommands cmd, object param) {
+            GUID group = MSHTMLCommandGroup();
+            object result = null;
+            ((IOleCommandTarget)trident).Exec(ref group, (uint)cmd, OLECMDEXECOPT_DODEFAULT, ref param, ref result);
+            return result;
         }
 
         /// <summary>
