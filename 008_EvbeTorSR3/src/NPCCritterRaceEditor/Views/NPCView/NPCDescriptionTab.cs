@@ -3,10 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using EvbeTor.ReusableCode.Util;
-using EvbeTor.SR3.Shared.Data;
-using EvbeTor.SR3.Shared.Data.Skills;
-using EvbeTor.SR3.Shared.Userinput;
-using EvbeTor.SR3.Shared.Xml;
 
 namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 {

@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Xml;
 
-using EvbeTor.ReusableCode.Data;
 using EvbeTor.ReusableCode.Forms;
 using EvbeTor.ReusableCode.Util;
-using EvbeTor.ReusableCode.UI;
 using EvbeTor.SR3.Shared;
 using EvbeTor.SR3.Shared.Tables;
 

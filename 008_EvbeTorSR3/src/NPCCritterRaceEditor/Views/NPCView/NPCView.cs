@@ -146,7 +146,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 			this.tabStripItemManager.AddTab(m_dt, false);
 
 			UpdateText();
-			MainFrame.Current.ReshowNPC(m_node, this.Text, m_mnit.NPCBook, "", this);
+			MainFrame.Current.ReshowNPC(m_node, m_mnit.NPCName, m_mnit.NPCBook, "", this);
 		}
 
 		#region Event processing code

@@ -105,7 +105,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
 				}
 				m_modified = false;
 				UpdateText();
-				MainFrame.Current.ReshowRace(m_node, this.Text, m_rit.RaceBook, "", this);
+				MainFrame.Current.ReshowRace(m_node, m_rit.RaceName, m_rit.RaceBook, "", this);
 			}
 		}
 
@@ -123,7 +123,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
 			this.tabStripItemManager.AddTab(m_rit, true);
 
 			UpdateText();
-			MainFrame.Current.ReshowRace(m_node, this.Text, m_rit.RaceBook, "", this);
+			MainFrame.Current.ReshowRace(m_node, m_rit.RaceName, m_rit.RaceBook, "", this);
 		}
 
 		#region Event processing code
