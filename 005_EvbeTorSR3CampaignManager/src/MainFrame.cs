@@ -38,6 +38,7 @@ namespace EvbeTor.SR3.CampaignManager {
 		private System.Windows.Forms.MenuItem miGroupBy;
 		private System.Windows.Forms.MenuItem miGroupByBook;
 		private System.Windows.Forms.MenuItem miDeleteItem;
+		private System.Windows.Forms.MenuItem miInsertNPCTemplate;
 		private System.Windows.Forms.MenuItem miGroupByType;
 		private ActiproSoftware.DockableWindow.DWManager dwManager;
 		private System.Windows.Forms.ImageList dwManagerImageList;
@@ -213,6 +214,7 @@ namespace EvbeTor.SR3.CampaignManager {
 			this.mainMenu = new System.Windows.Forms.MainMenu();
 			this.mimEdit = new System.Windows.Forms.MenuItem();
 			this.miDeleteItem = new System.Windows.Forms.MenuItem();
+			this.miInsertNPCTemplate = new System.Windows.Forms.MenuItem();
 			this.dwManager = new ActiproSoftware.DockableWindow.DWManager();
 			this.dwManagerImageList = new System.Windows.Forms.ImageList(this.components);
 			this.documentTypeImageList = new System.Windows.Forms.ImageList(this.components);
@@ -342,7 +344,7 @@ namespace EvbeTor.SR3.CampaignManager {
 			// 
 			// miSeperator3
 			// 
-			this.miSeperator3.Index = 0;
+			this.miSeperator3.Index = 1;
 			this.miSeperator3.Text = "-";
 			// 
 			// mimHelp
@@ -385,14 +387,21 @@ namespace EvbeTor.SR3.CampaignManager {
 			// 
 			this.mimEdit.Index = 1;
 			this.mimEdit.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.miInsertNPCTemplate,
             this.miSeperator3,
             this.miDeleteItem});
 			this.mimEdit.Text = "&Edit";
 			this.mimEdit.Popup += new System.EventHandler(this.mimEdit_Popup);
 			// 
+			// miInsertNPCTemplate
+			// 
+			this.miInsertNPCTemplate.Index = 0;
+			this.miInsertNPCTemplate.Text = "Insert &NPC Template";
+			this.miInsertNPCTemplate.Click += new System.EventHandler(this.miInsertNPCTemplate_Click);
+			// 
 			// miDeleteItem
 			// 
-			this.miDeleteItem.Index = 1;
+			this.miDeleteItem.Index = 2;
 			this.miDeleteItem.Text = "&Delete Item...";
 			this.miDeleteItem.Click += new System.EventHandler(this.miDeleteItem_Click);
 			// 
@@ -505,13 +514,13 @@ namespace EvbeTor.SR3.CampaignManager {
 		}
 
 		private void ResetCampaign() {
+			// Closing a view saves it into the old document and re-shows it in the tree, so the
+			// views are closed before the tree is reset.
+			foreach (DWDocumentWindow obj in this.dwManager.Documents)
+				obj.Close();
 			FileName="";
 			m_tree.ResetCampaign();
 			Modified=false;
-			// The MdiChildren array is fetched again on each pass, so the first entry is disposed
-			// until none remain.
-			while(MdiChildren.Length>0)
-				MdiChildren[0].Dispose();
 
 			m_doc=new XmlDocument();
 			XmlElement node=m_doc.CreateElement(EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Prefix, TreeToolbarName, EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Namespace);
