@@ -600,14 +600,15 @@ namespace EvbeTor.SR3.MagicEditor
 
 		private void ResetSpells()
 		{
+			// Start with clean document views; a closing view saves into the old document and
+			// tree, so they are closed before the tree is reset
+			foreach (DWDocumentWindow window in dwManager.Documents)
+			{
+				window.Close();
+			}
 			FileName = "";
 			m_tree.ResetSpells();
 			Modified = false;
-			// Start with clean document views
-			while (MdiChildren.Length > 0)
-			{
-				MdiChildren[0].Dispose();
-			}
 			m_doc = new XmlDocument();
 			// The root element name comes from TreeToolbarName ("Spells"), so renaming that
 			// constant changes the element written to every new file.
@@ -1068,6 +1069,9 @@ namespace EvbeTor.SR3.MagicEditor
 
 		private void dwManager_ActiveDocumentChanged(object sender, System.EventArgs e)
 		{
+			// The view switched away from writes its edits into the document, so the tree and
+			// the spell list show them.
+			SaveViews();
 			if (dwManager.ActiveDocument != null)
 			{
 				System.Windows.Forms.Control child = dwManager.ActiveDocument.Child;

@@ -36,8 +36,8 @@ namespace EvbeTor.SR3.MagicEditor
 			Config.WriteProfile(WindowStateConfigLocation, "lastDomain", cbDomain.Text);
 			Config.WriteProfile(WindowStateConfigLocation, "lastSSchool", this.cbSSchool.Text);
 			// Books are stored as one string in the format produced by
-			// Books.GetSelectedItemCollection, which Books.LoadList reads back on the next load.
-			Config.WriteProfile(WindowStateConfigLocation, "lastBooks", Books.GetSelectedItemCollection(cbBooks));
+			// Utils.GetSelectedItemCollection, which Books.LoadList reads back on the next load.
+			Config.WriteProfile(WindowStateConfigLocation, "lastBooks", Utils.GetSelectedItemCollection(cbBooks));
 		}
 
 		protected virtual void LoadState()
@@ -456,6 +456,12 @@ namespace EvbeTor.SR3.MagicEditor
 		private void SpellListToolbar_Load(object sender, EventArgs e)
 		{
 			LoadState();
+
+			Enumerations.LoadListWithEmptyValue(this.cbClass, "Spell Casting Classes", true);
+			Utils.FindDefaultValue(this.cbClass, m_lastClass, m_lastClass);
+
+			Enumerations.LoadListWithEmptyValue(this.cbPrestigeClass, "Prestige Classes", true);
+			Utils.FindDefaultValue(this.cbPrestigeClass, m_lastPrestigeClass, m_lastPrestigeClass);
 
 			Enumerations.LoadListWithEmptyValue(this.cbDomain, "Spell Domains", true);
 			// Each combo must be filled before its saved text can be matched against the items.

@@ -11,7 +11,6 @@ using EvbeTor.SR3;
 using EvbeTor.ReusableCode.AppConfig;
 using System.Collections.Specialized;
 using EvbeTor.ReusableCode.MSHTMLHost;
-using EvbeTor.ReusableCode.Aggregators;
 using System.Threading;
 using System.ComponentModel;
 using System.Xml.XPath;
@@ -177,9 +176,9 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 				string item=MainFrame.Current.SpellListControl.ItemName;
 
 				string title="";
-				// Only caster, prestige class, domain and school lists have a page. Any other type
+				// Only class, prestige class, domain and school lists have a page. Any other type
 				// shows an empty document.
-				if(type==SpellLevelInfoType.Caster || type==SpellLevelInfoType.PrestigeClass)
+				if(type==SpellLevelInfoType.Class || type==SpellLevelInfoType.PrestigeClass)
 					title=item+" Spells";
 				else if(type==SpellLevelInfoType.Domain)
 					title=item+" Domain Spells";

@@ -18,6 +18,25 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
         private System.Windows.Forms.Label sGroup;
         private System.Windows.Forms.ComboBox type;
         private System.Windows.Forms.Label sType;
+        private System.Windows.Forms.Label sLevels;
+        private System.Windows.Forms.ListBox levels;
+        private System.Windows.Forms.Label sLevelFor;
+        private System.Windows.Forms.ComboBox levelType;
+        private System.Windows.Forms.ComboBox levelItem;
+        private System.Windows.Forms.Label sLevel;
+        private System.Windows.Forms.NumericUpDown level;
+        private System.Windows.Forms.Label sClassElement;
+        private System.Windows.Forms.TextBox classElement;
+        private System.Windows.Forms.Label sNotes;
+        private System.Windows.Forms.TextBox notes;
+        private System.Windows.Forms.Button bAddLevels;
+        private System.Windows.Forms.Button bRemoveLevels;
+
+        /// <summary>
+        /// The enumerations the level item is chosen from, indexed by SpellLevelInfoType; the
+        /// same lists the Spell List Control offers.
+        /// </summary>
+        private static readonly string[] LevelItemLists = { "Spell Casting Classes", "Prestige Classes", "Spell Domains", "Class Spell School" };
 
         private System.ComponentModel.Container components = null;
 
@@ -66,6 +85,15 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
         #region Saving/loading
         private void SaveLevelInfo(System.Xml.XmlElement stats)
         {
+            string prefix = EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Prefix;
+            string ns = EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Namespace;
+            System.Xml.XmlNode levelInfos = stats.SelectSingleNode("./" + prefix + ":LevelInfos", EvbeTor.SR3.Shared.Tables.TableHelpers.NSManager);
+            if (levelInfos != null) stats.RemoveChild(levelInfos);
+            levelInfos = stats.AppendChild(stats.OwnerDocument.CreateElement(prefix, "LevelInfos", ns));
+            foreach (SpellLevelInfo info in levels.Items)
+            {
+                info.ToXml((System.Xml.XmlElement)levelInfos.AppendChild(stats.OwnerDocument.CreateElement(prefix, "LevelInfo", ns)));
+            }
         }
 		/// <summary>
 		/// State is written first so the current group and type are remembered even when nothing
@@ -84,6 +112,17 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
 		}
         private void LoadLevelInfo(System.Xml.XmlElement stats)
         {
+            string prefix = EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Prefix;
+            System.Collections.ArrayList nodes = new System.Collections.ArrayList();
+            foreach (System.Xml.XmlElement node in stats.SelectNodes("./" + prefix + ":LevelInfos/" + prefix + ":LevelInfo", EvbeTor.SR3.Shared.Tables.TableHelpers.NSManager))
+                nodes.Add(node);
+            nodes.Sort(new SpellsLevelInfoComparer());
+            foreach (System.Xml.XmlElement node in nodes)
+            {
+                SpellLevelInfo info = new SpellLevelInfo(SpellLevelInfoType.Class, "", 0, "");
+                info.FromXml(node);
+                levels.Items.Add(info);
+            }
         }
         /// <summary>
         /// OnLoad runs LoadState before raising Load, so m_lastGroup and m_lastType are already
@@ -95,6 +134,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
             {
                 EvbeTor.SR3.Shared.Enumerations.LoadList(group, "Spell Group", true);
                 EvbeTor.SR3.Shared.Enumerations.LoadList(type, "Spell Type", true);
+                levelType.SelectedIndex = 0;
                 nameBookPageControl.LoadData();
                 // Picks the node's value, falling back to the remembered one, which may mark the
                 // tab modified while m_loading is still true.
@@ -200,6 +240,8 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
         #region Utility methods
         private void UpdateButtons()
         {
+            bAddLevels.Enabled = levelItem.Text.Length > 0;
+            bRemoveLevels.Enabled = levels.SelectedIndex != -1;
         }
         #endregion Utility methods
         
@@ -207,10 +249,29 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
         
         private void bAddLevels_Click(object sender, System.EventArgs e)
         {
+            SpellLevelInfo info = new SpellLevelInfo((SpellLevelInfoType)levelType.SelectedIndex, levelItem.Text, (int)level.Value, classElement.Text);
+            info.Notes = notes.Text;
+            levels.SelectedIndex = levels.Items.Add(info);
+            SetModified();
         }
 
         private void bRemoveLevels_Click(object sender, System.EventArgs e)
         {
+            levels.Items.RemoveAt(levels.SelectedIndex);
+            SetModified();
+        }
+
+        private void levelType_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            // The item list follows the chosen type; changing it edits nothing in the spell.
+            EvbeTor.SR3.Shared.Enumerations.LoadList(levelItem, LevelItemLists[levelType.SelectedIndex], true);
+            EvbeTor.SR3.Shared.Util.Utils.FindDefaultValue(levelItem, "", "");
+            UpdateButtons();
+        }
+
+        private void levels_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            UpdateButtons();
         }
 
         private void group_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -247,6 +308,20 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
             this.sGroup = new System.Windows.Forms.Label();
             this.type = new System.Windows.Forms.ComboBox();
             this.sType = new System.Windows.Forms.Label();
+            this.sLevels = new System.Windows.Forms.Label();
+            this.levels = new System.Windows.Forms.ListBox();
+            this.sLevelFor = new System.Windows.Forms.Label();
+            this.levelType = new System.Windows.Forms.ComboBox();
+            this.levelItem = new System.Windows.Forms.ComboBox();
+            this.sLevel = new System.Windows.Forms.Label();
+            this.level = new System.Windows.Forms.NumericUpDown();
+            this.sClassElement = new System.Windows.Forms.Label();
+            this.classElement = new System.Windows.Forms.TextBox();
+            this.sNotes = new System.Windows.Forms.Label();
+            this.notes = new System.Windows.Forms.TextBox();
+            this.bAddLevels = new System.Windows.Forms.Button();
+            this.bRemoveLevels = new System.Windows.Forms.Button();
+            ((System.ComponentModel.ISupportInitialize)(this.level)).BeginInit();
             this.SuspendLayout();
             // 
             // divider
@@ -307,9 +382,144 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
             this.sType.Text = "&Type:";
             this.sType.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
             // 
+            // sLevels
+            // 
+            this.sLevels.Location = new System.Drawing.Point(8, 184);
+            this.sLevels.Name = "sLevels";
+            this.sLevels.Size = new System.Drawing.Size(72, 16);
+            this.sLevels.TabIndex = 300;
+            this.sLevels.Text = "&Levels:";
+            this.sLevels.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+            // 
+            // levels
+            // 
+            this.levels.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.levels.IntegralHeight = false;
+            this.levels.Location = new System.Drawing.Point(8, 200);
+            this.levels.Name = "levels";
+            this.levels.Size = new System.Drawing.Size(504, 108);
+            this.levels.TabIndex = 301;
+            this.levels.SelectedIndexChanged += new System.EventHandler(this.levels_SelectedIndexChanged);
+            // 
+            // sLevelFor
+            // 
+            this.sLevelFor.Location = new System.Drawing.Point(8, 316);
+            this.sLevelFor.Name = "sLevelFor";
+            this.sLevelFor.Size = new System.Drawing.Size(72, 16);
+            this.sLevelFor.TabIndex = 302;
+            this.sLevelFor.Text = "&For:";
+            this.sLevelFor.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+            // 
+            // levelType
+            // 
+            this.levelType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.levelType.Items.AddRange(new object[] {
+                                                            "Class",
+                                                            "Prestige Class",
+                                                            "Domain",
+                                                            "School"});
+            this.levelType.Location = new System.Drawing.Point(8, 332);
+            this.levelType.Name = "levelType";
+            this.levelType.Size = new System.Drawing.Size(120, 21);
+            this.levelType.TabIndex = 303;
+            this.levelType.SelectedIndexChanged += new System.EventHandler(this.levelType_SelectedIndexChanged);
+            // 
+            // levelItem
+            // 
+            this.levelItem.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.levelItem.Location = new System.Drawing.Point(136, 332);
+            this.levelItem.MaxDropDownItems = 20;
+            this.levelItem.Name = "levelItem";
+            this.levelItem.Size = new System.Drawing.Size(176, 21);
+            this.levelItem.TabIndex = 304;
+            // 
+            // sLevel
+            // 
+            this.sLevel.Location = new System.Drawing.Point(320, 316);
+            this.sLevel.Name = "sLevel";
+            this.sLevel.Size = new System.Drawing.Size(48, 16);
+            this.sLevel.TabIndex = 305;
+            this.sLevel.Text = "Le&vel:";
+            this.sLevel.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+            // 
+            // level
+            // 
+            this.level.Location = new System.Drawing.Point(320, 332);
+            this.level.Maximum = new System.Decimal(new int[] {
+                                                                  9,
+                                                                  0,
+                                                                  0,
+                                                                  0});
+            this.level.Name = "level";
+            this.level.Size = new System.Drawing.Size(48, 20);
+            this.level.TabIndex = 306;
+            // 
+            // sClassElement
+            // 
+            this.sClassElement.Location = new System.Drawing.Point(8, 360);
+            this.sClassElement.Name = "sClassElement";
+            this.sClassElement.Size = new System.Drawing.Size(120, 16);
+            this.sClassElement.TabIndex = 307;
+            this.sClassElement.Text = "Class &element:";
+            this.sClassElement.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+            // 
+            // classElement
+            // 
+            this.classElement.Location = new System.Drawing.Point(8, 376);
+            this.classElement.Name = "classElement";
+            this.classElement.Size = new System.Drawing.Size(120, 20);
+            this.classElement.TabIndex = 308;
+            // 
+            // sNotes
+            // 
+            this.sNotes.Location = new System.Drawing.Point(136, 360);
+            this.sNotes.Name = "sNotes";
+            this.sNotes.Size = new System.Drawing.Size(72, 16);
+            this.sNotes.TabIndex = 309;
+            this.sNotes.Text = "N&otes:";
+            this.sNotes.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+            // 
+            // notes
+            // 
+            this.notes.Location = new System.Drawing.Point(136, 376);
+            this.notes.Name = "notes";
+            this.notes.Size = new System.Drawing.Size(232, 20);
+            this.notes.TabIndex = 310;
+            // 
+            // bAddLevels
+            // 
+            this.bAddLevels.Location = new System.Drawing.Point(376, 374);
+            this.bAddLevels.Name = "bAddLevels";
+            this.bAddLevels.Size = new System.Drawing.Size(64, 23);
+            this.bAddLevels.TabIndex = 311;
+            this.bAddLevels.Text = "&Add";
+            this.bAddLevels.Click += new System.EventHandler(this.bAddLevels_Click);
+            // 
+            // bRemoveLevels
+            // 
+            this.bRemoveLevels.Location = new System.Drawing.Point(448, 374);
+            this.bRemoveLevels.Name = "bRemoveLevels";
+            this.bRemoveLevels.Size = new System.Drawing.Size(64, 23);
+            this.bRemoveLevels.TabIndex = 312;
+            this.bRemoveLevels.Text = "&Remove";
+            this.bRemoveLevels.Click += new System.EventHandler(this.bRemoveLevels_Click);
+            // 
             // MainSpellInfoTab
             // 
             this.AutoScroll = true;
+            this.Controls.Add(this.bRemoveLevels);
+            this.Controls.Add(this.bAddLevels);
+            this.Controls.Add(this.notes);
+            this.Controls.Add(this.sNotes);
+            this.Controls.Add(this.classElement);
+            this.Controls.Add(this.sClassElement);
+            this.Controls.Add(this.level);
+            this.Controls.Add(this.sLevel);
+            this.Controls.Add(this.levelItem);
+            this.Controls.Add(this.levelType);
+            this.Controls.Add(this.sLevelFor);
+            this.Controls.Add(this.levels);
+            this.Controls.Add(this.sLevels);
             this.Controls.Add(this.type);
             this.Controls.Add(this.sType);
             this.Controls.Add(this.group);
@@ -319,6 +529,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
             this.Name = "MainSpellInfoTab";
             this.Size = new System.Drawing.Size(520, 536);
             this.Load += new System.EventHandler(this.MainWeaponInfoTab_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.level)).EndInit();
             this.ResumeLayout(false);
 
         }
