@@ -109,7 +109,7 @@ namespace EvbeTor.SR3.TableEditor
 
             this.WindowState = (FormWindowState)Config.ReadProfileInt(WindowStateConfigLocation, "windowState", (int)FormWindowState.Normal);
             this.Width = Config.ReadProfileInt(WindowStateConfigLocation, "width", 800);
-            this.Height = Config.ReadProfileInt(WindowStateConfigLocation, "height", 600) - statusBar.Height;
+            this.Height = Config.ReadProfileInt(WindowStateConfigLocation, "height", 600);
             // The default of -32000 is far below the -100 limit, so with no saved position the
             // form is centered instead of placed.
             Point loc = new Point(Config.ReadProfileInt(WindowStateConfigLocation, "x", -32000), Config.ReadProfileInt(WindowStateConfigLocation, "y", -32000));
@@ -326,6 +326,7 @@ namespace EvbeTor.SR3.TableEditor
             // 
             this.miDeleteTable.Index = 3;
             this.miDeleteTable.Text = "&Delete Table...";
+            this.miDeleteTable.Click += new System.EventHandler(this.miDeleteTable_Click);
             // 
             // mimView
             // 
@@ -370,6 +371,7 @@ namespace EvbeTor.SR3.TableEditor
             // 
             this.miEditTable.Index = 1;
             this.miEditTable.Text = "&Edit Table...";
+            this.miEditTable.Click += new System.EventHandler(this.miEditTable_Click);
             // 
             // dwManager
             // 
@@ -482,15 +484,15 @@ namespace EvbeTor.SR3.TableEditor
         #region File IO
         private void ResetTables()
         {
+            // The views are closed first, and each writes itself back as it closes; Documents
+            // enumerates a snapshot, so closing inside the loop is safe.
+            foreach (DWDocumentWindow window in dwManager.Documents)
+                window.Close();
             // FileName is cleared before Modified is set, because the Modified setter rebuilds the
             // title from FileName.
             FileName = "";
             m_tables.ResetTables();
             Modified = false;
-            // Each Dispose removes that child, so the loop reads MdiChildren again until it is
-            // empty.
-            while (base.MdiChildren.Length > 0)
-                base.MdiChildren[0].Dispose();
             m_doc = new XmlDocument();
             // A new document gets an sr3-prefixed root with the main namespace as default,
             // matching the shape of a loaded file.
@@ -707,6 +709,36 @@ namespace EvbeTor.SR3.TableEditor
             }
         }
 
+        private void miEditTable_Click(object sender, System.EventArgs e)
+        {
+            // The selected table's view is opened (or activated) and runs its Edit..., so the
+            // view is rebuilt from the edited table.
+            PropertyTreeNode treeNode = m_tables.SelectedTableNode;
+            if (treeNode == null)
+                return;
+            DoubleClickOnTable((XmlElement)treeNode.GetProperty("table"), treeNode);
+            ((TableView)dwManager.ActiveDocument.Child).ShowEditDialog();
+        }
+
+        private void miDeleteTable_Click(object sender, System.EventArgs e)
+        {
+            PropertyTreeNode treeNode = m_tables.SelectedTableNode;
+            if (treeNode == null)
+                return;
+            XmlElement table = (XmlElement)treeNode.GetProperty("table");
+            if (MessageBox.Show(this, "Do you want to delete the table " + table.GetAttribute("name") + "?",
+                "Confirm Delete", MessageBoxButtons.YesNo) != DialogResult.Yes)
+                return;
+            foreach (DWDocumentWindow window in dwManager.Documents)
+            {
+                if (window.Child is TableView && ((TableView)window.Child).IsSame(table))
+                    window.Close();
+            }
+            table.ParentNode.RemoveChild(table);
+            treeNode.Remove();
+            Modified = true;
+        }
+
         private void MainFrame_Load(object sender, System.EventArgs e)
         {
             // Reopens the file that was open when the app last closed, if there was one.
@@ -716,6 +748,7 @@ namespace EvbeTor.SR3.TableEditor
 
         private void miGroupByBook_Click(object sender, System.EventArgs e)
         {
+            miGroupByBook.Checked = !miGroupByBook.Checked;
             m_tables.RereadTree();
         }
 

@@ -14,6 +14,7 @@ namespace EvbeTor.SR3.TableEditor
 		private System.Windows.Forms.ImageList treeImageList;
 		private System.ComponentModel.IContainer components;
 		private Hashtable m_bookToNode = new Hashtable();
+		private Hashtable m_tableToNode = new Hashtable();
 
         public TableToolbar()
 		{
@@ -89,6 +90,7 @@ namespace EvbeTor.SR3.TableEditor
 		{
 			tableTree.Nodes.Clear();
 			m_bookToNode.Clear();
+			m_tableToNode.Clear();
 			PropertyTreeNode node;
 			foreach(XmlElement book in Shared.Books.AllBooks)
 			{
@@ -114,12 +116,22 @@ namespace EvbeTor.SR3.TableEditor
 			PropertyTreeNode newNode = new PropertyTreeNode(GetTableNameInTree(table));
 			newNode.SetProperty("table",table);
 			newNode.ImageIndex=newNode.SelectedImageIndex=1;
+			m_tableToNode[table]=newNode;
+			// Not grouped by book, the tables are listed at the top level in file order.
+			if(!MainFrame.Current.GroupByBook)
+			{
+				tableTree.Nodes.Add(newNode);
+				return newNode;
+			}
 			string bookName=table.GetAttribute("book");
 			// A table whose book has no node from ResetTables still gets a node, but the node is
 			// never attached to the tree.
 			PropertyTreeNode node=(PropertyTreeNode)m_bookToNode[bookName];
 			if(node!=null)
 			{
+				// A book pruned for having no tables goes back into the tree with its first table.
+				if(node.TreeView==null)
+					tableTree.Nodes.Add(node);
 				node.Expand();
 				AddTableToTree(node,newNode);
 			}
@@ -196,12 +208,8 @@ namespace EvbeTor.SR3.TableEditor
 		internal void RereadTree()
 		{
 			tableTree.BeginUpdate();
-			// Only the table nodes are cleared. Books pruned earlier stay gone, so their tables
-			// are not shown again until ResetTables rebuilds the book list.
-			foreach(PropertyTreeNode node in tableTree.Nodes)
-			{
-				node.Nodes.Clear();
-			}
+			// The book list is rebuilt too, so the tree follows the current grouping.
+			ResetTables();
 			ReadTables();
 			tableTree.EndUpdate();
 		}
@@ -214,17 +222,34 @@ namespace EvbeTor.SR3.TableEditor
 			foreach(TreeNode node in list)
 			{
 				// A book node is empty here only if no table was added under it, so books without
-				// tables are hidden.
-				if(node.Nodes.Count==0)
+				// tables are hidden. Tables listed at the top level are kept.
+				if(node.Nodes.Count==0 && ((PropertyTreeNode)node).GetProperty("table")==null)
 				{
 					tableTree.Nodes.Remove(node);
 				}
 			}
 		}
 
+		/// <summary>
+		/// The node is looked up by the view's table, since a regrouped tree holds new nodes.
+		/// </summary>
 		public void ActivateView(Shared.Tables.TableView view)
 		{
-			tableTree.SelectedNode=view.TreeNode;
+			tableTree.SelectedNode=(TreeNode)m_tableToNode[view.TableNode];
+		}
+
+		/// <summary>
+		/// The selected tree node when it is a table (not a book), else null.
+		/// </summary>
+		internal PropertyTreeNode SelectedTableNode
+		{
+			get
+			{
+				PropertyTreeNode selected=tableTree.SelectedNode as PropertyTreeNode;
+				if(selected==null || selected.GetProperty("table")==null)
+					return null;
+				return selected;
+			}
 		}
 	}
 }

@@ -432,6 +432,7 @@ namespace EvbeTor.SR3.Shared.Tables {
 			this.cbWebEnhancement.Size = new System.Drawing.Size(128, 24);
 			this.cbWebEnhancement.TabIndex = 18;
 			this.cbWebEnhancement.Text = "&Web enhancement";
+			this.cbWebEnhancement.CheckedChanged += new System.EventHandler(this.cbWebEnhancement_CheckedChanged);
 			// 
 			// EditTable
 			// 
@@ -476,6 +477,11 @@ namespace EvbeTor.SR3.Shared.Tables {
 		}
 
 		private void page_TextChanged(object sender, System.EventArgs e) {
+			m_modified = true;
+			UpdateButtons();
+		}
+
+		private void cbWebEnhancement_CheckedChanged(object sender, System.EventArgs e) {
 			m_modified = true;
 			UpdateButtons();
 		}
@@ -572,14 +578,16 @@ namespace EvbeTor.SR3.Shared.Tables {
 
 					XmlNode node = (XmlNode)item.GetProperty( "xmlNode" );
 					if( node != null ){
+						// A column made with New... joins sr3:Schema only here, so Cancel leaves it out.
+						if( node.ParentNode == null ) TableNode.SelectSingleNode( "./" + TableHelpers.SR3Prefix + ":Schema", TableHelpers.NSManager ).AppendChild( node );
 						((XmlElement)node).SetAttribute( "order", i.ToString() );
 					}
 				}
 
 				// Removal of deleted columns is deferred until OK, so Cancel leaves their XML
-				// nodes in place.
+				// nodes in place. A new column deleted again never joined the schema.
 				foreach( XmlNode node in m_deleteNodes.Keys ){
-					node.ParentNode.RemoveChild( node );
+					if( node.ParentNode != null ) node.ParentNode.RemoveChild( node );
 				}
 			}
 		}
@@ -588,12 +596,11 @@ namespace EvbeTor.SR3.Shared.Tables {
 			EditColumnDialog	form = new EditColumnDialog();
 			form.CreateColumn( TableNode, this.columns );
 			
-			// The new column is appended to sr3:Schema straight away, before OK, and only if the
-			// table has a Schema element.
+			// The new column is listed only if the table has a Schema element, and is appended
+			// to it on OK.
 			if( form.ShowDialog() == DialogResult.OK){
 				XmlNode schema = TableNode.SelectSingleNode( "./" + TableHelpers.SR3Prefix + ":Schema", TableHelpers.NSManager );
 				if( schema != null){
-					schema.AppendChild( form.Column );
 					AddColumnItem( form.Column );
 					m_modified = true;
 				}

@@ -127,8 +127,9 @@ namespace EvbeTor.SR3.Shared.Tables
 			// that has none are not kept.
 			if (data != null)
 			{
-				// get rid of old entries
+				// get rid of old entries, and of the rows deleted in the grid
 				data.RemoveAll();
+				m_table.AcceptChanges();
 				// now add the new entries
 				for (int x = 0; x < m_table.Rows.Count; x++)
 				{
@@ -186,7 +187,7 @@ namespace EvbeTor.SR3.Shared.Tables
 					string name = columnNode.GetAttribute("name");
 					string strRanged = columnNode.GetAttribute("ranged");
 					string strRollable = columnNode.GetAttribute("rollable");
-					string die = columnNode.GetAttribute("die");
+					string die = columnNode.GetAttribute("dieCount");
 					int minWidth = 100;
 					int maxWidth = 100;
 
@@ -287,6 +288,7 @@ namespace EvbeTor.SR3.Shared.Tables
 				// loading does not count as a user change.
 				m_table.AcceptChanges();
 				m_table.ColumnChanged += new DataColumnChangeEventHandler(DataColumnChanged);
+				m_table.RowDeleted += new DataRowChangeEventHandler(DataRowDeleted);
 
 				// The table must be bound before the style is added; the style reaches the table
 				// through its MappingName "MainTable".
@@ -302,6 +304,11 @@ namespace EvbeTor.SR3.Shared.Tables
 		}
 
 		private void DataColumnChanged(object sender, DataColumnChangeEventArgs e)
+		{
+			SetModified();
+		}
+
+		private void DataRowDeleted(object sender, DataRowChangeEventArgs e)
 		{
 			SetModified();
 		}
@@ -516,16 +523,24 @@ namespace EvbeTor.SR3.Shared.Tables
 		}
 		#endregion
 
+		/// <summary>
+		/// Does what the Edit... button does: edits the table in the dialog and rebuilds the grid.
+		/// </summary>
+		public void ShowEditDialog()
+		{
+			editButton_Click(editButton, EventArgs.Empty);
+		}
+
 		private void editButton_Click(object sender, System.EventArgs e)
 		{
+			// Unsaved grid edits are written first, so they cannot overwrite what the dialog sets.
+			Save();
 			// show the edit table dialog
 			EditTable editTableDlg = new EditTable(Config);
 			editTableDlg.TableNode = m_node;
 			if (editTableDlg.ShowDialog() == DialogResult.OK)
 			{
-				// The dialog edits m_node directly. Unsaved grid edits are written first, and then
-				// the grid is rebuilt from the edited schema.
-				Save();
+				// The dialog edits m_node directly, and the grid is rebuilt from the edited schema.
 				CreateGrid();
 				SetModified();
 			}
