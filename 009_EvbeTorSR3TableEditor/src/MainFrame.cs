@@ -77,6 +77,9 @@ namespace EvbeTor.SR3.TableEditor
 
                 m_mru = new MRUManager(this.miRecentTables, new System.EventHandler(this.miRecentTables_Click));
 
+				// The size read here was saved after the first show's font scaling, so it is not
+				// scaled again (Mono's font differs from the designer's 5x13 base).
+				this.AutoScale = false;
 				LoadState();
 
                 ResetTables();
