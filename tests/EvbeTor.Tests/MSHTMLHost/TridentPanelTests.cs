@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using EvbeTor.ReusableCode.MSHTMLHost;
+using EvbeTor.ReusableCode.MSHTMLHost.Helpers;
+using Xunit;
+
+namespace EvbeTor.Tests.MSHTMLHost
+{
+	public class TridentPanelTests : IDisposable
+	{
+		private const string Page = "<html><head><title>Spells</title></head><body><p>Fireball</p></body></html>";
+
+		private Form m_form = new Form();
+		private TridentPanel m_panel = new TridentPanel();
+
+		public TridentPanelTests()
+		{
+			m_panel.Dock = DockStyle.Fill;
+			m_form.Controls.Add(m_panel);
+			m_form.Show();
+		}
+
+		public void Dispose()
+		{
+			m_form.Dispose();
+		}
+
+		/// <summary>
+		/// Runs the action and returns the title of the modal window it opened (closed again at
+		/// once), or null when it opened none.
+		/// </summary>
+		private static string ModalWindowOpenedBy(Action action)
+		{
+			string title = null;
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form.Modal)
+					{
+						title = form.Text;
+						form.Close();
+						return;
+					}
+				}
+			};
+			timer.Start();
+			action();
+			timer.Dispose();
+			return title;
+		}
+
+		private bool Enabled(MSHTMLHostHelpers.TridentCommands cmd, out bool latched)
+		{
+			bool enabled = false;
+			bool ninched = false;
+			latched = false;
+			m_panel.QueryStatus(cmd, ref enabled, ref latched, ref ninched);
+			return enabled;
+		}
+
+		[Fact]
+		public void LoadsHtmlAndUrlsAndRaisesHTMLLoadedEachTime()
+		{
+			int loaded = 0;
+			m_panel.HTMLLoaded += delegate { loaded++; };
+
+			m_panel.LoadHTMLIntoTrident(Page);
+			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
+
+			// A fragment gets the document's html, head and body around it.
+			m_panel.LoadHTMLIntoTrident("<TABLE><TR><TD>Light</TD></TR></TABLE>");
+			Assert.Equal("<html><head></head><body><TABLE><TR><TD>Light</TD></TR></TABLE></body></html>", m_panel.GetHTMLFromTrident());
+
+			string file = Path.GetTempFileName();
+			try
+			{
+				File.WriteAllText(file, "<html><head></head><body>Sleep \u00e9</body></html>");
+				m_panel.LoadUrlIntoTrident(new Uri(file).AbsoluteUri);
+				Assert.Equal("<html><head></head><body>Sleep \u00e9</body></html>", m_panel.GetHTMLFromTrident());
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+			// Each load hooks the element events up again, dropping the last load's connection.
+			Assert.Equal(3, loaded);
+		}
+
+		[Fact]
+		public void SwitchingDesignModeRecreatesTheSiteWithANewDocument()
+		{
+			m_panel.LoadHTMLIntoTrident(Page);
+			TridentSite browseSite = m_panel.GetSite();
+
+			m_panel.TridentDesignMode = true;
+			Assert.NotSame(browseSite, m_panel.GetSite());
+			Assert.Null(browseSite.GetTrident());
+			Assert.Equal("On", m_panel.GetDocument2().designMode);
+			// The old engine instance went with its document: the page has to be loaded again.
+			Assert.Equal("<html><head></head><body></body></html>", m_panel.GetHTMLFromTrident());
+			m_panel.LoadHTMLIntoTrident(Page);
+			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
+
+			m_panel.TridentDesignMode = false;
+			Assert.NotEqual("On", m_panel.GetDocument2().designMode);
+			// Only the new document's view is left on the panel.
+			Assert.Single(m_panel.Controls);
+		}
+
+		[Fact]
+		public void EditingCommandsChangeTheDocumentAndTheirState()
+		{
+			bool enabled = false, latched = false, ninched = false;
+			m_panel.TridentDesignMode = true;
+			m_panel.LoadHTMLIntoTrident(Page);
+			m_panel.TridentCommands.CmdStateUndo(ref enabled, ref latched, ref ninched);
+			Assert.False(enabled);
+
+			m_panel.SelectElement((mshtml.IHTMLElement)m_panel.GetDocument2().body, false);
+			Assert.Equal(2, m_panel.GetElementFromCurrentSelection().sourceIndex);
+			m_panel.TridentCommands.CmdStateCut(ref enabled, ref latched, ref ninched);
+			Assert.True(enabled);
+			m_panel.TridentCommands.CmdCut();
+			Assert.Equal("<html><head><title>Spells</title></head><body></body></html>", m_panel.GetHTMLFromTrident());
+
+			m_panel.TridentCommands.CmdStateUndo(ref enabled, ref latched, ref ninched);
+			Assert.True(enabled);
+			m_panel.TridentCommands.CmdUndo();
+			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
+			m_panel.TridentCommands.CmdRedo();
+			Assert.Equal("<html><head><title>Spells</title></head><body></body></html>", m_panel.GetHTMLFromTrident());
+			m_panel.TridentCommands.CmdPaste();
+			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
+
+			m_panel.SelectElement((mshtml.IHTMLElement)m_panel.GetDocument2().body, false);
+			m_panel.TridentCommands.CmdCopy();
+			m_panel.TridentCommands.CmdDelete();
+			Assert.Equal("<html><head><title>Spells</title></head><body></body></html>", m_panel.GetHTMLFromTrident());
+			m_panel.TridentCommands.CmdPaste();
+			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
+		}
+
+		[Fact]
+		public void BrowseModeDisablesEditingButNotCopying()
+		{
+			m_panel.LoadHTMLIntoTrident(Page);
+			m_panel.SelectElement((mshtml.IHTMLElement)m_panel.GetDocument2().body, false);
+			bool enabled = false, latched = false, ninched = false;
+			m_panel.TridentCommands.CmdStateCopy(ref enabled, ref latched, ref ninched);
+			Assert.True(enabled);
+			m_panel.TridentCommands.CmdStateCut(ref enabled, ref latched, ref ninched);
+			Assert.False(enabled);
+			m_panel.TridentCommands.CmdStatePaste(ref enabled, ref latched, ref ninched);
+			Assert.False(enabled);
+
+			// The engine answers a disabled command with OLECMDERR_E_DISABLED.
+			var error = Assert.ThrowsAny<System.Runtime.InteropServices.COMException>(() => m_panel.TridentCommands.CmdDelete());
+			Assert.Equal(unchecked((int)0x80040101), error.ErrorCode);
+			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
+		}
+
+		[Fact]
+		public void GlyphsAndMultipleSelectionAreLatchedWhileOn()
+		{
+			bool latched;
+			m_panel.TridentCommands.CmdShowEditingGlyphs(true);
+			m_panel.TridentCommands.AllowMultipleSelection(true);
+			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_SHOWALLTAGS, out latched) && latched);
+			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_MULTIPLESELECTION, out latched) && latched);
+
+			m_panel.TridentCommands.CmdShowEditingGlyphs(false);
+			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_SHOWALLTAGS, out latched) && !latched);
+			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_MULTIPLESELECTION, out latched) && latched);
+		}
+
+		[Fact]
+		public void PrintAndPrintPreviewOpenTheirWindows()
+		{
+			bool enabled = false, latched = false, ninched = false;
+			m_panel.LoadHTMLIntoTrident(Page);
+			m_panel.TridentCommands.CmdStatePrintPreview(ref enabled, ref latched, ref ninched);
+			Assert.True(enabled);
+
+			Assert.Equal("Print Preview", ModalWindowOpenedBy(m_panel.TridentCommands.CmdPrintPreview));
+			// With no printer installed the print command can only preview the pages.
+			Assert.NotNull(ModalWindowOpenedBy(m_panel.TridentCommands.CmdPrint));
+		}
+
+		[Fact]
+		public void DisposingThePanelClosesItsSiteAndDocument()
+		{
+			m_panel.LoadHTMLIntoTrident(Page);
+			TridentSite site = m_panel.GetSite();
+			Assert.NotEmpty(m_panel.Controls);
+
+			m_panel.Dispose();
+			Assert.Null(site.GetTrident());
+			Assert.Null(m_panel.GetSite());
+			Assert.Empty(m_panel.Controls);
+			Assert.Empty(m_form.Controls);
+		}
+	}
+}
