@@ -296,7 +296,7 @@ namespace mshtml
 
 	/// <summary>
 	/// The document's own print preview: its pages drawn on letter-size sheets (850 by 1100
-	/// hundredths of an inch, with inch margins), one under the other.
+	/// hundredths of an inch, with inch margins) and shown at full size, one under the other.
 	/// </summary>
 	internal class PagePreview : Form
 	{
@@ -323,8 +323,7 @@ namespace mshtml
 				}
 				m_pages.Add(page);
 				PictureBox sheet = new PictureBox();
-				sheet.Size = new Size(425, 550);
-				sheet.SizeMode = PictureBoxSizeMode.Zoom;
+				sheet.Size = page.Size;
 				sheet.Image = page;
 				sheets.Controls.Add(sheet);
 			}
@@ -336,8 +335,8 @@ namespace mshtml
 			Controls.Add(close);
 			CancelButton = close;
 			Text = "Print Preview";
-			ClientSize = new Size(470, 600);
-			StartPosition = FormStartPosition.CenterParent;
+			ClientSize = new Size(880, 660);
+			StartPosition = FormStartPosition.CenterScreen;
 		}
 
 		protected override void Dispose(bool disposing)
