@@ -409,12 +409,14 @@ namespace mshtml
 		public void Close(uint saveOption)
 		{
 			InPlaceDeactivate();
-			if (m_view != null)
+			// Off the view's thread (a finalizer's teardown) the view is left to its window, which
+			// goes with its thread.
+			if (m_view != null && !m_view.InvokeRequired)
 			{
 				m_window.Controls.Remove(m_view);
 				m_view.Dispose();
-				m_view = null;
 			}
+			m_view = null;
 			foreach (IAdviseSink sink in new List<IAdviseSink>(m_adviseSinks.Values))
 				sink.RemoteOnClose();
 			m_clientSite = null;
@@ -425,7 +427,8 @@ namespace mshtml
 			if (!m_inPlaceActive)
 				return;
 			UIActivate(0);
-			m_view.Visible = false;
+			if (!m_view.InvokeRequired)
+				m_view.Visible = false;
 			m_inPlaceActive = false;
 			m_inPlaceSite.OnInPlaceDeactivate();
 		}
