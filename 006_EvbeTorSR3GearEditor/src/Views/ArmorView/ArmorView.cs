@@ -10,8 +10,6 @@ using EvbeTor.ReusableCode.Util;
 using EvbeTor.ReusableCode.Forms;
 using EvbeTor.ReusableCode.TabStrip;
 using EvbeTor.SR3.Shared.Tables;
-using EvbeTor.SR3.Shared.Sections;
-using EvbeTor.SR3.Shared.Gear;
 
 
 namespace EvbeTor.SR3.GearEditor.Views.ArmorView

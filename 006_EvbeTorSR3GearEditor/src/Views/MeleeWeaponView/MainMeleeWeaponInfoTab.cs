@@ -5,14 +5,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using EvbeTor.ReusableCode.Util;
-using EvbeTor.ReusableCode.Localize;
 using EvbeTor.SR3.Shared;
 using EvbeTor.SR3.Shared.Controls;
 using EvbeTor.SR3.Shared.Util;
-using EvbeTor.SR3.Shared.DialogBoxes;
-using EvbeTor.SR3.Shared.ModifierHelpers;
 using EvbeTor.SR3.Shared.Tables;
-using EvbeTor.SR3.GearEditor.DialogBoxes;
 #endregion
 
 namespace EvbeTor.SR3.GearEditor.Views.MeleeWeaponView

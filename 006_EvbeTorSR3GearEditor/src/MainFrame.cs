@@ -1,0 +1,859 @@
+namespace EvbeTor.SR3.GearEditor {
+	using System;
+	using System.ComponentModel;
+	using System.Drawing;
+	using System.Xml;
+	using System.Windows.Forms;
+	using EvbeTor.ReusableCode.Windows;
+	using EvbeTor.ReusableCode.AppConfig;
+	using EvbeTor.ReusableCode.Forms;
+	using EvbeTor.ReusableCode.Util;
+	using EvbeTor.SR3.Shared.Tables;
+	using EvbeTor.SR3.GearEditor.Views.ItemListView;
+	using EvbeTor.SR3.GearEditor.Views.ArmorView;
+	using EvbeTor.SR3.GearEditor.Views.MeleeWeaponView;
+	using EvbeTor.SR3.GearEditor.Toolbars;
+	using ActiproSoftware.DockableWindow;
+
+	/// <summary>
+	/// The Gear Editor's main window: the gear tree docked on the left, one document tab per open
+	/// armor, melee weapon or item list view, and the gear file (.sr3ge) they all edit.
+	/// </summary>
+	public class MainFrame : Form {
+		private System.Windows.Forms.MainMenu mainMenu;
+		private System.Windows.Forms.StatusBar statusBar;
+		private System.Windows.Forms.MenuItem mimFile;
+		private System.Windows.Forms.MenuItem mimHelp;
+		private System.Windows.Forms.MenuItem miOpen;
+		private System.Windows.Forms.MenuItem miSave;
+		private System.Windows.Forms.MenuItem miSaveAs;
+		private System.Windows.Forms.MenuItem miSeperator2;
+		private System.Windows.Forms.MenuItem miNew;
+		private System.Windows.Forms.MenuItem miClose;
+		private System.Windows.Forms.MenuItem miSeperator1;
+		private System.Windows.Forms.MenuItem mimEdit;
+		private System.Windows.Forms.MenuItem miInsertArmor;
+		private System.Windows.Forms.MenuItem miInsertMeleeWeapon;
+		private System.Windows.Forms.MenuItem miSeperator3;
+		private System.Windows.Forms.MenuItem miAbout;
+		private System.Windows.Forms.MenuItem mimView;
+		private System.Windows.Forms.MenuItem miGroupBy;
+		private System.Windows.Forms.MenuItem miGroupByBook;
+		private System.Windows.Forms.MenuItem miDeleteItem;
+		private System.Windows.Forms.MenuItem miGroupByType;
+		private ActiproSoftware.DockableWindow.DWManager dwManager;
+		private System.Windows.Forms.ImageList dwManagerImageList;
+		private System.ComponentModel.IContainer components;
+		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.StatusBarPanel spMainPanel;
+		private System.Windows.Forms.StatusBarPanel spArmorCount;
+		private System.Windows.Forms.StatusBarPanel spMeleeWeaponCount;
+		private System.Windows.Forms.MenuItem miRecentGearFiles;
+		private System.Windows.Forms.MenuItem miGearTree;
+		private ActiproSoftware.DockableWindow.DWToolWindow twTreeToolbar;
+		private EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig m_config;
+		private EvbeTor.ReusableCode.Windows.MRUManager m_mru;
+		private static MainFrame m_current;
+		private XmlDocument m_doc;
+		private XmlNamespaceManager m_nsManager;
+		private GearToolbar m_tree;
+		private int m_meleeWeaponCount;
+		private int m_armorCount;
+		bool m_modified = false;
+		string m_fileName = "";
+		string m_lastOpenFile = "";
+
+		/// <summary>
+		/// This name is both the key of the tree tool window in the saved dock layout and the local
+		/// name of the gear root element, so changing it affects restoring layouts and the files
+		/// written.
+		/// </summary>
+		const string TreeToolbarName = "Gear";
+
+		/// <summary>
+		/// Gear files, also the format of the shared gear catalogue (004 data/Gear.sr3ge).
+		/// </summary>
+		const string GearFileExtension = "sr3ge";
+		const string GearFileFilter = "Gear Files (*.sr3ge)|*.sr3ge";
+
+		public MainFrame() {
+			InitializeComponent();
+
+			if (!DesignMode) {
+				dwManager.ClearLayout();
+				m_tree=new GearToolbar();
+				twTreeToolbar = dwManager.CreateToolWindow(TreeToolbarName,TreeToolbarName,0,m_tree);
+				twTreeToolbar.DockTo(dwManager, DockStyle.Left, new Size(200, 300));
+				twTreeToolbar.Activate();
+
+				//Used to record any state or changes to the layout through the config system
+				m_config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
+
+				// The MRU manager must exist before LoadState, which parses the stored list into
+				// it.
+				m_mru = new MRUManager(miRecentGearFiles, new System.EventHandler(miRecentGear_Click));
+				LoadState();
+
+				ResetGear();
+
+				UpdateTitle();
+			}
+		}
+
+		protected virtual string WindowStateConfigLocation {
+			get { return "Settings/MainFrame"; }
+		}
+
+		///<summary>
+		///Used to store and retrieve key-value pairs.
+		///</summary>
+		public virtual EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig Config {
+			get { return m_config;}
+		}
+
+		protected MRUManager MRU {
+			get { return m_mru; }
+		}
+
+		public static MainFrame Current {
+			get { return m_current;}
+		}
+
+		private void LoadSizeAndLocation() {
+			if (DesignMode)
+				return;
+			this.WindowState = (FormWindowState) Config.ReadProfileInt(WindowStateConfigLocation, "windowState", (int)FormWindowState.Normal);
+			this.Width = Config.ReadProfileInt(WindowStateConfigLocation, "width", 800);
+			this.Height = Config.ReadProfileInt(WindowStateConfigLocation, "height", 600) - statusBar.Height;
+			// The -32000 default lies below the -100 threshold, so when no position is stored the
+			// window opens centered.
+			Point p = new System.Drawing.Point(Config.ReadProfileInt(WindowStateConfigLocation, "x", -32000), Config.ReadProfileInt(WindowStateConfigLocation, "y", -32000));
+			if (p.X >= -100 && p.Y >= -100) {
+				this.SetDesktopLocation(p.X, p.Y);
+				this.StartPosition = FormStartPosition.Manual;
+			}
+			else
+				this.StartPosition = FormStartPosition.CenterScreen;
+		}
+
+		///<summary>
+		///Loads any state information throug the config system. Override this
+		///if you want to load additional state information.
+		///</summary>
+		protected virtual void LoadState() {
+			if (DesignMode)
+				return;
+			LoadSizeAndLocation();
+			m_mru.ParseMRU(m_config.ReadProfileString("Settings/MRU", "RecentGearFiles", ""));
+			// The layout is read after the tree tool window exists, so the saved layout can place
+			// it.
+			m_config.ReadProfile("LayoutManager", this.dwManager);
+			m_lastOpenFile = m_config.ReadProfileString("Settings", "LastOpenFile", "");
+		}
+
+		///<summary>
+		///Saves any state information throug the config system. Override this
+		///if you want to save additional state information.
+		///</summary>
+		protected virtual void SaveState() {
+			if (DesignMode)
+				return;
+			// A minimized window is stored as Normal so the next start never opens minimized.
+			Config.WriteProfile(WindowStateConfigLocation, "windowState", (int) ((WindowState == FormWindowState.Minimized)?FormWindowState.Normal:WindowState));
+			// Size and position are stored only in the Normal state, so maximized bounds never
+			// overwrite the restore bounds.
+			if (WindowState == FormWindowState.Normal) {
+				Config.WriteProfile(WindowStateConfigLocation, "width", Width);
+				Config.WriteProfile(WindowStateConfigLocation, "height", Height);
+				Config.WriteProfile(WindowStateConfigLocation, "x", DesktopLocation.X);
+				Config.WriteProfile(WindowStateConfigLocation, "y", DesktopLocation.Y);
+			}
+
+			m_config.WriteProfile("LayoutManager", this.dwManager);
+			m_config.WriteProfile("Settings/MRU", "RecentGearFiles", m_mru.CreateMRUString());
+			// An empty FileName is stored when no file is open, and MainFrame_Load then opens
+			// nothing.
+			m_config.WriteProfile("Settings", "LastOpenFile", FileName);
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing ) {
+			if( disposing ) {
+				if (components != null) 
+					components.Dispose();
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent() {
+			this.components = new System.ComponentModel.Container();
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(MainFrame));
+			this.miClose = new System.Windows.Forms.MenuItem();
+			this.miSaveAs = new System.Windows.Forms.MenuItem();
+			this.miAbout = new System.Windows.Forms.MenuItem();
+			this.statusBar = new System.Windows.Forms.StatusBar();
+			this.spMainPanel = new System.Windows.Forms.StatusBarPanel();
+			this.spMeleeWeaponCount = new System.Windows.Forms.StatusBarPanel();
+			this.spArmorCount = new System.Windows.Forms.StatusBarPanel();
+			this.miGroupByBook = new System.Windows.Forms.MenuItem();
+			this.miNew = new System.Windows.Forms.MenuItem();
+			this.miGroupBy = new System.Windows.Forms.MenuItem();
+			this.miGroupByType = new System.Windows.Forms.MenuItem();
+			this.mimFile = new System.Windows.Forms.MenuItem();
+			this.miOpen = new System.Windows.Forms.MenuItem();
+			this.miSeperator1 = new System.Windows.Forms.MenuItem();
+			this.miSave = new System.Windows.Forms.MenuItem();
+			this.miSeperator2 = new System.Windows.Forms.MenuItem();
+			this.miRecentGearFiles = new System.Windows.Forms.MenuItem();
+			this.miSeperator3 = new System.Windows.Forms.MenuItem();
+			this.mimHelp = new System.Windows.Forms.MenuItem();
+			this.mimView = new System.Windows.Forms.MenuItem();
+			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.miGearTree = new System.Windows.Forms.MenuItem();
+			this.mainMenu = new System.Windows.Forms.MainMenu();
+			this.mimEdit = new System.Windows.Forms.MenuItem();
+			this.miInsertArmor = new System.Windows.Forms.MenuItem();
+			this.miInsertMeleeWeapon = new System.Windows.Forms.MenuItem();
+			this.miDeleteItem = new System.Windows.Forms.MenuItem();
+			this.dwManager = new ActiproSoftware.DockableWindow.DWManager();
+			this.dwManagerImageList = new System.Windows.Forms.ImageList(this.components);
+			((System.ComponentModel.ISupportInitialize)(this.spMainPanel)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.spMeleeWeaponCount)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.spArmorCount)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// miClose
+			// 
+			this.miClose.Index = 2;
+			this.miClose.Text = "&Close";
+			this.miClose.Click += new System.EventHandler(this.miClose_Click);
+			// 
+			// miSaveAs
+			// 
+			this.miSaveAs.Index = 5;
+			this.miSaveAs.Shortcut = System.Windows.Forms.Shortcut.CtrlA;
+			this.miSaveAs.Text = "Save &as...";
+			this.miSaveAs.Click += new System.EventHandler(this.miSaveAs_Click);
+			// 
+			// miAbout
+			// 
+			this.miAbout.Index = 0;
+			this.miAbout.Text = "&About Gear Editor...";
+			this.miAbout.Click += new System.EventHandler(this.miAbout_Click);
+			// 
+			// statusBar
+			// 
+			this.statusBar.Location = new System.Drawing.Point(0, 327);
+			this.statusBar.Name = "statusBar";
+			this.statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
+            this.spMainPanel,
+            this.spMeleeWeaponCount,
+            this.spArmorCount});
+			this.statusBar.ShowPanels = true;
+			this.statusBar.Size = new System.Drawing.Size(576, 20);
+			this.statusBar.TabIndex = 0;
+			// 
+			// spMainPanel
+			// 
+			this.spMainPanel.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
+			this.spMainPanel.Width = 540;
+			// 
+			// spMeleeWeaponCount
+			// 
+			this.spMeleeWeaponCount.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+			this.spMeleeWeaponCount.Width = 10;
+			// 
+			// spArmorCount
+			// 
+			this.spArmorCount.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Contents;
+			this.spArmorCount.Width = 10;
+			// 
+			// miGroupByBook
+			// 
+			this.miGroupByBook.Checked = true;
+			this.miGroupByBook.Index = 0;
+			this.miGroupByBook.Shortcut = System.Windows.Forms.Shortcut.CtrlB;
+			this.miGroupByBook.Text = "&Book";
+			this.miGroupByBook.Click += new System.EventHandler(this.miGroupByBook_Click);
+			// 
+			// miNew
+			// 
+			this.miNew.Index = 0;
+			this.miNew.Shortcut = System.Windows.Forms.Shortcut.CtrlN;
+			this.miNew.Text = "&New";
+			this.miNew.Click += new System.EventHandler(this.miNew_Click);
+			// 
+			// miGroupBy
+			// 
+			this.miGroupBy.Index = 0;
+			this.miGroupBy.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.miGroupByBook,
+            this.miGroupByType});
+			this.miGroupBy.Text = "&Group by";
+			// 
+			// miGroupByType
+			// 
+			this.miGroupByType.Checked = true;
+			this.miGroupByType.Index = 1;
+			this.miGroupByType.Text = "&Type";
+			this.miGroupByType.Click += new System.EventHandler(this.miGroupByType_Click);
+			// 
+			// mimFile
+			// 
+			this.mimFile.Index = 0;
+			this.mimFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.miNew,
+            this.miOpen,
+            this.miClose,
+            this.miSeperator1,
+            this.miSave,
+            this.miSaveAs,
+            this.miSeperator2,
+            this.miRecentGearFiles});
+			this.mimFile.Text = "&File";
+			// 
+			// miOpen
+			// 
+			this.miOpen.Index = 1;
+			this.miOpen.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
+			this.miOpen.Text = "&Open...";
+			this.miOpen.Click += new System.EventHandler(this.miOpen_Click);
+			// 
+			// miSeperator1
+			// 
+			this.miSeperator1.Index = 3;
+			this.miSeperator1.Text = "-";
+			// 
+			// miSave
+			// 
+			this.miSave.Index = 4;
+			this.miSave.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
+			this.miSave.Text = "&Save";
+			this.miSave.Click += new System.EventHandler(this.miSave_Click);
+			// 
+			// miSeperator2
+			// 
+			this.miSeperator2.Index = 6;
+			this.miSeperator2.Text = "-";
+			// 
+			// miRecentGearFiles
+			// 
+			this.miRecentGearFiles.Index = 7;
+			this.miRecentGearFiles.Text = "&Recent Gear Files";
+			// 
+			// miSeperator3
+			// 
+			this.miSeperator3.Index = 2;
+			this.miSeperator3.Text = "-";
+			// 
+			// mimHelp
+			// 
+			this.mimHelp.Index = 3;
+			this.mimHelp.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.miAbout});
+			this.mimHelp.Text = "&Help";
+			// 
+			// mimView
+			// 
+			this.mimView.Index = 2;
+			this.mimView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.miGroupBy,
+            this.menuItem1,
+            this.miGearTree});
+			this.mimView.Text = "&View";
+			this.mimView.Popup += new System.EventHandler(this.mimView_Popup);
+			// 
+			// menuItem1
+			// 
+			this.menuItem1.Index = 1;
+			this.menuItem1.Text = "-";
+			// 
+			// miGearTree
+			// 
+			this.miGearTree.Index = 2;
+			this.miGearTree.Text = "Gear &Tree";
+			this.miGearTree.Click += new System.EventHandler(this.miGearTree_Click);
+			// 
+			// mainMenu
+			// 
+			this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.mimFile,
+            this.mimEdit,
+            this.mimView,
+            this.mimHelp});
+			// 
+			// mimEdit
+			// 
+			this.mimEdit.Index = 1;
+			this.mimEdit.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.miInsertArmor,
+            this.miInsertMeleeWeapon,
+            this.miSeperator3,
+            this.miDeleteItem});
+			this.mimEdit.Text = "&Edit";
+			this.mimEdit.Popup += new System.EventHandler(this.mimEdit_Popup);
+			// 
+			// miInsertArmor
+			// 
+			this.miInsertArmor.Index = 0;
+			this.miInsertArmor.Text = "Insert &Armor";
+			this.miInsertArmor.Click += new System.EventHandler(this.miInsertArmor_Click);
+			// 
+			// miInsertMeleeWeapon
+			// 
+			this.miInsertMeleeWeapon.Index = 1;
+			this.miInsertMeleeWeapon.Text = "Insert &Melee Weapon";
+			this.miInsertMeleeWeapon.Click += new System.EventHandler(this.miInsertMeleeWeapon_Click);
+			// 
+			// miDeleteItem
+			// 
+			this.miDeleteItem.Index = 3;
+			this.miDeleteItem.Text = "&Delete Item...";
+			this.miDeleteItem.Click += new System.EventHandler(this.miDeleteItem_Click);
+			// 
+			// dwManager
+			// 
+			this.dwManager.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.dwManager.ImageList = this.dwManagerImageList;
+			this.dwManager.MaximumDocumentAreaTabLength = 400;
+			this.dwManager.Name = "dwManager";
+			this.dwManager.Size = new System.Drawing.Size(576, 327);
+			this.dwManager.TabIndex = 1;
+			this.dwManager.Text = "dwManager";
+			this.dwManager.DocumentWindowClosing += new ActiproSoftware.DockableWindow.DWDocumentWindowEventHandler(this.dwManager_DocumentWindowClosing);
+			this.dwManager.LayoutLoaded += new System.EventHandler(this.dwManager_LayoutLoaded);
+			this.dwManager.ActiveDocumentChanged += new System.EventHandler(this.dwManager_ActiveDocumentChanged);
+			// 
+			// dwManagerImageList
+			// 
+			this.dwManagerImageList.ColorDepth = System.Windows.Forms.ColorDepth.Depth8Bit;
+			this.dwManagerImageList.ImageSize = new System.Drawing.Size(16, 16);
+			this.dwManagerImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("dwManagerImageList.ImageStream")));
+			this.dwManagerImageList.TransparentColor = System.Drawing.Color.Transparent;
+			// 
+			// MainFrame
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(576, 347);
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+            this.dwManager,
+            this.statusBar});
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Menu = this.mainMenu;
+			this.Name = "MainFrame";
+			this.Text = "Gear Editor";
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.MainFrame_Closing);
+			this.Load += new System.EventHandler(this.MainFrame_Load);
+			((System.ComponentModel.ISupportInitialize)(this.spMainPanel)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.spMeleeWeaponCount)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.spArmorCount)).EndInit();
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+		/// <summary>
+		/// base.OnClosing raises the Closing event, so open views are flushed into the document and
+		/// window state is written before MainFrame_Closing asks about unsaved changes, and even
+		/// when the user then cancels.
+		/// </summary>
+		protected override void OnClosing(CancelEventArgs e) {
+			if (!DesignMode) {
+				SaveViews();
+				SaveState();
+				m_config.SaveAppState();
+			}
+			base.OnClosing (e);
+		}
+
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main() {
+			// m_current is assigned only after the constructor returns, so code run from the
+			// constructor (GearToolbar, LoadState, ResetGear) must not use MainFrame.Current.
+			m_current = new MainFrame();
+			System.Windows.Forms.Application.Run (Current);
+		}
+
+		public bool Modified {
+			get {return m_modified;}
+			set {m_modified=value; UpdateTitle();}
+		}
+
+		/// <summary>
+		/// For example, "Gear Editor - file.sr3ge *" when a named file has unsaved changes, or just
+		/// "Gear Editor" for a new, clean gear file.
+		/// </summary>
+		public void UpdateTitle() {
+			string Name="Gear Editor";
+			if (FileName.Length>0)
+				Name=Name+" - "+FileName;
+			if (Modified)
+				Name+=" *";
+			Text=Name;
+		}
+
+		public string FileName {
+			get {return m_fileName;}
+			// Setting this does not refresh the title; callers rely on a following Modified
+			// assignment, which calls UpdateTitle.
+			set {m_fileName=value;}
+		}
+
+		public XmlDocument Document {
+			get {return m_doc;}
+		}
+
+		public XmlNamespaceManager NSManager {
+			get {return m_nsManager;}
+		}
+
+		private void miRecentGear_Click(object sender, System.EventArgs e) {
+			if (CheckForDirty())
+				ReadGear(m_mru.GetRealMenuText(((MenuItem)sender).Text));
+		}
+
+		/// <summary>
+		/// Starts an empty gear file: a sr3:Gear root holding empty sr3:Armors and
+		/// sr3:MeleeWeapons containers.
+		/// </summary>
+		private void ResetGear() {
+			// The views of the old document are closed first: closing one saves it into the old
+			// document and re-shows it in the tree, which is reset below.
+			foreach (DWDocumentWindow obj in this.dwManager.Documents)
+				obj.Close();
+
+			FileName="";
+			m_tree.ResetGear();
+			Modified=false;
+
+			m_doc=new XmlDocument();
+			XmlElement node=m_doc.CreateElement(TableHelpers.SR3Prefix, TreeToolbarName, TableHelpers.SR3Namespace);
+			m_doc.AppendChild(node);
+			// The root carries the main namespace as its default, while the element names
+			// themselves live in the sr3 namespace.
+			m_doc.DocumentElement.SetAttribute("xmlns",TableHelpers.MainNamespace);
+			XmlElement armors=m_doc.CreateElement(TableHelpers.SR3Prefix, "Armors", TableHelpers.SR3Namespace);
+			node.AppendChild(armors);
+			XmlElement meleeWeapons=m_doc.CreateElement(TableHelpers.SR3Prefix, "MeleeWeapons", TableHelpers.SR3Namespace);
+			node.AppendChild(meleeWeapons);
+			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
+			m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+
+			MeleeWeaponCount=ArmorCount=0;
+		}
+
+		private void ReadGear(string fileName) {
+			ResetGear();
+			FileName=fileName;
+			m_mru.AddMRUItem(FileName);
+			m_doc=new XmlDocument();
+			// With no resolver, external DTDs and entities referenced by the file are not fetched.
+			m_doc.XmlResolver=null;
+			m_doc.Load(fileName);
+			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
+			// XPath queries use the "sr3" prefix, so the root of a loaded file must declare that
+			// prefix.
+			m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+			// The tree is rebuilt only after both the document and the namespace manager have been
+			// replaced.
+			m_tree.ReadGear();
+			Modified=false;
+		}
+
+		///<summary>The tree toolbar</summary>
+		public EvbeTor.SR3.GearEditor.Toolbars.GearToolbar Tree {
+			get { return this.m_tree; }
+		}
+
+		private void SaveViews() {
+			// Save all the data in all the windows
+			foreach (DWDocumentWindow obj in this.dwManager.Documents)
+				if (obj.Child is ISave)
+					((ISave) obj.Child).Save();
+		}
+
+		private void SaveGear(string fileName) {
+			// Pushes edits held in open views into m_doc before it is written.
+			SaveViews();
+			XmlTextWriter xtw=new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
+			xtw.Formatting = Formatting.Indented;
+			m_doc.Save(xtw);
+			xtw.Close();
+			Modified=false;
+		}
+
+		private bool CheckForDirty() {
+			if (Modified) {
+				DialogResult result = MessageBox.Show(this, "Do you want to save the current gear file?", "Confirm Save Dirty", MessageBoxButtons.YesNoCancel);
+				if (result == DialogResult.Yes) {
+					// With Yes, this saves, going through Save As when there is no file name yet,
+					// and the caller goes on.
+					miSave_Click(miSave, new EventArgs());
+					return true;
+				}
+				else if (result == DialogResult.No)
+					return true;
+				else
+					return false;
+			}
+			return true;
+		}
+
+		private void miNew_Click(object sender, System.EventArgs e) {
+			if (CheckForDirty())
+				ResetGear();
+		}
+
+		private void miClose_Click(object sender, System.EventArgs e) {
+			if (CheckForDirty())
+				ResetGear();
+		}
+
+		private void miSave_Click(object sender, System.EventArgs e) {
+			if (FileName.Length==0)
+				miSaveAs_Click(miSaveAs, e);
+			else
+				SaveGear(FileName);
+		}
+
+		private void miOpen_Click(object sender, System.EventArgs e) {
+			if (CheckForDirty()) {
+				OpenFileDialog fd=new OpenFileDialog();
+				fd.AddExtension=true;
+				fd.CheckPathExists=true;
+				fd.CheckFileExists=true;
+				fd.DefaultExt=GearFileExtension;
+				fd.RestoreDirectory=true;
+				fd.Filter=GearFileFilter;
+				if (fd.ShowDialog()==DialogResult.OK)
+					ReadGear(fd.FileName);
+			}
+		}
+
+		private void miSaveAs_Click(object sender, System.EventArgs e) {
+			SaveFileDialog fd=new SaveFileDialog();
+			fd.AddExtension=true;
+			fd.CheckPathExists=true;
+			fd.CreatePrompt=false;
+			fd.DefaultExt=GearFileExtension;
+			fd.OverwritePrompt=true;
+			fd.RestoreDirectory=true;
+			fd.Filter=GearFileFilter;
+			if (fd.ShowDialog()==DialogResult.OK) {
+				FileName = fd.FileName;
+				SaveGear(m_fileName);
+				m_mru.AddMRUItem(FileName);
+			}
+		}
+
+		/// <summary>
+		/// Activates an existing tab for the same tree node instead of opening a second view of it.
+		/// </summary>
+		public void DoubleClickOnNode(XmlElement node, TreeNode treeNode) {
+			foreach (DWDocumentWindow obj in this.dwManager.Documents)
+				if (obj.Child is TreeNodeUserControl && ((TreeNodeUserControl) obj.Child).IsSame(treeNode)) {
+					obj.Activate();
+					return;
+				}
+
+			CreateNewView(node, treeNode);
+		}
+
+		/// <summary>
+		/// Armor and MeleeWeapon elements open their views; they must use the sr3 prefix literally,
+		/// since the qualified name is compared as a string.
+		/// </summary>
+		private void CreateNewView(XmlElement node, TreeNode treeNode) {
+			if (node.Name.Equals (TableHelpers.SR3Prefix + ":Armor")) {
+				ArmorView view = new ArmorView(node, treeNode);
+				DWDocumentWindow tabDoc = this.dwManager.CreateDocumentWindow(view.Text,view.Text,0,view);
+				view.Modified += new EventHandler(ViewModified);
+				view.TextChanged += new System.EventHandler(View_TextChanged);
+				tabDoc.Activate();
+				tabDoc.Text = view.Text;
+			}
+			else if (node.Name.Equals (TableHelpers.SR3Prefix + ":MeleeWeapon")) {
+				MeleeWeaponView view = new MeleeWeaponView(node, treeNode);
+				DWDocumentWindow tabDoc = this.dwManager.CreateDocumentWindow(view.Text,view.Text,0,view);
+				view.Modified += new EventHandler(ViewModified);
+				view.TextChanged += new System.EventHandler(View_TextChanged);
+				tabDoc.Activate();
+				tabDoc.Text = view.Text;
+			}
+		}
+
+		private void View_TextChanged(object sender, EventArgs e) {
+			foreach (DWDocumentWindow tabDoc in this.dwManager.Documents)
+				if (tabDoc.Child.Equals(sender))
+					tabDoc.Text=tabDoc.Child.Text;
+		}
+
+		private void ViewModified(object sender, EventArgs e) {
+			Modified=true;
+		}
+
+		private void MainFrame_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
+			if (!DesignMode)
+				e.Cancel = !CheckForDirty();
+		}
+
+		private void MainFrame_Load(object sender, System.EventArgs e) {
+			if (!DesignMode && m_lastOpenFile.Length>0)
+				ReadGear(m_lastOpenFile);
+		}
+
+		public void ReshowArmor(XmlNode node, string newName, string newBook, string newType, ArmorView view) {
+			m_tree.ShowNode(node, newName, newBook, newType, true, view, ViewType.ArmorView, true);
+		}
+
+		public void ReshowMeleeWeapon(XmlNode node, string newName, string newBook, string newType, MeleeWeaponView view) {
+			m_tree.ShowNode(node, newName, newBook, newType, true, view, ViewType.MeleeWeaponView, true);
+		}
+
+		private void mimEdit_Popup(object sender, System.EventArgs e) {
+			// Delete is enabled per popup, based on the current tree selection.
+			miDeleteItem.Enabled = m_tree.SelectedDeletableNode;
+		}
+
+		public bool GroupByBook {
+			get {return this.miGroupByBook.Checked;}
+		}
+
+		public bool GroupByType {
+			get {return this.miGroupByType.Checked;}
+		}
+
+		private void miGroupByBook_Click(object sender, System.EventArgs e) {
+			miGroupByBook.Checked = !miGroupByBook.Checked;
+			m_tree.RereadTree();
+		}
+
+		private void miDeleteItem_Click(object sender, System.EventArgs e) {
+			m_tree.DeleteSelectedItem();
+		}
+
+		private void miAbout_Click(object sender, System.EventArgs e) {
+			About about = new EvbeTor.ReusableCode.Forms.About();
+			about.Icon = this.Icon;
+			about.DisplayImage = this.Icon.ToBitmap();
+			about.ShowDialog(this);
+			about.Dispose();
+		}
+
+		private void miGroupByType_Click(object sender, System.EventArgs e) {
+			miGroupByType.Checked = !miGroupByType.Checked;
+			m_tree.RereadTree();
+		}
+
+		private void dwManager_LayoutLoaded(object sender, System.EventArgs e) {
+			// Loading a layout replaces the tool window objects, so the field is looked up again
+			// by name to keep Hide, Activate and Visible working on the live window.
+			twTreeToolbar = this.dwManager.ToolWindows[this.dwManager.ToolWindows.IndexOf(TreeToolbarName)];
+		}
+
+		private void mimView_Popup(object sender, System.EventArgs e) {
+			// The check mark is synced only when the menu opens, which miGearTree_Click relies on.
+			miGearTree.Checked = twTreeToolbar.Visible;
+		}
+
+		public int MeleeWeaponCount {
+			get {return m_meleeWeaponCount;}
+			set {
+				m_meleeWeaponCount=value; 
+				// For example, 1 gives "1 Melee Weapon" and 0 gives "0 Melee Weapons".
+				spMeleeWeaponCount.Text = m_meleeWeaponCount.ToString() + " Melee Weapon" + (m_meleeWeaponCount==1?"":"s");
+			}
+		}
+
+		public int ArmorCount {
+			get {return m_armorCount;}
+			set {
+				m_armorCount=value; 
+				spArmorCount.Text = m_armorCount.ToString() + " Armor" + (m_armorCount==1?"":"s");
+			}
+		}
+
+		/// <summary>
+		/// Closing a tab writes its contents back into the document first.
+		/// </summary>
+		private void dwManager_DocumentWindowClosing(object sender, ActiproSoftware.DockableWindow.DWDocumentWindowEventArgs e) {
+			if (e.DocumentWindow.Child is ISave)
+				((ISave) e.DocumentWindow.Child).Save();
+		}
+
+		private void dwManager_ActiveDocumentChanged(object sender, System.EventArgs e) {
+			// ActiveDocument is null once the last tab is closed.
+			if (this.dwManager.ActiveDocument!=null) {
+				Control child = this.dwManager.ActiveDocument.Child;
+				if (child is TreeNodeUserControl)
+					this.Tree.ActivateView((TreeNodeUserControl) child);
+			}
+		}
+
+		public void DoubleClickOnListView(TreeNode treeNode) {
+			foreach (DWDocumentWindow obj in this.dwManager.Documents)
+				if (obj.Child is TreeNodeUserControl && ((TreeNodeUserControl) obj.Child).IsSame(treeNode)) {
+					obj.Activate();
+					return;
+				}
+
+			CreateNewListView(treeNode);
+		}
+
+		private void CreateNewListView(TreeNode treeNode) {
+			ItemListView view = new ItemListView(treeNode);
+
+			DWDocumentWindow tabDoc = this.dwManager.CreateDocumentWindow(view.Text,view.Text,0,view);
+			view.TextChanged += new System.EventHandler(View_TextChanged);
+			tabDoc.Activate();
+			tabDoc.Text = view.Text;
+		}
+
+		private void miGearTree_Click(object sender, System.EventArgs e) {
+			if (this.miGearTree.Checked)
+				this.twTreeToolbar.Hide();
+			else
+				this.twTreeToolbar.Activate();
+		}
+
+		/// <summary>
+		/// Appends a new sr3:Armor to sr3:Armors (created when the file has none) and opens its
+		/// view; the view puts it in the tree once it is named.
+		/// </summary>
+		private void miInsertArmor_Click(object sender, System.EventArgs e) {
+			XmlElement node = m_doc.CreateElement(TableHelpers.SR3Prefix, "Armor", TableHelpers.SR3Namespace);
+			XmlElement armors = (XmlElement) m_doc.DocumentElement.SelectSingleNode("./" + TableHelpers.SR3Prefix + ":Armors", TableHelpers.NSManager);
+			if (armors==null) {
+				armors = m_doc.CreateElement(TableHelpers.SR3Prefix, "Armors", TableHelpers.SR3Namespace);
+				m_doc.DocumentElement.AppendChild(armors);
+			}
+			armors.AppendChild(node);
+			CreateNewView(node, null);
+			Modified=true;
+			++ArmorCount;
+		}
+
+		private void miInsertMeleeWeapon_Click(object sender, System.EventArgs e) {
+			XmlElement node = m_doc.CreateElement(TableHelpers.SR3Prefix, "MeleeWeapon", TableHelpers.SR3Namespace);
+			XmlElement meleeWeapons = (XmlElement) m_doc.DocumentElement.SelectSingleNode("./" + TableHelpers.SR3Prefix + ":MeleeWeapons", TableHelpers.NSManager);
+			if (meleeWeapons==null) {
+				meleeWeapons = m_doc.CreateElement(TableHelpers.SR3Prefix, "MeleeWeapons", TableHelpers.SR3Namespace);
+				m_doc.DocumentElement.AppendChild(meleeWeapons);
+			}
+			meleeWeapons.AppendChild(node);
+			CreateNewView(node, null);
+			Modified=true;
+			++MeleeWeaponCount;
+		}
+	}
+}
