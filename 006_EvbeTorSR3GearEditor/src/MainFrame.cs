@@ -92,6 +92,9 @@ namespace EvbeTor.SR3.GearEditor {
 				// The MRU manager must exist before LoadState, which parses the stored list into
 				// it.
 				m_mru = new MRUManager(miRecentGearFiles, new System.EventHandler(miRecentGear_Click));
+				// The size read here was saved after the first show's font scaling, so it is not
+				// scaled again (Mono's font differs from the designer's 5x13 base).
+				this.AutoScale = false;
 				LoadState();
 
 				ResetGear();
