@@ -23,6 +23,14 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			"</sr3:NPCsAndCritters>";
 
 		private MainFrame m_frame;
+		private static Exception s_error;
+
+		static EditorTestBase()
+		{
+			// An exception in an event handler would otherwise open Mono's error dialog and hold
+			// the test; it is kept and fails the test when it ends.
+			Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { s_error = e.Exception; };
+		}
 
 		protected MainFrame Frame
 		{
@@ -174,6 +182,10 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 				m_frame.Dispose();
 			}
 			base.Dispose();
+			Exception error = s_error;
+			s_error = null;
+			if (error != null)
+				throw new InvalidOperationException("An event handler threw.", error);
 		}
 	}
 }

@@ -1,0 +1,77 @@
+using System.Xml;
+using EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView;
+using Xunit;
+
+namespace EvbeTor.Tests.NPCCritterRaceEditor
+{
+	public class BasicCalculationsTests
+	{
+		[Theory]
+		[InlineData(5, 4, 4)]
+		[InlineData(5, 5, 5)]
+		[InlineData(1, 0, 0)]
+		public void ReactionIsHalfOfQuicknessAndIntelligenceRoundedDown(int quickness, int intelligence, int reaction)
+		{
+			Assert.Equal(reaction, BasicCalculations.ReactionN(quickness, intelligence, null));
+			Assert.Equal(reaction, BasicCalculations.ReactionAWithGear(quickness, intelligence, null));
+			Assert.Equal(reaction, BasicCalculations.ReactionDecking(quickness, intelligence, null));
+			Assert.Equal(reaction, BasicCalculations.ControlPool(quickness, intelligence, null));
+		}
+
+		[Fact]
+		public void PoolsFollowTheirAttributesRoundedDown()
+		{
+			Assert.Equal(6, BasicCalculations.CombatPool(5, 4, 4, null));
+			Assert.Equal(5, BasicCalculations.AstralCombatPool(4, 3, 4, null));
+			Assert.Equal(1, BasicCalculations.HackingPool(5, null));
+			Assert.Equal(2, BasicCalculations.HackingPool(6, null));
+			// (4 + 4 + Magic 5) / 3
+			Assert.Equal(4, BasicCalculations.SpellPool(4, 4, 5.5m, null));
+			Assert.Equal(4, BasicCalculations.SpellPool(4, 4, 6, null));
+		}
+
+		[Theory]
+		[InlineData(6, 6)]
+		[InlineData(5.8, 5)]
+		[InlineData(5, 5)]
+		[InlineData(0.5, 0)]
+		[InlineData(0, 0)]
+		public void MagicFallsAPointForEachPointOrFractionOfEssenceLost(decimal essence, int magic)
+		{
+			Assert.Equal(magic, BasicCalculations.Magic(essence, null));
+		}
+
+		[Fact]
+		public void AstralAttributesComeFromTheMentalOnesAndInitiativeAddsTwenty()
+		{
+			Assert.Equal(6, BasicCalculations.BodyAstral(6, null));
+			Assert.Equal(5, BasicCalculations.QuicknessAstral(5, null));
+			Assert.Equal(3, BasicCalculations.StrengthAstral(3, null));
+			Assert.Equal(5, BasicCalculations.ReactionAstral(5, null));
+			decimal mod;
+			Assert.Equal(25, BasicCalculations.InitiativeAstral(5, null, out mod));
+			Assert.Equal(7, BasicCalculations.Initiative(7, null, out mod));
+			Assert.Equal(0, mod);
+		}
+
+		[Fact]
+		public void ArmorLayersTheEquippedClothingAndArmorOfTheCatalogue()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<sr3:Gear xmlns:sr3='http://www.tables.example/Main/Shadowrun'>" +
+				"<sr3:Item name='Lined Coat' book='Shadowrun Third Edition' gearType='ClothingAndArmor' equipped='True' />" +
+				"<sr3:Item name='Light Security Armor' book='Shadowrun Third Edition' gearType='ClothingAndArmor' equipped='False' />" +
+				"<sr3:Item name='Armor Clothing' book='Shadowrun Third Edition' gearType='ClothingAndArmor' equipped='True' />" +
+				"<sr3:Item name='Armor Jacket' book='Shadowrun Third Edition' gearType='ClothingAndArmor' equipped='True' />" +
+				"<sr3:Item name='Knife' book='Shadowrun Third Edition' gearType='PersonalWeapon' equipped='True' />" +
+				"<sr3:Item name='Unknown' book='Shadowrun Third Edition' gearType='ClothingAndArmor' equipped='True' /></sr3:Gear>");
+			decimal ballistic, impact;
+			// 5/3 in full, then half of the next highest rating of each kind: 4 and 2.
+			BasicCalculations.Armor(doc.DocumentElement, out ballistic, out impact);
+			Assert.Equal(7, ballistic);
+			Assert.Equal(4, impact);
+			BasicCalculations.Armor(null, out ballistic, out impact);
+			Assert.Equal(0, ballistic + impact);
+		}
+	}
+}
