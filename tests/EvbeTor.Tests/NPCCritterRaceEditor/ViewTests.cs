@@ -87,6 +87,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Call(Frame, "ReadFile", WriteFile("a.sr3nc", HandMadeFile));
 			Control view = Open("Ganger");
 			Control gear = Tab(view, 2);
+			Assert.Equal("0 kg", Text(gear, "totalWeight"));
 			AddGear(gear, "Armor Jacket", false);
 			AddGear(gear, "Lined Coat", true);
 			AddGear(gear, "Datajack", true);

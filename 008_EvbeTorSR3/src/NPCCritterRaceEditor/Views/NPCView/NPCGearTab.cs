@@ -569,6 +569,8 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 				}
 			}
 
+			// Replaces the designer's placeholder total when the gear list stays empty.
+			UpdateWeight();
 			UpdateButtons();
 			// Clearing m_loading only after all rows are added keeps the ItemCheck events raised
 			// by setting Checked from firing Modified.
