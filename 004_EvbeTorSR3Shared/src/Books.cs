@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using EvbeTor.SR3.Shared.Tables;
-using EvbeTor.SR3.Shared.Util;
 
 namespace EvbeTor.SR3.Shared
 {
@@ -75,7 +74,7 @@ namespace EvbeTor.SR3.Shared
 
 		/// <summary>
 		/// Refills the list with the books and checks those named in checkedBooks, a ';'-joined
-		/// list of names (case is ignored), as GetSelectedItemCollection writes it.
+		/// list of names (case is ignored), as Utils.GetSelectedItemCollection writes it.
 		/// </summary>
 		public static void LoadList(CheckedListBox l, bool sorted, string checkedBooks)
 		{
@@ -90,14 +89,6 @@ namespace EvbeTor.SR3.Shared
 			{
 				l.Items.Add(item, checkItems.ContainsKey(item.Name));
 			}
-		}
-
-		/// <summary>
-		/// The names of the checked books joined with ';', for example "A;B".
-		/// </summary>
-		public static string GetSelectedItemCollection(CheckedListBox l)
-		{
-			return Utils.GetSelectedItemCollection(l);
 		}
 	}
 

@@ -86,6 +86,9 @@ namespace EvbeTor.SR3.CampaignManager {
 				// The MRU manager must exist before LoadState, which parses the stored list into
 				// it.
 				m_mru = new MRUManager(miRecentCampaignFiles, new System.EventHandler(miRecentCampaign_Click));
+				// The size read here was saved after the first show's font scaling, so it is not
+				// scaled again (Mono's font differs from the designer's 5x13 base).
+				this.AutoScale = false;
 				LoadState();
 
 				ResetCampaign();
@@ -119,7 +122,7 @@ namespace EvbeTor.SR3.CampaignManager {
 				return;
 			this.WindowState = (FormWindowState) Config.ReadProfileInt(WindowStateConfigLocation, "windowState", (int)FormWindowState.Normal);
 			this.Width = Config.ReadProfileInt(WindowStateConfigLocation, "width", 800);
-			this.Height = Config.ReadProfileInt(WindowStateConfigLocation, "height", 600) - statusBar.Height;
+			this.Height = Config.ReadProfileInt(WindowStateConfigLocation, "height", 600);
 			// The -32000 default lies below the -100 threshold, so when no position is stored the
 			// window opens centered.
 			Point p = new System.Drawing.Point(Config.ReadProfileInt(WindowStateConfigLocation, "x", -32000), Config.ReadProfileInt(WindowStateConfigLocation, "y", -32000));

@@ -127,7 +127,7 @@ namespace EvbeTor.SR3.GearEditor {
 				return;
 			this.WindowState = (FormWindowState) Config.ReadProfileInt(WindowStateConfigLocation, "windowState", (int)FormWindowState.Normal);
 			this.Width = Config.ReadProfileInt(WindowStateConfigLocation, "width", 800);
-			this.Height = Config.ReadProfileInt(WindowStateConfigLocation, "height", 600) - statusBar.Height;
+			this.Height = Config.ReadProfileInt(WindowStateConfigLocation, "height", 600);
 			// The -32000 default lies below the -100 threshold, so when no position is stored the
 			// window opens centered.
 			Point p = new System.Drawing.Point(Config.ReadProfileInt(WindowStateConfigLocation, "x", -32000), Config.ReadProfileInt(WindowStateConfigLocation, "y", -32000));

@@ -94,7 +94,7 @@ namespace EvbeTor.SR3.MagicEditor
 			}
 			WindowState = (FormWindowState) Config.ReadProfileInt (WindowStateConfigLocation, "windowState", (int) FormWindowState.Normal);
 			Width = (int) Config.ReadProfileInt (WindowStateConfigLocation, "width", 800);
-			Height = (int) Config.ReadProfileInt (WindowStateConfigLocation, "height", 600) - statusBar.Height;
+			Height = (int) Config.ReadProfileInt (WindowStateConfigLocation, "height", 600);
 			// -32000 is the fallback when no position was saved, and it is also the coordinate
 			// Windows reports for minimized windows. The -100 test treats either case as "no
 			// usable position" and lets Windows place the frame.
@@ -178,6 +178,9 @@ namespace EvbeTor.SR3.MagicEditor
 				// LoadState must come after the tool windows exist and after m_config and m_mru
 				// are created. It restores the docking layout over those windows and fills the MRU
 				// menu.
+				// The size read here was saved after the first show's font scaling, so it is not
+				// scaled again (Mono's font differs from the designer's 5x13 base).
+				this.AutoScale = false;
 				LoadState();
 				// ResetSpells calls m_tree, so it must follow the toolbar creation above.
 				ResetSpells();

@@ -86,6 +86,9 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 				// LoadState needs m_config and m_mru, and loading the layout raises LayoutLoaded,
 				// which looks up the tree tool window, so that window and these objects must exist
 				// first.
+				// The size read here was saved after the first show's font scaling, so it is not
+				// scaled again (Mono's font differs from the designer's 5x13 base).
+				this.AutoScale = false;
 				LoadState();
                 // ResetFile gives an empty document, so Document and NSManager are never null; the
                 // last open file is reopened later in MainFrame_Load.
@@ -108,7 +111,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 			
 			WindowState = (FormWindowState)Config.ReadProfileInt( WindowStateConfigLocation, "windowState", (int)FormWindowState.Normal );
 			Width = Config.ReadProfileInt( WindowStateConfigLocation, "width", 800 );
-			Height = Config.ReadProfileInt( WindowStateConfigLocation, "height", 600 ) - statusBar.Height;
+			Height = Config.ReadProfileInt( WindowStateConfigLocation, "height", 600 );
 			// A missing entry yields -32000, which fails the -100 check below, so the window is
 			// centered instead of placed off-screen.
 			System.Drawing.Point p = new System.Drawing.Point( Config.ReadProfileInt( WindowStateConfigLocation, "x", -32000), Config.ReadProfileInt( WindowStateConfigLocation, "y", -32000 ));

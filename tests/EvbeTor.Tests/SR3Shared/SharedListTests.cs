@@ -8,6 +8,7 @@ using EvbeTor.ReusableCode.Forms;
 using EvbeTor.SR3.Shared;
 using EvbeTor.SR3.Shared.Controls;
 using EvbeTor.SR3.Shared.Tables;
+using EvbeTor.SR3.Shared.Util;
 using Xunit;
 
 namespace EvbeTor.Tests.SR3Shared
@@ -45,7 +46,7 @@ namespace EvbeTor.Tests.SR3Shared
 			Books.LoadList(list, true, "monster manual;Player's Handbook");
 			Assert.Equal(names.Count, list.Items.Count);
 			Assert.Equal("Magic in the Shadows", list.Items[0].ToString());
-			Assert.Equal("Monster Manual;Player's Handbook", Books.GetSelectedItemCollection(list));
+			Assert.Equal("Monster Manual;Player's Handbook", Utils.GetSelectedItemCollection(list));
 			Assert.Equal("Monster Manual", ((XmlNodeListWrapper)list.CheckedItems[0]).Name);
 		}
 
