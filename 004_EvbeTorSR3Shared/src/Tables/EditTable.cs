@@ -429,7 +429,7 @@ namespace EvbeTor.SR3.Shared.Tables {
 			this.cbWebEnhancement.Size = new System.Drawing.Size(128, 24);
 			this.cbWebEnhancement.TabIndex = 18;
 			this.cbWebEnhancement.Text = "&Web enhancement";
-			this.cbWebEnhancement.CheckedChanged += new System.EventHandler(this.cbWebEnhancement_CheckedChanged);
+			this.cbWebEnhancement.CheckedChanged += new System.EventHandler(this.page_TextChanged);
 			// 
 			// EditTable
 			// 
@@ -474,11 +474,6 @@ namespace EvbeTor.SR3.Shared.Tables {
 		}
 
 		private void page_TextChanged(object sender, System.EventArgs e) {
-			m_modified = true;
-			UpdateButtons();
-		}
-
-		private void cbWebEnhancement_CheckedChanged(object sender, System.EventArgs e) {
 			m_modified = true;
 			UpdateButtons();
 		}

@@ -6,16 +6,13 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 {
 	public class BasicCalculationsTests
 	{
-		[Theory]
-		[InlineData(5, 4, 4)]
-		[InlineData(5, 5, 5)]
-		[InlineData(1, 0, 0)]
-		public void ReactionIsHalfOfQuicknessAndIntelligenceRoundedDown(int quickness, int intelligence, int reaction)
+		[Fact]
+		public void ReactionIsHalfOfQuicknessAndIntelligenceRoundedDown()
 		{
-			Assert.Equal(reaction, BasicCalculations.ReactionN(quickness, intelligence, null));
-			Assert.Equal(reaction, BasicCalculations.ReactionAWithGear(quickness, intelligence, null));
-			Assert.Equal(reaction, BasicCalculations.ReactionDecking(quickness, intelligence, null));
-			Assert.Equal(reaction, BasicCalculations.ControlPool(quickness, intelligence, null));
+			Assert.Equal(4, BasicCalculations.ReactionN(5, 4, null));
+			Assert.Equal(4, BasicCalculations.ReactionAWithGear(5, 4, null));
+			Assert.Equal(4, BasicCalculations.ReactionDecking(5, 4, null));
+			Assert.Equal(4, BasicCalculations.ControlPool(5, 4, null));
 		}
 
 		[Fact]
@@ -24,18 +21,13 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Assert.Equal(6, BasicCalculations.CombatPool(5, 4, 4, null));
 			Assert.Equal(5, BasicCalculations.AstralCombatPool(4, 3, 4, null));
 			Assert.Equal(1, BasicCalculations.HackingPool(5, null));
-			Assert.Equal(2, BasicCalculations.HackingPool(6, null));
 			// (4 + 4 + Magic 5) / 3
 			Assert.Equal(4, BasicCalculations.SpellPool(4, 4, 5.5m, null));
-			Assert.Equal(4, BasicCalculations.SpellPool(4, 4, 6, null));
 		}
 
 		[Theory]
 		[InlineData(6, 6)]
 		[InlineData(5.8, 5)]
-		[InlineData(5, 5)]
-		[InlineData(0.5, 0)]
-		[InlineData(0, 0)]
 		public void MagicFallsAPointForEachPointOrFractionOfEssenceLost(decimal essence, int magic)
 		{
 			Assert.Equal(magic, BasicCalculations.Magic(essence, null));

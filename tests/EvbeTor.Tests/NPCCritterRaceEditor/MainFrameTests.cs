@@ -18,10 +18,13 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			config.WriteProfile("Settings", "LastOpenFile", path);
 			config.WriteProfile("Settings/MainFrame", "x", 30);
 			config.WriteProfile("Settings/MainFrame", "y", 40);
+			config.WriteProfile("Settings/MainFrame", "width", 700);
+			config.WriteProfile("Settings/MainFrame", "height", 500);
 			config.SaveAppState();
 
 			Assert.Equal(path, Frame.FileName);
 			Assert.Equal(new System.Drawing.Point(30, 40), Frame.DesktopLocation);
+			Assert.Equal(new System.Drawing.Size(700, 500), Frame.Size);
 			Assert.True(Get<DWToolWindow>(Frame, "twTreeToolbar").Visible);
 			Assert.Equal("1 NPC", Get<StatusBarPanel>(Frame, "spNPCCount").Text);
 			Assert.Equal("1 Critter", Get<StatusBarPanel>(Frame, "spCritterCount").Text);

@@ -112,6 +112,12 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Assert.Equal("Cyberware", ((XmlElement)items[2]).GetAttribute("gearType"));
 			gear = Tab(Open("Ganger (v1)"), 2);
 			Assert.False(Get<ListView>(gear, "gearList").Items[1].Checked);
+			ListView cyberware = Get<ListView>(gear, "cyberwareList");
+			cyberware.Items[0].Checked = false;
+			Assert.True(Frame.Modified);
+			cyberware.Items[0].Selected = true;
+			Answer(DialogResult.Yes, delegate { Get<Button>(gear, "bRemoveCyberware").PerformClick(); });
+			Assert.Empty(cyberware.Items);
 		}
 
 		[Fact]
@@ -120,10 +126,14 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Call(Frame, "ReadFile", WriteFile("a.sr3nc", HandMadeFile));
 			Get<TextBox>(Tab(Open("Ganger"), 3), "description").Text = "Tough.";
 			TextBox critter = Get<TextBox>(Tab(Open("Bear"), 0), "description");
+			Assert.Equal("Shadowrun Third Edition", Node("Bear").Parent.Text);
 			Assert.Equal("Big.", critter.Text);
 			critter.Text = "Bigger.";
+			Frame.FileName = System.IO.Path.Combine(SettingsFolder, "saved.sr3nc");
+			Click("miSave");
+			Assert.Equal("Shadowrun Third Edition", Node("Bear (v1)").Parent.Text);
 
-			SaveAndReopen();
+			Call(Frame, "ReadFile", Frame.FileName);
 			Assert.Equal("Tough.", Element("sr3:NPCs/sr3:NPC/sr3:Description").InnerText);
 			Assert.Equal("Bigger.", Element("sr3:Critters/sr3:Critter/sr3:Description").InnerText);
 			Assert.NotNull(Node("Bear (v1)"));

@@ -55,12 +55,35 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 		#region Astral
 		// On the astral plane the physical attributes are replaced by the mental ones: Body by
 		// Willpower, Quickness by Intelligence, Strength by Charisma.
-		public static decimal BodyAstral(decimal willpower, XmlElement g) { return willpower; }
-		public static decimal QuicknessAstral(decimal intelligence, XmlElement g) { return intelligence; }
-		public static decimal StrengthAstral(decimal charisma, XmlElement g) { return charisma; }
-		public static decimal CharismaAstral(decimal charisma, XmlElement g) { return charisma; }
-		public static decimal IntelligenceAstral(decimal intelligence, XmlElement g) { return intelligence; }
-		public static decimal WillpowerAstral(decimal willpower, XmlElement g) { return willpower; }
+		public static decimal BodyAstral(decimal willpower, XmlElement g)
+		{
+			return willpower;
+		}
+
+		public static decimal QuicknessAstral(decimal intelligence, XmlElement g)
+		{
+			return intelligence;
+		}
+
+		public static decimal StrengthAstral(decimal charisma, XmlElement g)
+		{
+			return charisma;
+		}
+
+		public static decimal CharismaAstral(decimal charisma, XmlElement g)
+		{
+			return charisma;
+		}
+
+		public static decimal IntelligenceAstral(decimal intelligence, XmlElement g)
+		{
+			return intelligence;
+		}
+
+		public static decimal WillpowerAstral(decimal willpower, XmlElement g)
+		{
+			return willpower;
+		}
 
 		/// <summary>
 		/// Astral Reaction = Intelligence.
@@ -82,19 +105,65 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 
 		#region Decking and rigging
 		// Decking and rigging leave the attributes as they are.
-		public static decimal BodyDecking(decimal body, XmlElement g) { return body; }
-		public static decimal QuicknessDecking(decimal quickness, XmlElement g) { return quickness; }
-		public static decimal StrengthDecking(decimal strength, XmlElement g) { return strength; }
-		public static decimal CharismaDecking(decimal charisma, XmlElement g) { return charisma; }
-		public static decimal IntelligenceDecking(decimal intelligence, XmlElement g) { return intelligence; }
-		public static decimal WillpowerDecking(decimal willpower, XmlElement g) { return willpower; }
+		public static decimal BodyDecking(decimal body, XmlElement g)
+		{
+			return body;
+		}
 
-		public static decimal BodyRigging(decimal body, XmlElement g) { return body; }
-		public static decimal QuicknessRigging(decimal quickness, XmlElement g) { return quickness; }
-		public static decimal StrengthRigging(decimal strength, XmlElement g) { return strength; }
-		public static decimal CharismaRigging(decimal charisma, XmlElement g) { return charisma; }
-		public static decimal IntelligenceRigging(decimal intelligence, XmlElement g) { return intelligence; }
-		public static decimal WillpowerRigging(decimal willpower, XmlElement g) { return willpower; }
+		public static decimal QuicknessDecking(decimal quickness, XmlElement g)
+		{
+			return quickness;
+		}
+
+		public static decimal StrengthDecking(decimal strength, XmlElement g)
+		{
+			return strength;
+		}
+
+		public static decimal CharismaDecking(decimal charisma, XmlElement g)
+		{
+			return charisma;
+		}
+
+		public static decimal IntelligenceDecking(decimal intelligence, XmlElement g)
+		{
+			return intelligence;
+		}
+
+		public static decimal WillpowerDecking(decimal willpower, XmlElement g)
+		{
+			return willpower;
+		}
+
+		public static decimal BodyRigging(decimal body, XmlElement g)
+		{
+			return body;
+		}
+
+		public static decimal QuicknessRigging(decimal quickness, XmlElement g)
+		{
+			return quickness;
+		}
+
+		public static decimal StrengthRigging(decimal strength, XmlElement g)
+		{
+			return strength;
+		}
+
+		public static decimal CharismaRigging(decimal charisma, XmlElement g)
+		{
+			return charisma;
+		}
+
+		public static decimal IntelligenceRigging(decimal intelligence, XmlElement g)
+		{
+			return intelligence;
+		}
+
+		public static decimal WillpowerRigging(decimal willpower, XmlElement g)
+		{
+			return willpower;
+		}
 
 		/// <summary>
 		/// Matrix Reaction is the unaugmented Reaction (the deck's response increase would add

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Xml;
 using System.Windows.Forms;
 
@@ -27,7 +26,6 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
 
 		// non-UI members
 		private bool m_modified = false;
-		private int m_lastSelected = -1;
 
 		/// <summary> 
 		/// Required designer variable.
@@ -76,7 +74,6 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
 			this.tabStripItemManager.Size = new System.Drawing.Size(496, 640);
 			this.tabStripItemManager.TabIndex = 0;
 			this.tabStripItemManager.TabStyle = EvbeTor.ReusableCode.TabStrip.TabStripItemManagerStyle.MsWord;
-			this.tabStripItemManager.BeforeSelectTabItem += new System.EventHandler(this.tabStripItemManager_BeforeSelectTabItem);
 			// 
 			// RaceView
 			// 
@@ -165,25 +162,6 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
 			if (!this.Text.Equals(text))
 				this.Text = text;
 		} // UpdateText
-
-		public XmlElement Node
-		{
-			get { return m_node; }
-		} // Node
 		#endregion
-
-		/// <summary>
-		/// Fires before the selection changes, so SelectedIndex still points at the tab being left.
-		/// That tab is saved before the switch.
-		/// </summary>
-		private void tabStripItemManager_BeforeSelectTabItem(object sender, System.EventArgs e)
-		{
-			if (tabStripItemManager.SelectedIndex != -1
-				&& m_lastSelected != tabStripItemManager.SelectedIndex
-				&& tabStripItemManager.Items[tabStripItemManager.SelectedIndex].BoundControl is ISave)
-			{
-				((ISave) tabStripItemManager.Items[tabStripItemManager.SelectedIndex].BoundControl).Save();
-			}
-		} // tabStripItemManager_BeforeSelectTabItem
 	}
 }
