@@ -287,13 +287,6 @@ namespace mshtml
 		/// </summary>
 		public void write(params object[] psarray)
 		{
-			// Calls from another thread are carried out on the view's thread, as the engine's
-			// apartment does.
-			if (m_view != null && m_view.InvokeRequired)
-			{
-				m_view.Invoke((MethodInvoker)delegate { write(psarray); });
-				return;
-			}
 			if (m_written == null)
 			{
 				m_written = new StringBuilder();
@@ -305,11 +298,6 @@ namespace mshtml
 
 		public void close()
 		{
-			if (m_view != null && m_view.InvokeRequired)
-			{
-				m_view.Invoke((MethodInvoker)close);
-				return;
-			}
 			if (m_written == null)
 				return;
 			m_html = Normalize(m_written.ToString());

@@ -5,45 +5,29 @@ namespace EvbeTor.MSHTMLHost.MSHTMLHost
 {
 	public struct tagPOINT
 	{
-		public int x;
-		public int y;
 	}
 
 	public struct tagRECT
 	{
-		public int left;
-		public int top;
-		public int right;
-		public int bottom;
 	}
 
 	public struct tagMSG
 	{
-		public nint hwnd;
-		public uint message;
-		public nint wParam;
-		public nint lParam;
-		public uint time;
-		public tagPOINT pt;
 	}
 
 	public struct _RemotableHandle
 	{
-		public int fContext;
-		public int hInproc;
 	}
 
 	/// <summary>
 	/// What the host tells the document about itself: the size of this struct, DOCHOSTUIFLAG
-	/// flags, what a double click does and optional style sheet and namespace strings.
+	/// flags and what a double click does.
 	/// </summary>
 	public struct _DOCHOSTUIINFO
 	{
 		public uint cbSize;
 		public uint dwFlags;
 		public uint dwDoubleClick;
-		public nint pchHostCss;
-		public nint pchHostNS;
 	}
 
 	public interface IOleInPlaceActiveObject

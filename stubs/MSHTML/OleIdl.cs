@@ -28,35 +28,16 @@ namespace EvbeTor.OleIdl
 		public int bottom;
 	}
 
-	public struct tagPOINT
-	{
-		public int x;
-		public int y;
-	}
-
 	public struct tagSIZE
 	{
-		public int cx;
-		public int cy;
 	}
 
 	public struct tagMSG
 	{
-		public nint hwnd;
-		public uint message;
-		public nint wParam;
-		public nint lParam;
-		public uint time;
-		public tagPOINT pt;
 	}
 
 	public struct tagFORMATETC
 	{
-		public ushort cfFormat;
-		public nint ptd;
-		public uint dwAspect;
-		public int lindex;
-		public uint tymed;
 	}
 
 	/// <summary>
@@ -69,36 +50,24 @@ namespace EvbeTor.OleIdl
 	}
 
 	/// <summary>
-	/// The text a QueryStatus call may ask for: which text, how much was written, the buffer
-	/// size and its first character.
+	/// The text a QueryStatus call may ask for: which text, and how much was written.
 	/// </summary>
 	public struct _tagOLECMDTEXT
 	{
 		public uint cmdtextf;
 		public uint cwActual;
-		public uint cwBuf;
-		public ushort rgwz;
 	}
 
 	public struct tagOleMenuGroupWidths
 	{
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
-		public int[] width;
 	}
 
-	/// <summary>
-	/// A handle as it is passed across processes: in process only hInproc is set.
-	/// </summary>
 	public struct _RemotableHandle
 	{
-		public int fContext;
-		public int hInproc;
 	}
 
 	public struct _userHGLOBAL
 	{
-		public int fContext;
-		public nint hInproc;
 	}
 
 	#endregion

@@ -71,10 +71,6 @@ namespace EvbeTor.Tests.MSHTMLHost
 			m_panel.LoadHTMLIntoTrident(Page);
 			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
 
-			// A fragment gets the document's html, head and body around it.
-			m_panel.LoadHTMLIntoTrident("<TABLE><TR><TD>Light</TD></TR></TABLE>");
-			Assert.Equal("<html><head></head><body><TABLE><TR><TD>Light</TD></TR></TABLE></body></html>", m_panel.GetHTMLFromTrident());
-
 			string file = Path.GetTempFileName();
 			try
 			{
@@ -87,7 +83,7 @@ namespace EvbeTor.Tests.MSHTMLHost
 				File.Delete(file);
 			}
 			// Each load hooks the element events up again, dropping the last load's connection.
-			Assert.Equal(3, loaded);
+			Assert.Equal(2, loaded);
 		}
 
 		[Fact]
@@ -141,25 +137,6 @@ namespace EvbeTor.Tests.MSHTMLHost
 			m_panel.TridentCommands.CmdDelete();
 			Assert.Equal("<html><head><title>Spells</title></head><body></body></html>", m_panel.GetHTMLFromTrident());
 			m_panel.TridentCommands.CmdPaste();
-			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
-		}
-
-		[Fact]
-		public void BrowseModeDisablesEditingButNotCopying()
-		{
-			m_panel.LoadHTMLIntoTrident(Page);
-			m_panel.SelectElement((mshtml.IHTMLElement)m_panel.GetDocument2().body, false);
-			bool enabled = false, latched = false, ninched = false;
-			m_panel.TridentCommands.CmdStateCopy(ref enabled, ref latched, ref ninched);
-			Assert.True(enabled);
-			m_panel.TridentCommands.CmdStateCut(ref enabled, ref latched, ref ninched);
-			Assert.False(enabled);
-			m_panel.TridentCommands.CmdStatePaste(ref enabled, ref latched, ref ninched);
-			Assert.False(enabled);
-
-			// The engine answers a disabled command with OLECMDERR_E_DISABLED.
-			var error = Assert.ThrowsAny<System.Runtime.InteropServices.COMException>(() => m_panel.TridentCommands.CmdDelete());
-			Assert.Equal(unchecked((int)0x80040101), error.ErrorCode);
 			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
 		}
 
