@@ -122,14 +122,13 @@ namespace EvbeTor.Tests.CampaignManager
 		}
 
 		/// <summary>Inserts a template through Edit > Insert NPC Template and fills in its Main Info tab.</summary>
-		protected Control InsertTemplate(string name, string book, string type)
+		protected Control InsertTemplate(string name, string book)
 		{
 			Click("mimEdit", "miInsertNPCTemplate");
 			Control view = Docking.ActiveDocument.Child;
 			Find<TextBox>(view, "name").Text = name;
 			ComboBox books = Find<ComboBox>(view, "book");
 			books.SelectedIndex = books.FindStringExact(book);
-			Find<TextBox>(view, "type").Text = type;
 			Application.DoEvents();
 			return view;
 		}
