@@ -725,6 +725,14 @@ namespace EvbeTor.ReusableCode.Controls
 					m_activeControl.Text = str;
 				}
 				m_activeControl.Show();
+				// Mono's ListView draws its items in a child control of its own, kept above every control
+				// added to the list, so there the editor is raised over it.
+				Type xplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+				if (xplatUI != null)
+				{
+					xplatUI.GetMethod("SetZOrder", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(
+						null, new object[] { m_activeControl.Handle, IntPtr.Zero, true, false });
+				}
 				// Focus and Select together move keyboard input into the editor, so its own key
 				// handling begins.
 				m_activeControl.Focus();

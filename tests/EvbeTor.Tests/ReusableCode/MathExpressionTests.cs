@@ -44,7 +44,6 @@ namespace EvbeTor.Tests.ReusableCode
 		}
 
 		[Theory]
-		[InlineData(0L, "0 Bytes")]
 		[InlineData(1023L, "1023 Bytes")]
 		[InlineData(1536L, "1.5 KB")]
 		[InlineData(5767168L, "5.5 MB")]

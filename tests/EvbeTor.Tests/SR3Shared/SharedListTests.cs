@@ -14,7 +14,7 @@ using Xunit;
 namespace EvbeTor.Tests.SR3Shared
 {
 	/// <summary>Books, Enumerations and Gear from the shipped data, and the shared controls.</summary>
-	public class SharedListTests
+	public class SharedListTests : SettingsTestBase
 	{
 		static XmlElement NewElement(string name)
 		{
@@ -126,9 +126,6 @@ namespace EvbeTor.Tests.SR3Shared
 		[Fact]
 		public void NameBookPageControl_NamesANewItemAndRemembersTheBook()
 		{
-			string home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-			Environment.SetEnvironmentVariable("HOME", home);
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
 			ApplicationUserConfig config = new ApplicationUserConfig("EvbeTor", "SR3SharedTests");
 
 			XmlElement item = NewElement("Armor");
@@ -157,7 +154,6 @@ namespace EvbeTor.Tests.SR3Shared
 			Assert.Equal(1, modified);
 			Assert.Equal("New Armor", second.ItemName);
 			Assert.Equal("Monster Manual", second.ItemBook);
-			Directory.Delete(home, true);
 		}
 
 		[Fact]
