@@ -122,13 +122,14 @@ namespace EvbeTor.Tests.CampaignManager
 		}
 
 		/// <summary>Inserts a template through Edit > Insert NPC Template and fills in its Main Info tab.</summary>
-		protected Control InsertTemplate(string name, string book)
+		protected Control InsertTemplate(string name, string book, string type)
 		{
 			Click("mimEdit", "miInsertNPCTemplate");
 			Control view = Docking.ActiveDocument.Child;
 			Find<TextBox>(view, "name").Text = name;
 			ComboBox books = Find<ComboBox>(view, "book");
 			books.SelectedIndex = books.FindStringExact(book);
+			Find<TextBox>(view, "type").Text = type;
 			Application.DoEvents();
 			return view;
 		}

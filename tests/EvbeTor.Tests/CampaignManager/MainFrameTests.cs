@@ -18,7 +18,7 @@ namespace EvbeTor.Tests.CampaignManager
 			return (XmlElement)Frame.Document.SelectSingleNode("//sr3:NPCTemplate[@name='" + name + "']", Frame.NSManager);
 		}
 
-		/// <summary>The tree below a node, e.g. "Man and Machine((Rigger (v1)))" (a book group over the blank type group).</summary>
+		/// <summary>The tree below a node, e.g. "Man and Machine(Street(Rigger (v1)))".</summary>
 		private static string Shape(TreeNode node)
 		{
 			string s = "";
@@ -29,9 +29,9 @@ namespace EvbeTor.Tests.CampaignManager
 
 		private string SaveThreeTemplates()
 		{
-			InsertTemplate("Ganger", SR3);
-			InsertTemplate("Mage", SR3);
-			InsertTemplate("Rigger", MaM);
+			InsertTemplate("Ganger", SR3, "Street");
+			InsertTemplate("Mage", SR3, "Awakened");
+			InsertTemplate("Rigger", MaM, "Street");
 			Frame.FileName = TempFile("a.sr3cm");
 			Click("mimFile", "miSave");
 			return Frame.FileName;
@@ -42,7 +42,7 @@ namespace EvbeTor.Tests.CampaignManager
 		{
 			Assert.NotEqual(-1, Docking.ToolWindows.IndexOf("Campaign"));
 			Assert.Equal("NPC Templates", Tree.Nodes[0].Text);
-			InsertTemplate("Ganger", SR3);
+			InsertTemplate("Ganger", SR3, "Street");
 			Frame.FileName = TempFile("a.sr3cm");
 			Click("mimFile", "miSave");
 			Click("mimView", "miCampaignTree");
@@ -51,7 +51,7 @@ namespace EvbeTor.Tests.CampaignManager
 
 			Frame = Start();
 			Assert.Equal(TempFile("a.sr3cm"), Frame.FileName);
-			Assert.Equal(SR3 + "((Ganger (v1)))", Shape(Tree.Nodes[0]));
+			Assert.Equal(SR3 + "(Street(Ganger (v1)))", Shape(Tree.Nodes[0]));
 			Assert.Single(Menu("miRecentCampaignFiles").MenuItems);
 			Assert.False(Get<DWToolWindow>(Frame, "twTreeToolbar").Visible);
 			Assert.Equal(new System.Drawing.Point(40, 30), Frame.DesktopLocation);
@@ -60,7 +60,7 @@ namespace EvbeTor.Tests.CampaignManager
 		[Fact]
 		public void File_NewOpenCloseSaveRecentTitleAndTheSavePrompts()
 		{
-			InsertTemplate("Ganger", SR3);
+			InsertTemplate("Ganger", SR3, "Street");
 			Assert.Equal("Campaign Manager *", Frame.Text);
 			string file = TempFile("a.sr3cm");
 			Frame.FileName = file;
@@ -127,9 +127,9 @@ namespace EvbeTor.Tests.CampaignManager
 		public void View_GroupsByBookAndTypeTogglesTheTreeAndShowsAbout()
 		{
 			SaveThreeTemplates();
-			Assert.Equal(MaM + "((Rigger (v1))) " + SR3 + "((Ganger (v1) Mage (v1)))", Shape(Tree.Nodes[0]));
+			Assert.Equal(MaM + "(Street(Rigger (v1))) " + SR3 + "(Awakened(Mage (v1)) Street(Ganger (v1)))", Shape(Tree.Nodes[0]));
 			Click("mimView", "miGroupByBook");
-			Assert.Equal("(Ganger (v1) Mage (v1) Rigger (v1))", Shape(Tree.Nodes[0]));
+			Assert.Equal("Awakened(Mage (v1)) Street(Ganger (v1) Rigger (v1))", Shape(Tree.Nodes[0]));
 			Click("mimView", "miGroupByType");
 			Assert.Equal("Ganger (v1) Mage (v1) Rigger (v1)", Shape(Tree.Nodes[0]));
 			Click("mimView", "miGroupByBook");
@@ -149,7 +149,7 @@ namespace EvbeTor.Tests.CampaignManager
 		public void DoubleClickOpensOrActivatesTheViewWhoseEditsAreSavedOnTabCloseAndWhoseTabSelectsItsNode()
 		{
 			Call(Frame, "ReadCampaign", SaveThreeTemplates());
-			TreeNode mage = Tree.Nodes[0].Nodes[1].Nodes[0].Nodes[1];
+			TreeNode mage = Tree.Nodes[0].Nodes[1].Nodes[0].Nodes[0];
 			DoubleClick(mage);
 			DoubleClick(Tree.Nodes[0]);
 			DoubleClick(mage);
@@ -162,11 +162,11 @@ namespace EvbeTor.Tests.CampaignManager
 			Docking.Documents[0].Activate();
 			Assert.Same(mage, Tree.SelectedNode);
 
-			Find<TextBox>(view, "page").Text = "42";
+			Find<TextBox>(view, "type").Text = "Shaman";
 			Assert.True(Frame.Modified);
-			Assert.Equal("", Template("Mage").GetAttribute("page"));
 			Docking.ActiveDocument.Close();
-			Assert.Equal("42", Template("Mage").GetAttribute("page"));
+			Assert.Equal("Shaman", Template("Mage").GetAttribute("type"));
+			Assert.Equal(MaM + "(Street(Rigger (v1))) " + SR3 + "(Shaman(Mage (v1)) Street(Ganger (v1)))", Shape(Tree.Nodes[0]));
 		}
 
 		[Fact]
@@ -181,7 +181,7 @@ namespace EvbeTor.Tests.CampaignManager
 			DoubleClick(Tree.Nodes[0].Nodes[1]);
 			ListView list = Get<ListView>(Docking.ActiveDocument.Child, "list");
 			Assert.Equal("NPC Templates/" + SR3, Docking.ActiveDocument.Text);
-			Assert.Equal("Mage|" + SR3 + "|", list.Items[1].Text + "|" + list.Items[1].SubItems[1].Text + "|" + list.Items[1].SubItems[2].Text);
+			Assert.Equal("Ganger|Street|" + SR3, list.Items[1].Text + "|" + list.Items[1].SubItems[1].Text + "|" + list.Items[1].SubItems[2].Text);
 			Assert.Equal(2, list.Items.Count);
 		}
 	}

@@ -176,6 +176,7 @@ namespace EvbeTor.SR3.CampaignManager.Views.ItemListView
 			this.list.BeginUpdate();
 			this.list.Columns.Clear();
 			this.list.Columns.Add("Name", 150, HorizontalAlignment.Left);
+			this.list.Columns.Add("Type", 150, HorizontalAlignment.Left);
 			this.list.Columns.Add("Book", 150, HorizontalAlignment.Left);
 			this.list.Columns.Add("Page", 50, HorizontalAlignment.Left);
 
@@ -199,6 +200,7 @@ namespace EvbeTor.SR3.CampaignManager.Views.ItemListView
 				{
 					XmlElement npcTemplate = (XmlElement)subNode.GetProperty(MainFrame.Current.Tree.GetPropertyName(ViewType.NPCTemplateView));
 					PropertyListViewItem item = new PropertyListViewItem(npcTemplate.GetAttribute("name"));
+					item.SubItems.Add(npcTemplate.GetAttribute("type"));
 					item.SubItems.Add(npcTemplate.GetAttribute("book"));
 					item.SubItems.Add(npcTemplate.GetAttribute("page"));
 					list.Items.Add(item);

@@ -8,13 +8,17 @@ using System.Xml;
 namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 {
 	/// <summary>
-	/// Implements the NPC template editor's main info tab: name, book and page.
+	/// Implements the NPC template editor's main info tab: name, book and page, and the type the
+	/// campaign tree groups by.
 	/// </summary>
 	public class MainNPCTemplateInfoTab : System.Windows.Forms.UserControl, EvbeTor.ReusableCode.Util.ISave
 	{
 		#region User Interface Elements
 		#region Controls
+		private System.Windows.Forms.GroupBox divider;
 		private EvbeTor.SR3.Shared.Controls.NameBookPageControl nameBookPageControl;
+		private System.Windows.Forms.TextBox type;
+		private System.Windows.Forms.Label sType;
 		#endregion
 		#endregion
 		
@@ -69,8 +73,21 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.divider = new System.Windows.Forms.GroupBox();
 			this.nameBookPageControl = new EvbeTor.SR3.Shared.Controls.NameBookPageControl();
+			this.type = new System.Windows.Forms.TextBox();
+			this.sType = new System.Windows.Forms.Label();
 			this.SuspendLayout();
+			// 
+			// divider
+			// 
+			this.divider.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+				| System.Windows.Forms.AnchorStyles.Right;
+			this.divider.Location = new System.Drawing.Point(8, 64);
+			this.divider.Name = "divider";
+			this.divider.Size = new System.Drawing.Size(656, 8);
+			this.divider.TabIndex = 12;
+			this.divider.TabStop = false;
 			// 
 			// nameBookPageControl
 			// 
@@ -82,12 +99,35 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 			this.nameBookPageControl.Size = new System.Drawing.Size(672, 64);
 			this.nameBookPageControl.TabIndex = 0;
 			// 
+			// type
+			// 
+			this.type.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+				| System.Windows.Forms.AnchorStyles.Right;
+			this.type.Location = new System.Drawing.Point(88, 80);
+			this.type.Name = "type";
+			this.type.Size = new System.Drawing.Size(312, 20);
+			this.type.TabIndex = 53;
+			this.type.Text = "";
+			this.type.TextChanged += new System.EventHandler(this.type_TextChanged);
+			// 
+			// sType
+			// 
+			this.sType.Location = new System.Drawing.Point(8, 80);
+			this.sType.Name = "sType";
+			this.sType.Size = new System.Drawing.Size(80, 20);
+			this.sType.TabIndex = 52;
+			this.sType.Text = "&Type:";
+			this.sType.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+			// 
 			// MainNPCTemplateInfoTab
 			// 
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
-																		  this.nameBookPageControl});
+																		  this.sType,
+																		  this.type,
+																		  this.nameBookPageControl,
+																		  this.divider});
 			this.Name = "MainNPCTemplateInfoTab";
-			this.Size = new System.Drawing.Size(672, 64);
+			this.Size = new System.Drawing.Size(672, 120);
 			this.Load += new System.EventHandler(this.MainNPCTemplateInfoTab_Load);
 			this.ResumeLayout(false);
 
@@ -117,6 +157,14 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 			get
 			{
 				return nameBookPageControl.ItemBook;
+			}
+		}
+		
+		public string NPCTemplateType
+		{
+			get
+			{
+				return type.Text;
 			}
 		}
 		#endregion
@@ -184,6 +232,7 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 			}
 			
 			nameBookPageControl.SaveData();
+			m_node.SetAttribute("type", type.Text);
 			
 			m_modified = false;
 		}
@@ -191,6 +240,7 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 		private void MainNPCTemplateInfoTab_Load(object sender, System.EventArgs e)
 		{
 			nameBookPageControl.LoadData();
+			type.Text = m_node.GetAttribute("type");
 			// Loading ends only after every control has been filled. Until then the change
 			// handlers ignore the events raised by setting control values.
 			m_loading = false;
@@ -201,7 +251,7 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 			{
 				SetModified();
 				
-				MainFrame.Current.ReshowNPCTemplate(m_node, nameBookPageControl.ItemName, nameBookPageControl.ItemBook, "", m_view);
+				MainFrame.Current.ReshowNPCTemplate(m_node, nameBookPageControl.ItemName, nameBookPageControl.ItemBook, this.type.Text, m_view);
 			}
 		}
 		
@@ -232,7 +282,12 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 			// it is shown.
 			OnModified(args);
 			
-			MainFrame.Current.ReshowNPCTemplate(m_node, nameBookPageControl.ItemName, nameBookPageControl.ItemBook, "", m_view);
+			MainFrame.Current.ReshowNPCTemplate(m_node, nameBookPageControl.ItemName, nameBookPageControl.ItemBook, this.type.Text, m_view);
+		}
+
+		private void type_TextChanged(object sender, System.EventArgs e)
+		{
+			SetModified();
 		}
 		#endregion
 	}

@@ -103,7 +103,7 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 
 			// m_mit exists only after OnLoad, and m_modified is set only by its tabs, so it is
 			// there whenever this point is reached.
-			MainFrame.Current.ReshowNPCTemplate(m_node, m_mit.NPCTemplateName, m_mit.NPCTemplateBook, "", this);
+			MainFrame.Current.ReshowNPCTemplate(m_node, m_mit.NPCTemplateName, m_mit.NPCTemplateBook, m_mit.NPCTemplateType, this);
 		}
 		#endregion
 
