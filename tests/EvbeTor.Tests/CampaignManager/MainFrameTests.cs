@@ -49,7 +49,7 @@ namespace EvbeTor.Tests.CampaignManager
 			Frame.DesktopLocation = new System.Drawing.Point(40, 30);
 			Frame.Close();
 
-			Frame = Start();
+			Start();
 			Assert.Equal(TempFile("a.sr3cm"), Frame.FileName);
 			Assert.Equal(SR3 + "(Street(Ganger (v1)))", Shape(Tree.Nodes[0]));
 			Assert.Single(Menu("miRecentCampaignFiles").MenuItems);
@@ -83,12 +83,12 @@ namespace EvbeTor.Tests.CampaignManager
 
 			// Cancel keeps the modified campaign; No drops it, and its open, edited view goes with it
 			DoubleClick(Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0]);
-			Find<TextBox>(Docking.ActiveDocument.Child, "name").Text = "Boss";
+			Find<TextBox>(ActiveView, "name").Text = "Boss";
 			Func<string> prompt = Answer("Cancel");
 			Frame.Close();
-			Assert.Equal("Confirm Save Dirty", prompt());
+			Assert.Equal("Confirm Save Dirty|MessageBoxForm", prompt());
 			Assert.False(Frame.IsDisposed);
-			Find<TextBox>(Docking.ActiveDocument.Child, "name").Text = "Chief";
+			Find<TextBox>(ActiveView, "name").Text = "Chief";
 			Answer("Cancel");
 			Click("mimFile", "miNew");
 			Assert.True(Frame.Modified);
@@ -105,18 +105,18 @@ namespace EvbeTor.Tests.CampaignManager
 		public void Edit_InsertedTemplateEntersTheTreeOnceNamedAndDeleteRemovesIt()
 		{
 			Click("mimEdit", "miInsertNPCTemplate");
-			Assert.IsType<NPCTemplateView>(Docking.ActiveDocument.Child);
+			Assert.IsType<NPCTemplateView>(ActiveView);
 			Assert.Equal(SR3 + "((New NPC Template))", Shape(Tree.Nodes[0]));
-			Find<TextBox>(Docking.ActiveDocument.Child, "name").Text = "Ganger";
+			Find<TextBox>(ActiveView, "name").Text = "Ganger";
 			Assert.Equal("Ganger*", Docking.ActiveDocument.Text);
 
 			Tree.SelectedNode = Tree.Nodes[0];
-			Call(Menu("mimEdit"), "OnPopup", EventArgs.Empty);
+			Popup("mimEdit");
 			Assert.False(Menu("miDeleteItem").Enabled);
 			Tree.SelectedNode = Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
 			Func<string> prompt = Answer("Yes");
 			Click("mimEdit", "miDeleteItem");
-			Assert.Equal("Confirm Delete", prompt());
+			Assert.Equal("Confirm Delete|MessageBoxForm", prompt());
 			Assert.Null(Frame.Document.SelectSingleNode("//sr3:NPCTemplate", Frame.NSManager));
 			// the emptied book and type groups go too
 			Assert.Equal("", Shape(Tree.Nodes[0]));
@@ -154,7 +154,7 @@ namespace EvbeTor.Tests.CampaignManager
 			DoubleClick(Tree.Nodes[0]);
 			DoubleClick(mage);
 			Assert.Equal(2, Docking.Documents.Length);
-			NPCTemplateView view = (NPCTemplateView)Docking.ActiveDocument.Child;
+			NPCTemplateView view = (NPCTemplateView)ActiveView;
 			Assert.Same(Template("Mage"), view.Node);
 
 			Docking.Documents[1].Activate();
@@ -174,12 +174,12 @@ namespace EvbeTor.Tests.CampaignManager
 		{
 			Call(Frame, "ReadCampaign", SaveThreeTemplates());
 			DoubleClick(Tree.Nodes[0]);
-			ItemListView view = (ItemListView)Docking.ActiveDocument.Child;
+			ItemListView view = (ItemListView)ActiveView;
 			Assert.Equal("NPC Templates", Docking.ActiveDocument.Text);
 			Assert.Equal(3, Get<ListView>(view, "list").Items.Count);
 
 			DoubleClick(Tree.Nodes[0].Nodes[1]);
-			ListView list = Get<ListView>(Docking.ActiveDocument.Child, "list");
+			ListView list = Get<ListView>(ActiveView, "list");
 			Assert.Equal("NPC Templates/" + SR3, Docking.ActiveDocument.Text);
 			Assert.Equal("Ganger|Street|" + SR3, list.Items[1].Text + "|" + list.Items[1].SubItems[1].Text + "|" + list.Items[1].SubItems[2].Text);
 			Assert.Equal(2, list.Items.Count);

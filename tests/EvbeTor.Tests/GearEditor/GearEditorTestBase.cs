@@ -1,90 +1,41 @@
-using System;
-using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
-using ActiproSoftware.DockableWindow;
 using EvbeTor.SR3.GearEditor;
 using Xunit;
 
 namespace EvbeTor.Tests.GearEditor
 {
 	/// <summary>
-	/// Starts the Gear Editor's MainFrame as Main does (MainFrame.Current set, form shown) and
-	/// reaches its menus, tree and views through their designer fields.
+	/// Starts the Gear Editor's MainFrame, and reaches its tree and views through their designer
+	/// fields.
 	/// </summary>
-	public abstract class GearEditorTestBase : SettingsTestBase
+	public abstract class GearEditorTestBase : ProgramTestBase<MainFrame>
 	{
-		private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-
-		protected MainFrame m_frame;
 		protected string m_file;
 
 		protected GearEditorTestBase()
 		{
-			m_file = Path.Combine(SettingsFolder, "gear.sr3ge");
-			m_frame = Start();
+			m_file = TempFile("gear.sr3ge");
+			Start();
 		}
 
-		public override void Dispose()
+		protected override void Drop(MainFrame frame)
 		{
-			m_frame.Modified = false;
-			m_frame.Dispose();
-			typeof(MainFrame).GetField("m_current", Any).SetValue(null, null);
-			base.Dispose();
-		}
-
-		protected static MainFrame Start()
-		{
-			MainFrame frame = new MainFrame();
-			typeof(MainFrame).GetField("m_current", Any).SetValue(null, frame);
-			frame.Show();
-			Application.DoEvents();
-			return frame;
-		}
-
-		/// <summary>A private field; "a.b" follows fields of fields.</summary>
-		protected static object Get(object o, string path)
-		{
-			foreach (string name in path.Split('.'))
-			{
-				FieldInfo field = null;
-				for (Type t = o.GetType(); field == null; t = t.BaseType)
-					field = t.GetField(name, Any);
-				o = field.GetValue(o);
-			}
-			return o;
-		}
-
-		protected static object Call(object o, string method, params object[] args)
-		{
-			return o.GetType().GetMethod(method, Any).Invoke(o, args);
-		}
-
-		protected void Click(string menuItem)
-		{
-			((MenuItem)Get(m_frame, menuItem)).PerformClick();
-			Application.DoEvents();
-		}
-
-		protected void Popup(string menu)
-		{
-			Call(Get(m_frame, menu), "OnPopup", EventArgs.Empty);
+			frame.Modified = false;
+			frame.Dispose();
 		}
 
 		/// <summary>What File > Save as... does once its dialog gives the file.</summary>
 		protected void Save(string file)
 		{
-			m_frame.FileName = file;
-			Call(m_frame, "SaveGear", file);
-			((EvbeTor.ReusableCode.Windows.MRUManager)Get(m_frame, "m_mru")).AddMRUItem(file);
+			Frame.FileName = file;
+			Call(Frame, "SaveGear", file);
+			Get<EvbeTor.ReusableCode.Windows.MRUManager>(Frame, "m_mru").AddMRUItem(file);
 		}
 
-		protected void Open(string file) { Call(m_frame, "ReadGear", file); }
+		protected void Open(string file) { Call(Frame, "ReadGear", file); }
 
-		protected TreeView Tree { get { return (TreeView)Get(m_frame.Tree, "tree"); } }
-		protected DWDocumentWindow[] Documents { get { return ((DWManager)Get(m_frame, "dwManager")).Documents; } }
-		protected Control ActiveView { get { return ((DWManager)Get(m_frame, "dwManager")).ActiveDocument.Child; } }
-		protected StatusBar StatusBar { get { return (StatusBar)Get(m_frame, "statusBar"); } }
+		protected TreeView Tree { get { return Get<TreeView>(Frame.Tree, "tree"); } }
+		protected StatusBar StatusBar { get { return Get<StatusBar>(Frame, "statusBar"); } }
 
 		/// <summary>The tree node at a path of texts, e.g. "Armor/Man and Machine/General".</summary>
 		protected TreeNode Node(string path)
@@ -102,36 +53,6 @@ namespace EvbeTor.Tests.GearEditor
 				nodes = found.Nodes;
 			}
 			return found;
-		}
-
-		/// <summary>
-		/// Runs the action and clicks the given button of the modal window it opens (a message
-		/// box), or closes that window when button is null.
-		/// </summary>
-		protected static void Answer(string button, Action action)
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-				{
-					if (!form.Modal)
-						continue;
-					timer.Stop();
-					foreach (Control c in form.Controls)
-						if (c is Button && c.Text.Replace("&", "") == button)
-						{
-							((Button)c).PerformClick();
-							return;
-						}
-					form.Close();
-					return;
-				}
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
 		}
 
 		/// <summary>

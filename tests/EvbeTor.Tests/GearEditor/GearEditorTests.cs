@@ -73,7 +73,7 @@ namespace EvbeTor.Tests.GearEditor
 
 		private void AssertView(string path, object[] values, string description)
 		{
-			m_frame.DoubleClickOnNode((XmlElement)((EvbeTor.ReusableCode.Forms.PropertyTreeNode)Node(path)).GetProperty(path.StartsWith("Armor") ? "armor" : "meleeWeapon"), Node(path));
+			Frame.DoubleClickOnNode((XmlElement)((EvbeTor.ReusableCode.Forms.PropertyTreeNode)Node(path)).GetProperty(path.StartsWith("Armor") ? "armor" : "meleeWeapon"), Node(path));
 			Control view = ActiveView;
 			AssertFilled((Control)Get(view, view is ArmorView ? "m_mait" : "m_mmwit"), values);
 			((TabStripItemManager)Get(view, "tabStripItemManager")).SelectedIndex = 1;
@@ -86,53 +86,53 @@ namespace EvbeTor.Tests.GearEditor
 			Assert.Equal(new[] { "Armor", "Melee Weapons" }, new[] { Tree.Nodes[0].Text, Tree.Nodes[1].Text });
 			Assert.Equal("0 Melee Weapons", StatusBar.Panels[1].Text);
 			Assert.Equal("0 Armors", StatusBar.Panels[2].Text);
-			Assert.Equal("Gear Editor", m_frame.Text);
+			Assert.Equal("Gear Editor", Frame.Text);
 
 			Click("miInsertArmor");
 			Save(m_file);
-			Call(m_frame, "ReadGear", m_file);
+			Call(Frame, "ReadGear", m_file);
 			Assert.Equal("1 Armor", StatusBar.Panels[2].Text);
-			m_frame.Width = 700;
+			Frame.Width = 700;
 			Popup("mimView");
 			Click("miGearTree");
-			m_frame.Close();
+			Frame.Close();
 
-			m_frame = Start();
-			Assert.Equal(700, m_frame.Width);
-			Assert.False(((DWToolWindow)Get(m_frame, "twTreeToolbar")).Visible);
-			Assert.Equal(m_file, m_frame.FileName);
+			Start();
+			Assert.Equal(700, Frame.Width);
+			Assert.False(Get<DWToolWindow>(Frame, "twTreeToolbar").Visible);
+			Assert.Equal(m_file, Frame.FileName);
 			Assert.NotNull(Node("Armor/" + SR3 + "/General/New Armor (v1)"));
-			Assert.Contains(m_file, ((MenuItem)Get(m_frame, "miRecentGearFiles")).MenuItems[0].Text);
+			Assert.Contains(m_file, Menu("miRecentGearFiles").MenuItems[0].Text);
 		}
 
 		[Fact]
 		public void Job2_FileCommandsTitleRecentFilesAndTheSavePrompt()
 		{
 			Click("miInsertMeleeWeapon");
-			Assert.Equal("Gear Editor *", m_frame.Text);
+			Assert.Equal("Gear Editor *", Frame.Text);
 			Save(m_file);
-			Assert.Equal("Gear Editor - " + m_file, m_frame.Text);
+			Assert.Equal("Gear Editor - " + m_file, Frame.Text);
 
 			Click("miNew");
-			Assert.Empty(Documents);
-			Assert.Equal("Gear Editor", m_frame.Text);
+			Assert.Empty(Docking.Documents);
+			Assert.Equal("Gear Editor", Frame.Text);
 			Assert.Null(Node("Melee Weapons/" + SR3));
 
-			((MenuItem)Get(m_frame, "miRecentGearFiles")).MenuItems[0].PerformClick();
+			Menu("miRecentGearFiles").MenuItems[0].PerformClick();
 			Assert.Equal("1 Melee Weapon", StatusBar.Panels[1].Text);
-			m_frame.DoubleClickOnListView(Node("Melee Weapons"));
+			Frame.DoubleClickOnListView(Node("Melee Weapons"));
 			Click("miClose");
-			Assert.Empty(Documents);
+			Assert.Empty(Docking.Documents);
 			Assert.Equal("0 Melee Weapons", StatusBar.Panels[1].Text);
 
 			// Open reads a file over unsaved changes only after the prompt; Cancel keeps them.
 			Click("miInsertArmor");
-			Answer("Cancel", () => ((MenuItem)Get(m_frame, "miRecentGearFiles")).MenuItems[0].PerformClick());
+			Answer("Cancel", () => Menu("miRecentGearFiles").MenuItems[0].PerformClick());
 			Assert.Equal("1 Armor", StatusBar.Panels[2].Text);
-			Answer("Cancel", () => m_frame.Close());
-			Assert.True(m_frame.Visible);
-			Answer("No", () => m_frame.Close());
-			Assert.False(m_frame.Visible);
+			Answer("Cancel", () => Frame.Close());
+			Assert.True(Frame.Visible);
+			Answer("No", () => Frame.Close());
+			Assert.False(Frame.Visible);
 		}
 
 		[Fact]
@@ -142,19 +142,19 @@ namespace EvbeTor.Tests.GearEditor
 			Assert.IsType<ArmorView>(ActiveView);
 			Click("miInsertMeleeWeapon");
 			Assert.IsType<MeleeWeaponView>(ActiveView);
-			Assert.Equal(1, m_frame.Document.SelectNodes("/sr3:Gear/sr3:Armors/sr3:Armor", m_frame.NSManager).Count);
+			Assert.Equal(1, Frame.Document.SelectNodes("/sr3:Gear/sr3:Armors/sr3:Armor", Frame.NSManager).Count);
 			Assert.Equal("1 Melee Weapon", StatusBar.Panels[1].Text);
 
 			Tree.SelectedNode = Node("Armor");
 			Popup("mimEdit");
-			Assert.False(((MenuItem)Get(m_frame, "miDeleteItem")).Enabled);
+			Assert.False(Menu("miDeleteItem").Enabled);
 
 			Tree.SelectedNode = Node("Armor/" + SR3 + "/General/New Armor");
 			Popup("mimEdit");
 			Answer("No", () => Click("miDeleteItem"));
-			Assert.Equal(1, m_frame.ArmorCount);
+			Assert.Equal(1, Frame.ArmorCount);
 			Answer("Yes", () => Click("miDeleteItem"));
-			Assert.Equal(0, m_frame.Document.SelectNodes("//sr3:Armor", m_frame.NSManager).Count);
+			Assert.Equal(0, Frame.Document.SelectNodes("//sr3:Armor", Frame.NSManager).Count);
 			Assert.Null(Node("Armor/" + SR3));
 			Assert.Equal("0 Armors", StatusBar.Panels[2].Text);
 		}
@@ -174,10 +174,10 @@ namespace EvbeTor.Tests.GearEditor
 
 			Popup("mimView");
 			Click("miGearTree");
-			Assert.False(((DWToolWindow)Get(m_frame, "twTreeToolbar")).Visible);
+			Assert.False(Get<DWToolWindow>(Frame, "twTreeToolbar").Visible);
 			Popup("mimView");
 			Click("miGearTree");
-			Assert.True(((DWToolWindow)Get(m_frame, "twTreeToolbar")).Visible);
+			Assert.True(Get<DWToolWindow>(Frame, "twTreeToolbar").Visible);
 
 			Answer(null, () => Click("miAbout"));
 		}
@@ -186,11 +186,11 @@ namespace EvbeTor.Tests.GearEditor
 		public void Job5And6_ArmorAndMeleeWeaponViewsSaveEveryFieldAndReopen()
 		{
 			MakeFile();
-			XmlElement vest = (XmlElement)m_frame.Document.SelectSingleNode("//sr3:Armor[@name='Urban Vest']", m_frame.NSManager);
+			XmlElement vest = (XmlElement)Frame.Document.SelectSingleNode("//sr3:Armor[@name='Urban Vest']", Frame.NSManager);
 			Assert.Equal("True", vest.GetAttribute("isHardened"));
-			Assert.Equal("True", ((XmlElement)vest.SelectSingleNode("sr3:ClothingLine", m_frame.NSManager)).GetAttribute("componentOutfit"));
-			XmlElement sword = (XmlElement)m_frame.Document.SelectSingleNode("//sr3:MeleeWeapon[@name='Mono Sword']", m_frame.NSManager);
-			Assert.Equal("Minute", ((XmlElement)sword.SelectSingleNode("sr3:Batteries", m_frame.NSManager)).GetAttribute("useTimeUnits"));
+			Assert.Equal("True", ((XmlElement)vest.SelectSingleNode("sr3:ClothingLine", Frame.NSManager)).GetAttribute("componentOutfit"));
+			XmlElement sword = (XmlElement)Frame.Document.SelectSingleNode("//sr3:MeleeWeapon[@name='Mono Sword']", Frame.NSManager);
+			Assert.Equal("Minute", ((XmlElement)sword.SelectSingleNode("sr3:Batteries", Frame.NSManager)).GetAttribute("useTimeUnits"));
 
 			Click("miClose");
 			Open(m_file);
@@ -206,7 +206,7 @@ namespace EvbeTor.Tests.GearEditor
 		public void Job7_ItemListsShowOneRowAnItemAndKeepColumnWidths()
 		{
 			MakeFile();
-			m_frame.DoubleClickOnListView(Node("Armor"));
+			Frame.DoubleClickOnListView(Node("Armor"));
 			ListView list = (ListView)Get(ActiveView, "list");
 			Assert.Equal("Armor", ActiveView.Text);
 			Assert.Equal(new[] { "Urban Vest", "Armor Clothing", "Vest (Urban Explorer)", "10", "4", "2", "1", "4/2 Days", "500¥", "0.8", "5P-A" }, Row(list, 1));
@@ -215,15 +215,15 @@ namespace EvbeTor.Tests.GearEditor
 			list.Columns[0].Width = 222;
 			((ItemListView)ActiveView).Save();
 
-			m_frame.DoubleClickOnListView(Node("Melee Weapons/" + SR3));
+			Frame.DoubleClickOnListView(Node("Melee Weapons/" + SR3));
 			list = (ListView)Get(ActiveView, "list");
 			Assert.Equal("Melee Weapons/" + SR3, ActiveView.Text);
 			Assert.Equal(new[] { "Mono Sword", "Edged Weapon", "3/5", "1", "(STR+3)S", "2", "6/3 Days", "1500¥", "1.5", "4-B" }, Row(list, 0));
 			Assert.Single(list.Items);
 
-			m_frame.DoubleClickOnListView(Node("Melee Weapons/" + MM));
+			Frame.DoubleClickOnListView(Node("Melee Weapons/" + MM));
 			Assert.Equal("6S Stun", Row((ListView)Get(ActiveView, "list"), 0)[4]);
-			m_frame.DoubleClickOnListView(Node("Armor/" + MM + "/General"));
+			Frame.DoubleClickOnListView(Node("Armor/" + MM + "/General"));
 			Assert.Equal(222, ((ListView)Get(ActiveView, "list")).Columns[0].Width);
 		}
 
@@ -264,19 +264,19 @@ namespace EvbeTor.Tests.GearEditor
 		{
 			Control view = Insert("miInsertArmor", new object[] { "nameBookPageControl.name", "Vest" }, "");
 			TreeNode node = Node("Armor/" + SR3 + "/General/Vest (v1)");
-			m_frame.DoubleClickOnNode((XmlElement)((EvbeTor.ReusableCode.Forms.PropertyTreeNode)node).GetProperty("armor"), node);
-			Assert.Single(Documents);
+			Frame.DoubleClickOnNode((XmlElement)((EvbeTor.ReusableCode.Forms.PropertyTreeNode)node).GetProperty("armor"), node);
+			Assert.Single(Docking.Documents);
 
-			m_frame.DoubleClickOnListView(Node("Armor"));
-			Documents[0].Activate();
+			Frame.DoubleClickOnListView(Node("Armor"));
+			Docking.Documents[0].Activate();
 			Assert.Same(node, Tree.SelectedNode);
 
 			Fill((Control)Get(view, "m_mait"), new object[] { "type", "Security Armor", "cost", "900" });
 			Assert.NotNull(Node("Armor/" + SR3 + "/Security Armor/Vest (v1)"));
-			Documents[0].Close();
-			XmlElement vest = (XmlElement)m_frame.Document.SelectSingleNode("//sr3:Armor", m_frame.NSManager);
+			Docking.Documents[0].Close();
+			XmlElement vest = (XmlElement)Frame.Document.SelectSingleNode("//sr3:Armor", Frame.NSManager);
 			Assert.Equal("900", vest.GetAttribute("cost"));
-			Assert.Equal("Gear Editor *", m_frame.Text);
+			Assert.Equal("Gear Editor *", Frame.Text);
 		}
 
 		[Fact]
@@ -286,8 +286,8 @@ namespace EvbeTor.Tests.GearEditor
 			Open(m_file);
 			Click("miInsertArmor");
 			Click("miInsertMeleeWeapon");
-			Assert.NotNull(m_frame.Document.SelectSingleNode("/sr3:Gear/sr3:Armors/sr3:Armor", m_frame.NSManager));
-			Assert.NotNull(m_frame.Document.SelectSingleNode("/sr3:Gear/sr3:MeleeWeapons/sr3:MeleeWeapon", m_frame.NSManager));
+			Assert.NotNull(Frame.Document.SelectSingleNode("/sr3:Gear/sr3:Armors/sr3:Armor", Frame.NSManager));
+			Assert.NotNull(Frame.Document.SelectSingleNode("/sr3:Gear/sr3:MeleeWeapons/sr3:MeleeWeapon", Frame.NSManager));
 		}
 	}
 }

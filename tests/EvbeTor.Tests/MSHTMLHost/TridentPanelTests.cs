@@ -13,6 +13,7 @@ namespace EvbeTor.Tests.MSHTMLHost
 
 		private Form m_form = new Form();
 		private TridentPanel m_panel = new TridentPanel();
+		private DialogAnswers m_dialogs = new DialogAnswers();
 
 		public TridentPanelTests()
 		{
@@ -24,32 +25,18 @@ namespace EvbeTor.Tests.MSHTMLHost
 		public void Dispose()
 		{
 			m_form.Dispose();
+			m_dialogs.Dispose();
+			Assert.Empty(m_dialogs.Errors);
 		}
 
 		/// <summary>
 		/// Runs the action and returns the title of the modal window it opened (closed again at
 		/// once), or null when it opened none.
 		/// </summary>
-		private static string ModalWindowOpenedBy(Action action)
+		private string ModalWindowOpenedBy(Action action)
 		{
 			string title = null;
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-				{
-					if (form.Modal)
-					{
-						title = form.Text;
-						form.Close();
-						return;
-					}
-				}
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
+			m_dialogs.Answer(delegate(Form form) { title = form.Text; form.Close(); }, action);
 			return title;
 		}
 

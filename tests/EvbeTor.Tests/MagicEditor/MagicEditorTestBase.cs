@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -12,113 +9,14 @@ using EvbeTor.SR3.MagicEditor.Views.SpellListView;
 namespace EvbeTor.Tests.MagicEditor
 {
 	/// <summary>
-	/// Starts the Magic Editor's MainFrame as Main does (it is MainFrame.Current) and shows it, and
-	/// reaches its menus, tool windows and views the way a user does.
+	/// Starts the Magic Editor's MainFrame, and reaches its tool windows and views the way a user
+	/// does.
 	/// </summary>
-	public abstract class MagicEditorTestBase : SettingsTestBase
+	public abstract class MagicEditorTestBase : ProgramTestBase<MainFrame>
 	{
-		protected MainFrame Frame;
-		private System.Windows.Forms.Timer m_answer;
-
 		protected MagicEditorTestBase()
 		{
-			Frame = Start();
-		}
-
-		protected MainFrame Start()
-		{
-			MainFrame frame = new MainFrame();
-			typeof(MainFrame).GetField("m_current", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, frame);
-			frame.Show();
-			Application.DoEvents();
-			return frame;
-		}
-
-		public override void Dispose()
-		{
-			if (!Frame.IsDisposed) Frame.Dispose();
-			base.Dispose();
-		}
-
-		protected string TempFile(string name)
-		{
-			return Path.Combine(SettingsFolder, name);
-		}
-
-		protected static T Get<T>(object o, string field)
-		{
-			return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-		}
-
-		protected static object Call(object o, string method, params object[] args)
-		{
-			return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-		}
-
-		protected static T Find<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls.Find(name, true)[0];
-		}
-
-		protected MenuItem Menu(string field)
-		{
-			return Get<MenuItem>(Frame, field);
-		}
-
-		/// <summary>Opens a top menu (its Popup handler sets the items' state), then clicks one of its items.</summary>
-		protected void Click(string topMenu, string item)
-		{
-			Call(Menu(topMenu), "OnPopup", EventArgs.Empty);
-			Menu(item).PerformClick();
-			Application.DoEvents();
-		}
-
-		protected DWManager Docking
-		{
-			get { return Get<DWManager>(Frame, "dwManager"); }
-		}
-
-		protected Control ActiveView
-		{
-			get { return Frame.ActiveView; }
-		}
-
-		/// <summary>
-		/// The next modal window shown (message box, preview, About) is answered by clicking the
-		/// button with the given text, or closed when text is null. Returns the window's title once
-		/// it has been answered.
-		/// </summary>
-		protected Func<string> Answer(string text)
-		{
-			string seen = null;
-			m_answer = new System.Windows.Forms.Timer();
-			m_answer.Interval = 100;
-			m_answer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-				{
-					if (form == Frame || !form.Visible || !form.Modal) continue;
-					m_answer.Stop();
-					seen = form.Text + "|" + form.GetType().Name;
-					Button button = text == null ? null : FindButton(form, text);
-					if (button != null) button.PerformClick();
-					else form.Close();
-					return;
-				}
-			};
-			m_answer.Start();
-			return delegate { return seen; };
-		}
-
-		private static Button FindButton(Control parent, string text)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				if (c is Button && c.Text.Replace("&", "") == text) return (Button)c;
-				Button b = FindButton(c, text);
-				if (b != null) return b;
-			}
-			return null;
+			Start();
 		}
 
 		/// <summary>Inserts a spell through Edit > Insert New Spell and fills in its Main Info tab.</summary>

@@ -34,7 +34,7 @@ namespace EvbeTor.Tests.MagicEditor
 			Click("mimView", "miSpellTree");
 			Frame.Close();
 
-			Frame = Start();
+			Start();
 			Assert.Equal(TempFile("a.sr3ma"), Frame.FileName);
 			Assert.Equal(1, Frame.SpellCount);
 			Assert.Equal(1, Menu("miRecentSpellFiles").MenuItems.Count);
@@ -108,7 +108,7 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Null(Docking.ActiveDocument);
 			Assert.Null(node.TreeView);
 			Assert.Equal(0, Frame.SpellCount);
-			Call(Menu("mimEdit"), "OnPopup", EventArgs.Empty);
+			Popup("mimEdit");
 			Assert.False(Menu("miDeleteItem").Enabled);
 		}
 
@@ -128,7 +128,7 @@ namespace EvbeTor.Tests.MagicEditor
 
 			Click("mimView", "miSpellLists");
 			Assert.Null(Get<DWToolWindow>(Frame, "twSpellListToolbar").Parent);
-			Call(Menu("mimView"), "OnPopup", EventArgs.Empty);
+			Popup("mimView");
 			Assert.False(Menu("miSpellLists").Checked);
 			Assert.True(Menu("miSpellTree").Checked);
 			Click("mimView", "miSpellLists");
@@ -245,7 +245,7 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.False(Menu("miPrintPreview").Enabled);
 			Find<Button>(ShowSpellListControl(), "bDisplaySpellList").PerformClick();
 			SpellListHTML();
-			Call(Menu("mimFile"), "OnPopup", EventArgs.Empty);
+			Popup("mimFile");
 			Assert.True(Menu("miPrint").Enabled);
 			Func<string> preview = Answer(null);
 			Menu("miPrintPreview").PerformClick();

@@ -30,7 +30,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Assert.Equal("1 Critter", Get<StatusBarPanel>(Frame, "spCritterCount").Text);
 			Assert.Equal("2 Races", Get<StatusBarPanel>(Frame, "spRaceCount").Text);
 			Assert.NotNull(Node("Ganger"));
-			Assert.Single(Get<MenuItem>(Frame, "miRecentFiles").MenuItems);
+			Assert.Single(Menu("miRecentFiles").MenuItems);
 		}
 
 		[Fact]
@@ -43,7 +43,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Click("miInsertNPC");
 			Assert.EndsWith(" *", Frame.Text);
 
-			string saved = Path.Combine(SettingsFolder, "b.sr3nc");
+			string saved = TempFile("b.sr3nc");
 			Frame.FileName = saved;
 			Click("miSave");
 			Assert.DoesNotContain("*", Frame.Text);
@@ -59,7 +59,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Open("New NPC (v1)");
 			Click("miNew");
 			Assert.Empty(Views);
-			Get<MenuItem>(Frame, "miRecentFiles").MenuItems[0].PerformClick();
+			Menu("miRecentFiles").MenuItems[0].PerformClick();
 			Assert.Equal(saved, Frame.FileName);
 			Assert.Equal(2, Frame.NPCCount);
 
@@ -82,10 +82,10 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 
 			Tree.SelectedNode = Node("Human");
 			Popup("mimEdit");
-			Assert.False(Get<MenuItem>(Frame, "miDeleteItem").Enabled);
+			Assert.False(Menu("miDeleteItem").Enabled);
 			Tree.SelectedNode = Node("Bear");
 			Popup("mimEdit");
-			Assert.True(Get<MenuItem>(Frame, "miDeleteItem").Enabled);
+			Assert.True(Menu("miDeleteItem").Enabled);
 			Answer(DialogResult.Yes, delegate { Click("miDeleteItem"); });
 			Assert.Null(Node("Bear"));
 			Assert.Null(Element("sr3:Critters/sr3:Critter"));

@@ -16,7 +16,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 				if (item.Value == value) effect.SelectedItem = item;
 		}
 
-		private static void AddEffect(Control info, string value)
+		private void AddEffect(Control info, string value)
 		{
 			Answering(delegate(Form dlg)
 			{
@@ -57,7 +57,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Answer(DialogResult.Yes, delegate { Get<Button>(shifter, "bRemoveEffect").PerformClick(); });
 			Assert.Equal(2, effects.Items.Count);
 
-			string path = System.IO.Path.Combine(SettingsFolder, "saved.sr3nc");
+			string path = TempFile("saved.sr3nc");
 			Frame.FileName = path;
 			Click("miSave");
 			Call(Frame, "ReadFile", path);

@@ -23,7 +23,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 		/// </summary>
 		private void SaveAndReopen()
 		{
-			string path = System.IO.Path.Combine(SettingsFolder, "saved.sr3nc");
+			string path = TempFile("saved.sr3nc");
 			Frame.FileName = path;
 			Click("miSave");
 			Call(Frame, "ReadFile", path);
@@ -129,7 +129,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Assert.Equal("Shadowrun Third Edition", Node("Bear").Parent.Text);
 			Assert.Equal("Big.", critter.Text);
 			critter.Text = "Bigger.";
-			Frame.FileName = System.IO.Path.Combine(SettingsFolder, "saved.sr3nc");
+			Frame.FileName = TempFile("saved.sr3nc");
 			Click("miSave");
 			Assert.Equal("Shadowrun Third Edition", Node("Bear (v1)").Parent.Text);
 

@@ -1,13 +1,10 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using ActiproSoftware.DockableWindow;
 using EvbeTor.ReusableCode.Forms;
 using EvbeTor.SR3.Shared.Tables;
 using EvbeTor.SR3.TableEditor;
@@ -20,90 +17,20 @@ namespace EvbeTor.Tests.TableEditor
 	/// tables, one ranged and rollable). File dialogs are bypassed by calling the method they lead
 	/// to; message boxes and the edit dialogs are answered as they open.
 	/// </summary>
-	public class TableEditorTests : SettingsTestBase
+	public class TableEditorTests : ProgramTestBase<MainFrame>
 	{
-		private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		private string m_file;
-		private List<MainFrame> m_frames = new List<MainFrame>();
-		private Queue<Action<Form>> m_answers = new Queue<Action<Form>>();
-		private List<Form> m_answered = new List<Form>();
-		private List<string> m_errors = new List<string>();
-		private Timer m_timer = new Timer();
 
 		public TableEditorTests()
 		{
 			string dir = Path.GetDirectoryName(typeof(TableEditorTests).Assembly.Location);
 			while (!Directory.Exists(Path.Combine(dir, "009_EvbeTorSR3TableEditor")))
 				dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-			m_file = Path.Combine(SettingsFolder, "Example.sr3ta");
+			m_file = TempFile("Example.sr3ta");
 			File.Copy(Path.Combine(dir, "009_EvbeTorSR3TableEditor/examples/Example.sr3ta"), m_file);
-			m_timer.Interval = 50;
-			m_timer.Tick += AnswerDialogs;
-			m_timer.Start();
-		}
-
-		public override void Dispose()
-		{
-			m_timer.Dispose();
-			foreach (MainFrame frame in m_frames)
-				frame.Dispose();
-			base.Dispose();
-			Assert.Empty(m_errors);
 		}
 
 		#region Helpers
-		/// <summary>
-		/// Each modal dialog that opens gets the next queued answer; one with none left is cancelled
-		/// and reported.
-		/// </summary>
-		private void AnswerDialogs(object sender, EventArgs e)
-		{
-			foreach (Form form in new ArrayList(Application.OpenForms))
-			{
-				if (!form.Modal || !form.Visible || m_answered.Contains(form))
-					continue;
-				m_answered.Add(form);
-				if (m_answers.Count == 0)
-				{
-					m_errors.Add("unexpected dialog " + form.Text);
-					form.DialogResult = DialogResult.Cancel;
-					return;
-				}
-				Action<Form> answer = m_answers.Dequeue();
-				form.BeginInvoke(new MethodInvoker(delegate
-				{
-					try { answer(form); }
-					catch (Exception ex) { m_errors.Add(ex.ToString()); form.DialogResult = DialogResult.Cancel; }
-				}));
-				return;
-			}
-		}
-
-		private void Answer(Action<Form> answer)
-		{
-			m_answers.Enqueue(answer);
-		}
-
-		private void Answer(DialogResult result)
-		{
-			Answer(delegate(Form form) { form.DialogResult = result; });
-		}
-
-		private static object Call(object target, string method, params object[] args)
-		{
-			return target.GetType().GetMethod(method, Any).Invoke(target, args);
-		}
-
-		private MainFrame Start()
-		{
-			MainFrame frame = new MainFrame();
-			typeof(MainFrame).GetField("m_current", Any).SetValue(null, frame);
-			m_frames.Add(frame);
-			frame.Show();
-			Application.DoEvents();
-			return frame;
-		}
-
 		private MainFrame StartWithFile()
 		{
 			MainFrame frame = Start();
@@ -111,9 +38,9 @@ namespace EvbeTor.Tests.TableEditor
 			return frame;
 		}
 
-		private static MenuItem Item(MainFrame frame, params string[] path)
+		private MenuItem Item(params string[] path)
 		{
-			Menu menu = frame.Menu;
+			Menu menu = Frame.Menu;
 			foreach (string text in path)
 			{
 				Menu parent = menu;
@@ -127,19 +54,9 @@ namespace EvbeTor.Tests.TableEditor
 			return (MenuItem)menu;
 		}
 
-		private static DWManager Docking(MainFrame frame)
+		private TreeView Tree
 		{
-			foreach (Control control in frame.Controls)
-			{
-				if (control is DWManager)
-					return (DWManager)control;
-			}
-			return null;
-		}
-
-		private static TreeView Tree(MainFrame frame)
-		{
-			return (TreeView)frame.Tables.Controls[0];
+			get { return (TreeView)Frame.Tables.Controls[0]; }
 		}
 
 		private static List<string> Texts(TreeNodeCollection nodes)
@@ -150,33 +67,20 @@ namespace EvbeTor.Tests.TableEditor
 			return texts;
 		}
 
-		private static TreeNode Node(TreeNodeCollection nodes, string text)
+		private TreeNode Node(string text)
 		{
-			foreach (TreeNode node in nodes)
-			{
-				if (node.Text.StartsWith(text))
-					return node;
-				TreeNode found = Node(node.Nodes, text);
-				if (found != null)
-					return found;
-			}
-			return null;
+			return FindNode(Tree.Nodes, delegate(TreeNode node) { return node.Text.StartsWith(text); });
 		}
 
 		/// <summary>
 		/// Selects the table in the tree and double-clicks it.
 		/// </summary>
-		private static TableView Open(MainFrame frame, string table)
+		private TableView Open(string table)
 		{
-			Tree(frame).SelectedNode = Node(Tree(frame).Nodes, table);
-			Call(frame.Tables, "TableToolbar_DoubleClick", Tree(frame), EventArgs.Empty);
+			Tree.SelectedNode = Node(table);
+			Call(Frame.Tables, "TableToolbar_DoubleClick", Tree, EventArgs.Empty);
 			Application.DoEvents();
-			return (TableView)Docking(frame).ActiveDocument.Child;
-		}
-
-		private static T Find<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls.Find(name, true)[0];
+			return (TableView)ActiveView;
 		}
 
 		private static DataGrid Grid(TableView view)
@@ -192,9 +96,9 @@ namespace EvbeTor.Tests.TableEditor
 			return headers;
 		}
 
-		private static XmlElement Table(MainFrame frame, string name)
+		private XmlElement Table(string name)
 		{
-			return (XmlElement)frame.Document.SelectSingleNode("//sr3:Table[@name='" + name + "']", frame.NSManager);
+			return (XmlElement)Frame.Document.SelectSingleNode("//sr3:Table[@name='" + name + "']", Frame.NSManager);
 		}
 
 		private XmlElement Saved(string name)
@@ -203,27 +107,50 @@ namespace EvbeTor.Tests.TableEditor
 			doc.Load(m_file);
 			return (XmlElement)doc.SelectSingleNode("//sr3:Table[@name='" + name + "']", TableHelpers.NSManager);
 		}
+		/// <summary>
+		/// Edit > Insert New Table..., the dialog given a name, book, page (none when null) and one
+		/// new column.
+		/// </summary>
+		private void InsertTable(string name, string book, string page, string column)
+		{
+			Answering(delegate(Form edit)
+			{
+				Find<TextBox>(edit, "tableName").Text = name;
+				ComboBox books = Find<ComboBox>(edit, "book");
+				books.SelectedIndex = books.FindStringExact(book);
+				if (page != null)
+					Find<TextBox>(edit, "page").Text = page;
+				Answering(delegate(Form dialog)
+				{
+					Find<TextBox>(dialog, "columnName").Text = column;
+					Find<Button>(dialog, "bOK").PerformClick();
+				});
+				Find<Button>(edit, "bNewColumn").PerformClick();
+				Find<Button>(edit, "bOK").PerformClick();
+			});
+			Item("Edit", "Insert New Table...").PerformClick();
+		}
 		#endregion
 
 		[Fact]
 		public void StartListsBooksThenRestoresSizeLayoutRecentFilesAndTheLastFile()
 		{
 			MainFrame first = Start();
-			Assert.Equal(0, Docking(first).ToolWindows.IndexOf("Tables"));
-			Assert.True(Docking(first).ToolWindows[0].Visible);
-			Assert.Equal(new[] { "Shadowrun Third Edition", "Player's Handbook", "Monster Manual", "Man and Machine", "Magic in the Shadows" }, Texts(Tree(first).Nodes));
+			Assert.Equal(0, Docking.ToolWindows.IndexOf("Tables"));
+			Assert.True(Docking.ToolWindows[0].Visible);
+			Assert.Equal(new[] { "Shadowrun Third Edition", "Player's Handbook", "Monster Manual", "Man and Machine", "Magic in the Shadows" }, Texts(Tree.Nodes));
 			Call(first, "ReadTables", m_file);
 			first.Size = new Size(700, 500);
 			Call(first, "mimView_Popup", null, EventArgs.Empty);
-			Item(first, "View", "Table Tree").PerformClick();
+			Item("View", "Table Tree").PerformClick();
 			first.Close();
 
 			MainFrame second = Start();
 			Assert.Equal(new Size(700, 500), second.Size);
-			Assert.False(Docking(second).ToolWindows[0].Visible);
+			Assert.False(Docking.ToolWindows[0].Visible);
 			Assert.Equal(m_file, second.FileName);
-			Assert.Single(Item(second, "File", "Recent Table Files").MenuItems);
-			Assert.Equal(new[] { "Shadowrun Third Edition", "Man and Machine" }, Texts(Tree(second).Nodes));
+			Assert.Single(Item("File", "Recent Table Files").MenuItems);
+			Assert.Equal(new[] { "Shadowrun Third Edition", "Man and Machine" }, Texts(Tree.Nodes));
 		}
 
 		[Fact]
@@ -231,30 +158,30 @@ namespace EvbeTor.Tests.TableEditor
 		{
 			MainFrame frame = StartWithFile();
 			Assert.Equal("Table Editor - " + m_file, frame.Text);
-			TableView view = Open(frame, "Damage Levels");
+			TableView view = Open("Damage Levels");
 			view.DataTable.Rows[0]["Boxes"] = "2";
 			Assert.Equal("Table Editor - " + m_file + " *", frame.Text);
-			Item(frame, "File", "Save").PerformClick();
+			Item("File", "Save").PerformClick();
 			Assert.Equal("2", ((XmlElement)Saved("Damage Levels").SelectSingleNode("sr3:Data/sr3:Entry", TableHelpers.NSManager)).GetAttribute("Boxes"));
 			Assert.Equal("Table Editor - " + m_file, frame.Text);
 
-			string copy = Path.Combine(SettingsFolder, "Copy.sr3ta");
+			string copy = TempFile("Copy.sr3ta");
 			Call(frame, "SaveTables", copy);
-			Item(frame, "File", "New").PerformClick();
+			Item("File", "New").PerformClick();
 			Assert.Equal("Table Editor", frame.Text);
-			Assert.Null(Node(Tree(frame).Nodes, "Damage Levels"));
+			Assert.Null(Node("Damage Levels"));
 			Call(frame, "ReadTables", copy);
-			Item(frame, "File", "Recent Table Files").MenuItems[1].PerformClick();
+			Item("File", "Recent Table Files").MenuItems[1].PerformClick();
 			Assert.Equal(m_file, frame.FileName);
 
 			// Close with changes: Cancel keeps the file, Yes saves it, and exit asks too.
-			Table(frame, "Damage Levels").SetAttribute("page", "113");
+			Table("Damage Levels").SetAttribute("page", "113");
 			frame.Modified = true;
 			Answer(DialogResult.Cancel);
-			Item(frame, "File", "Close").PerformClick();
+			Item("File", "Close").PerformClick();
 			Assert.Equal(m_file, frame.FileName);
 			Answer(DialogResult.Yes);
-			Item(frame, "File", "Close").PerformClick();
+			Item("File", "Close").PerformClick();
 			Assert.Equal("", frame.FileName);
 			Assert.Equal("113", Saved("Damage Levels").GetAttribute("page"));
 			frame.Modified = true;
@@ -269,24 +196,24 @@ namespace EvbeTor.Tests.TableEditor
 		[Fact]
 		public void TreeGroupsTablesByBookAndOpensEachTableOnce()
 		{
-			MainFrame frame = StartWithFile();
-			TreeNode book = Tree(frame).Nodes[0];
+			StartWithFile();
+			TreeNode book = Tree.Nodes[0];
 			Assert.Equal(new[] { "Success Table (p. 38)", "Damage Levels (p. 112)" }, Texts(book.Nodes));
-			Assert.Equal(new[] { "Cyberware Grades (p. 9)" }, Texts(Tree(frame).Nodes[1].Nodes));
+			Assert.Equal(new[] { "Cyberware Grades (p. 9)" }, Texts(Tree.Nodes[1].Nodes));
 
-			TableView success = Open(frame, "Success Table");
-			Open(frame, "Damage Levels");
-			Assert.Same(success, Open(frame, "Success Table"));
-			Assert.Equal(2, Docking(frame).Documents.Length);
-			Docking(frame).Documents[1].Activate();
-			Assert.Same(book.Nodes[1], Tree(frame).SelectedNode);
+			TableView success = Open("Success Table");
+			Open("Damage Levels");
+			Assert.Same(success, Open("Success Table"));
+			Assert.Equal(2, Docking.Documents.Length);
+			Docking.Documents[1].Activate();
+			Assert.Same(book.Nodes[1], Tree.SelectedNode);
 		}
 
 		[Fact]
 		public void TableViewEditsMarkTheFileAndAreWrittenBack()
 		{
 			MainFrame frame = StartWithFile();
-			TableView view = Open(frame, "Success Table");
+			TableView view = Open("Success Table");
 			Assert.Equal(new[] { "Target NumberMin (1)", "Target NumberMax (1)", "Difficulty" }, Headers(view));
 			Assert.Equal(3, view.DataTable.Rows.Count);
 
@@ -296,16 +223,16 @@ namespace EvbeTor.Tests.TableEditor
 			rows.AddNew();
 			((DataRowView)rows.Current)["Difficulty"] = "Extreme";
 			rows.EndCurrentEdit();
-			Item(frame, "File", "Save").PerformClick();
+			Item("File", "Save").PerformClick();
 			XmlElement saved = Saved("Success Table");
 			Assert.Equal("180", ((XmlElement)saved.SelectSingleNode("sr3:Schema/sr3:Column[@name='Difficulty']", TableHelpers.NSManager)).GetAttribute("width"));
 			Assert.Equal(4, saved.SelectNodes("sr3:Data/sr3:Entry", TableHelpers.NSManager).Count);
 
 			// Closing the tab writes the view back; so does exit.
 			view.DataTable.Rows[0]["Difficulty"] = "Trivial";
-			Docking(frame).ActiveDocument.Close();
-			Assert.Contains("Difficulty=\"Trivial\"", Table(frame, "Success Table").OuterXml);
-			view = Open(frame, "Success Table");
+			Docking.ActiveDocument.Close();
+			Assert.Contains("Difficulty=\"Trivial\"", Table("Success Table").OuterXml);
+			view = Open("Success Table");
 			view.DataTable.Rows[1]["Difficulty"] = "Routine";
 			Answer(DialogResult.Yes);
 			frame.Close();
@@ -316,12 +243,12 @@ namespace EvbeTor.Tests.TableEditor
 		public void EditDialogChangesTheTableOnOkOnlyAndInsertAddsANewTable()
 		{
 			MainFrame frame = StartWithFile();
-			TableView view = Open(frame, "Damage Levels");
-			string before = Table(frame, "Damage Levels").OuterXml;
-			Answer(delegate(Form edit)
+			TableView view = Open("Damage Levels");
+			string before = Table("Damage Levels").OuterXml;
+			Answering(delegate(Form edit)
 			{
 				Find<TextBox>(edit, "tableName").Text = "Changed";
-				Answer(delegate(Form column)
+				Answering(delegate(Form column)
 				{
 					Find<TextBox>(column, "columnName").Text = "Notes";
 					Find<Button>(column, "bOK").PerformClick();
@@ -330,14 +257,14 @@ namespace EvbeTor.Tests.TableEditor
 				Find<Button>(edit, "bCancel").PerformClick();
 			});
 			Find<Button>(view, "editButton").PerformClick();
-			Assert.Equal(before, Table(frame, "Damage Levels").OuterXml);
+			Assert.Equal(before, Table("Damage Levels").OuterXml);
 
-			Answer(delegate(Form edit)
+			Answering(delegate(Form edit)
 			{
 				Find<TextBox>(edit, "tableName").Text = "Wound Levels";
 				Find<TextBox>(edit, "page").Text = "125";
 				Find<CheckBox>(edit, "cbWebEnhancement").Checked = true;
-				Answer(delegate(Form column)
+				Answering(delegate(Form column)
 				{
 					Find<TextBox>(column, "columnName").Text = "Modifier";
 					Find<ComboBox>(column, "inputType").SelectedIndex = 0;
@@ -352,32 +279,18 @@ namespace EvbeTor.Tests.TableEditor
 				Find<Button>(edit, "bOK").PerformClick();
 			});
 			Find<Button>(view, "editButton").PerformClick();
-			XmlElement table = Table(frame, "Wound Levels");
+			XmlElement table = Table("Wound Levels");
 			Assert.Equal("125", table.GetAttribute("page"));
 			Assert.Equal("True", table.GetAttribute("we"));
 			Assert.Equal(new[] { "Level", "ModifierMin (2)", "ModifierMax (2)", "Boxes" }, Headers(view));
 			Assert.Contains("input=\"Boolean\"", table.OuterXml);
-			Assert.Equal("Wound Levels", Docking(frame).ActiveDocument.Text);
+			Assert.Equal("Wound Levels", Docking.ActiveDocument.Text);
 
 			frame.Modified = false;
-			Answer(delegate(Form edit)
-			{
-				Find<TextBox>(edit, "tableName").Text = "Implants";
-				ComboBox book = Find<ComboBox>(edit, "book");
-				book.SelectedIndex = book.FindStringExact("Man and Machine");
-				Find<TextBox>(edit, "page").Text = "5";
-				Answer(delegate(Form column)
-				{
-					Find<TextBox>(column, "columnName").Text = "Name";
-					Find<Button>(column, "bOK").PerformClick();
-				});
-				Find<Button>(edit, "bNewColumn").PerformClick();
-				Find<Button>(edit, "bOK").PerformClick();
-			});
-			Item(frame, "Edit", "Insert New Table...").PerformClick();
-			Assert.Equal(new[] { "Implants (p. 5)", "Cyberware Grades (p. 9)" }, Texts(Tree(frame).Nodes[1].Nodes));
-			Assert.Equal("Implants", Docking(frame).ActiveDocument.Text);
-			Assert.Equal("Man and Machine", Table(frame, "Implants").GetAttribute("book"));
+			InsertTable("Implants", "Man and Machine", "5", "Name");
+			Assert.Equal(new[] { "Implants (p. 5)", "Cyberware Grades (p. 9)" }, Texts(Tree.Nodes[1].Nodes));
+			Assert.Equal("Implants", Docking.ActiveDocument.Text);
+			Assert.Equal("Man and Machine", Table("Implants").GetAttribute("book"));
 			Assert.True(frame.Modified);
 		}
 
@@ -385,27 +298,27 @@ namespace EvbeTor.Tests.TableEditor
 		public void EditTableAndDeleteTableMenusWorkOnTheSelectedTable()
 		{
 			MainFrame frame = StartWithFile();
-			Tree(frame).SelectedNode = Node(Tree(frame).Nodes, "Cyberware Grades");
-			Answer(delegate(Form edit)
+			Tree.SelectedNode = Node("Cyberware Grades");
+			Answering(delegate(Form edit)
 			{
 				Assert.Equal("Cyberware Grades", Find<TextBox>(edit, "tableName").Text);
 				Find<CheckBox>(edit, "cbWebEnhancement").Checked = true;
 				Find<Button>(edit, "bOK").PerformClick();
 			});
-			Item(frame, "Edit", "Edit Table...").PerformClick();
-			Assert.Equal("True", Table(frame, "Cyberware Grades").GetAttribute("we"));
-			Assert.Equal("Cyberware Grades", Docking(frame).ActiveDocument.Text);
+			Item("Edit", "Edit Table...").PerformClick();
+			Assert.Equal("True", Table("Cyberware Grades").GetAttribute("we"));
+			Assert.Equal("Cyberware Grades", Docking.ActiveDocument.Text);
 			Assert.True(frame.Modified);
 
 			frame.Modified = false;
 			Answer(DialogResult.No);
-			Item(frame, "Edit", "Delete Table...").PerformClick();
-			Assert.NotNull(Table(frame, "Cyberware Grades"));
+			Item("Edit", "Delete Table...").PerformClick();
+			Assert.NotNull(Table("Cyberware Grades"));
 			Answer(DialogResult.Yes);
-			Item(frame, "Edit", "Delete Table...").PerformClick();
-			Assert.Null(Table(frame, "Cyberware Grades"));
-			Assert.Empty(Docking(frame).Documents);
-			Assert.Null(Node(Tree(frame).Nodes, "Cyberware Grades"));
+			Item("Edit", "Delete Table...").PerformClick();
+			Assert.Null(Table("Cyberware Grades"));
+			Assert.Empty(Docking.Documents);
+			Assert.Null(Node("Cyberware Grades"));
 			Assert.True(frame.Modified);
 		}
 
@@ -413,36 +326,36 @@ namespace EvbeTor.Tests.TableEditor
 		public void GroupByBookAndTableTreeToggleAndAreRemembered()
 		{
 			MainFrame frame = StartWithFile();
-			Open(frame, "Success Table");
-			Open(frame, "Damage Levels");
-			Item(frame, "View", "Group by", "Book").PerformClick();
+			Open("Success Table");
+			Open("Damage Levels");
+			Item("View", "Group by", "Book").PerformClick();
 			Assert.False(frame.GroupByBook);
-			Assert.Equal(new[] { "Success Table (p. 38)", "Damage Levels (p. 112)", "Cyberware Grades (p. 9)" }, Texts(Tree(frame).Nodes));
-			Docking(frame).Documents[0].Activate();
-			Assert.Same(Tree(frame).Nodes[0], Tree(frame).SelectedNode);
+			Assert.Equal(new[] { "Success Table (p. 38)", "Damage Levels (p. 112)", "Cyberware Grades (p. 9)" }, Texts(Tree.Nodes));
+			Docking.Documents[0].Activate();
+			Assert.Same(Tree.Nodes[0], Tree.SelectedNode);
 
 			Call(frame, "mimView_Popup", null, EventArgs.Empty);
-			Item(frame, "View", "Table Tree").PerformClick();
+			Item("View", "Table Tree").PerformClick();
 			Call(frame, "mimView_Popup", null, EventArgs.Empty);
-			Assert.False(Item(frame, "View", "Table Tree").Checked);
-			Item(frame, "View", "Table Tree").PerformClick();
+			Assert.False(Item("View", "Table Tree").Checked);
+			Item("View", "Table Tree").PerformClick();
 			Call(frame, "mimView_Popup", null, EventArgs.Empty);
-			Assert.True(Item(frame, "View", "Table Tree").Checked);
+			Assert.True(Item("View", "Table Tree").Checked);
 			frame.Close();
 
 			frame = Start();
-			Assert.False(Item(frame, "View", "Group by", "Book").Checked);
-			Item(frame, "View", "Group by", "Book").PerformClick();
-			Assert.Equal(new[] { "Shadowrun Third Edition", "Man and Machine" }, Texts(Tree(frame).Nodes));
+			Assert.False(Item("View", "Group by", "Book").Checked);
+			Item("View", "Group by", "Book").PerformClick();
+			Assert.Equal(new[] { "Shadowrun Third Edition", "Man and Machine" }, Texts(Tree.Nodes));
 		}
 
 		[Fact]
 		public void HelpAboutShowsTheAboutBox()
 		{
-			MainFrame frame = Start();
+			Start();
 			string title = null;
-			Answer(delegate(Form about) { title = about.GetType().Name; about.Close(); });
-			Item(frame, "Help", "About Table Editor...").PerformClick();
+			Answering(delegate(Form about) { title = about.GetType().Name; about.Close(); });
+			Item("Help", "About Table Editor...").PerformClick();
 			Assert.Equal("About", title);
 		}
 
@@ -450,10 +363,10 @@ namespace EvbeTor.Tests.TableEditor
 		public void DeletingAGridRowMarksTheFileAndSaves()
 		{
 			MainFrame frame = StartWithFile();
-			TableView view = Open(frame, "Damage Levels");
+			TableView view = Open("Damage Levels");
 			((CurrencyManager)Grid(view).BindingContext[view.DataTable]).RemoveAt(0);
 			Assert.True(frame.Modified);
-			Item(frame, "File", "Save").PerformClick();
+			Item("File", "Save").PerformClick();
 			Assert.DoesNotContain("Light", Saved("Damage Levels").OuterXml);
 			Assert.Equal(3, Saved("Damage Levels").SelectNodes("sr3:Data/sr3:Entry", TableHelpers.NSManager).Count);
 		}
@@ -461,17 +374,17 @@ namespace EvbeTor.Tests.TableEditor
 		[Fact]
 		public void EditWithUnsavedCellEditsKeepsTheOrderSetInTheDialog()
 		{
-			MainFrame frame = StartWithFile();
-			TableView view = Open(frame, "Damage Levels");
+			StartWithFile();
+			TableView view = Open("Damage Levels");
 			view.DataTable.Rows[0]["Boxes"] = "2";
-			Answer(delegate(Form edit)
+			Answering(delegate(Form edit)
 			{
 				Find<ListView>(edit, "columns").Items[1].Selected = true;
 				Find<Button>(edit, "bMoveUp").PerformClick();
 				Find<Button>(edit, "bOK").PerformClick();
 			});
 			Find<Button>(view, "editButton").PerformClick();
-			Item(frame, "File", "Save").PerformClick();
+			Item("File", "Save").PerformClick();
 			Assert.Equal(new[] { "Boxes", "Level" }, Headers(view));
 			XmlElement saved = Saved("Damage Levels");
 			Assert.Equal("0", ((XmlElement)saved.SelectSingleNode("sr3:Schema/sr3:Column[@name='Boxes']", TableHelpers.NSManager)).GetAttribute("order"));
@@ -482,39 +395,26 @@ namespace EvbeTor.Tests.TableEditor
 		public void NewOpenAndCloseCloseTheOldViews()
 		{
 			MainFrame frame = StartWithFile();
-			Open(frame, "Damage Levels");
-			Item(frame, "File", "New").PerformClick();
-			Assert.Empty(Docking(frame).Documents);
+			Open("Damage Levels");
+			Item("File", "New").PerformClick();
+			Assert.Empty(Docking.Documents);
 			Call(frame, "ReadTables", m_file);
-			Open(frame, "Damage Levels");
+			Open("Damage Levels");
 			Call(frame, "ReadTables", m_file);
-			Assert.Empty(Docking(frame).Documents);
-			Open(frame, "Damage Levels");
-			Item(frame, "File", "Close").PerformClick();
-			Assert.Empty(Docking(frame).Documents);
-			Assert.Null(Docking(frame).ActiveDocument);
+			Assert.Empty(Docking.Documents);
+			Open("Damage Levels");
+			Item("File", "Close").PerformClick();
+			Assert.Empty(Docking.Documents);
+			Assert.Null(Docking.ActiveDocument);
 		}
 
 		[Fact]
 		public void ATableInsertedIntoABookWithoutTablesShowsUnderIt()
 		{
-			MainFrame frame = StartWithFile();
-			Answer(delegate(Form edit)
-			{
-				Find<TextBox>(edit, "tableName").Text = "Critter Powers";
-				ComboBox book = Find<ComboBox>(edit, "book");
-				book.SelectedIndex = book.FindStringExact("Monster Manual");
-				Answer(delegate(Form column)
-				{
-					Find<TextBox>(column, "columnName").Text = "Power";
-					Find<Button>(column, "bOK").PerformClick();
-				});
-				Find<Button>(edit, "bNewColumn").PerformClick();
-				Find<Button>(edit, "bOK").PerformClick();
-			});
-			Item(frame, "Edit", "Insert New Table...").PerformClick();
-			TreeNode book = Node(Tree(frame).Nodes, "Monster Manual");
-			Assert.Same(Tree(frame), book.TreeView);
+			StartWithFile();
+			InsertTable("Critter Powers", "Monster Manual", null, "Power");
+			TreeNode book = Node("Monster Manual");
+			Assert.Same(Tree, book.TreeView);
 			Assert.Equal(new[] { "Critter Powers ()" }, Texts(book.Nodes));
 		}
 	}
