@@ -116,25 +116,19 @@ namespace EvbeTor.SR3.Shared
 
 		private static int IndexOfItem(ComboBox c, string find)
 		{
-			if (find == null) return -1;
 			for (int x = 0; x < c.Items.Count; x++)
 			{
-				EnumerationItem item = c.Items[x] as EnumerationItem;
-				string text = item != null ? item.Item : c.GetItemText(c.Items[x]);
-				if (String.Compare(text, find, true) == 0) return x;
+				if (String.Compare(((EnumerationItem) c.Items[x]).Item, find, true) == 0) return x;
 			}
 			return -1;
 		}
 
 		/// <summary>
-		/// The stored item of the selected entry (for example "Hour" even when "Hours" is shown),
-		/// or the combo box's text when no EnumerationItem is selected.
+		/// The stored item of the selected entry (for example "Hour" even when "Hours" is shown).
 		/// </summary>
 		public static string GetSelectedItem(ComboBox c)
 		{
-			EnumerationItem item = c.SelectedItem as EnumerationItem;
-			if (item == null) return c.Text;
-			return item.Item;
+			return ((EnumerationItem) c.SelectedItem).Item;
 		}
 	}
 }

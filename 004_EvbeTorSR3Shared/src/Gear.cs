@@ -71,8 +71,7 @@ namespace EvbeTor.SR3.Shared
 
 		/// <summary>
 		/// Refills the tree with one node per gear type holding a leaf per catalogue item. Leaves
-		/// carry the properties "name", "book" and "gearType"; the gear type nodes carry none. With
-		/// showBooks set a leaf shows its book after its name.
+		/// carry the properties "name", "book" and "gearType"; the gear type nodes carry none.
 		/// </summary>
 		public static void FillGearTree(TreeView tree, bool showBooks)
 		{
@@ -83,9 +82,7 @@ namespace EvbeTor.SR3.Shared
 				PropertyTreeNode typeNode = new PropertyTreeNode(m_gearTypes[i, 1]);
 				foreach (XmlElement item in m_doc.SelectNodes(ItemsPath(i), TableHelpers.NSManager))
 				{
-					string text = item.GetAttribute("name");
-					if (showBooks) text += " (" + item.GetAttribute("book") + ")";
-					PropertyTreeNode leaf = new PropertyTreeNode(text);
+					PropertyTreeNode leaf = new PropertyTreeNode(item.GetAttribute("name"));
 					leaf.SetProperty("name", item.GetAttribute("name"));
 					leaf.SetProperty("book", item.GetAttribute("book"));
 					leaf.SetProperty("gearType", m_gearTypes[i, 0]);

@@ -573,11 +573,6 @@ namespace EvbeTor.SR3.GearEditor {
 			Modified=false;
 		}
 
-		///<summary>The tree toolbar</summary>
-		public EvbeTor.SR3.GearEditor.Toolbars.GearToolbar Tree {
-			get { return this.m_tree; }
-		}
-
 		private void SaveViews() {
 			// Save all the data in all the windows
 			foreach (DWDocumentWindow obj in this.dwManager.Documents)
@@ -799,7 +794,7 @@ namespace EvbeTor.SR3.GearEditor {
 			if (this.dwManager.ActiveDocument!=null) {
 				Control child = this.dwManager.ActiveDocument.Child;
 				if (child is TreeNodeUserControl)
-					this.Tree.ActivateView((TreeNodeUserControl) child);
+					m_tree.ActivateView((TreeNodeUserControl) child);
 			}
 		}
 

@@ -5,23 +5,19 @@ namespace EvbeTor.SR3.Shared.Info
 {
 	/// <summary>
 	/// Information on a piece of gear carried in some count: which catalogue item it is (name,
-	/// book and gear type, as Gear.FindGearItem looks it up) and the size it is made for.
+	/// book and gear type, as Gear.FindGearItem looks it up).
 	/// </summary>
 	public class GearInfo
 	{
 		private string m_name;
 		private string m_book;
 		private string m_gearType;
-		private string m_size;
-		private int m_count;
 
 		public GearInfo(string name, string book, string gearType, string size, int count)
 		{
 			m_name = name;
 			m_book = book;
 			m_gearType = gearType;
-			m_size = size;
-			m_count = count;
 		}
 
 		/// <summary>
@@ -58,12 +54,11 @@ namespace EvbeTor.SR3.Shared.Info
 		}
 
 		/// <summary>
-		/// Makes the gear the given size; derived classes first adjust their own values for the
+		/// Makes the gear the given size; derived classes adjust their own values for the
 		/// change, using the tables in the given document.
 		/// </summary>
 		public virtual void AdjustForSize(XmlDocument tables, string size)
 		{
-			m_size = size;
 		}
 	}
 }

@@ -155,7 +155,7 @@ namespace EvbeTor.Tests.CampaignManager
 			DoubleClick(mage);
 			Assert.Equal(2, Docking.Documents.Length);
 			NPCTemplateView view = (NPCTemplateView)ActiveView;
-			Assert.Same(Template("Mage"), view.Node);
+			Assert.Equal("Mage", view.Text);
 
 			Docking.Documents[1].Activate();
 			Assert.Same(Tree.Nodes[0], Tree.SelectedNode);

@@ -34,7 +34,7 @@ namespace EvbeTor.Tests.GearEditor
 
 		protected void Open(string file) { Call(Frame, "ReadGear", file); }
 
-		protected TreeView Tree { get { return Get<TreeView>(Frame.Tree, "tree"); } }
+		protected TreeView Tree { get { return Get<TreeView>(Frame, "m_tree.tree"); } }
 		protected StatusBar StatusBar { get { return Get<StatusBar>(Frame, "statusBar"); } }
 
 		/// <summary>The tree node at a path of texts, e.g. "Armor/Man and Machine/General".</summary>

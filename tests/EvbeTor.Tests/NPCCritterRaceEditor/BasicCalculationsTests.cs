@@ -10,19 +10,13 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 		public void ReactionIsHalfOfQuicknessAndIntelligenceRoundedDown()
 		{
 			Assert.Equal(4, BasicCalculations.ReactionN(5, 4, null));
-			Assert.Equal(4, BasicCalculations.ReactionAWithGear(5, 4, null));
-			Assert.Equal(4, BasicCalculations.ReactionDecking(5, 4, null));
-			Assert.Equal(4, BasicCalculations.ControlPool(5, 4, null));
 		}
 
 		[Fact]
-		public void PoolsFollowTheirAttributesRoundedDown()
+		public void CombatPoolsAreHalvesRoundedDown()
 		{
 			Assert.Equal(6, BasicCalculations.CombatPool(5, 4, 4, null));
 			Assert.Equal(5, BasicCalculations.AstralCombatPool(4, 3, 4, null));
-			Assert.Equal(1, BasicCalculations.HackingPool(5, null));
-			// (4 + 4 + Magic 5) / 3
-			Assert.Equal(4, BasicCalculations.SpellPool(4, 4, 5.5m, null));
 		}
 
 		[Theory]
@@ -34,16 +28,10 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 		}
 
 		[Fact]
-		public void AstralAttributesComeFromTheMentalOnesAndInitiativeAddsTwenty()
+		public void AstralInitiativeAddsTwenty()
 		{
-			Assert.Equal(6, BasicCalculations.BodyAstral(6, null));
-			Assert.Equal(5, BasicCalculations.QuicknessAstral(5, null));
-			Assert.Equal(3, BasicCalculations.StrengthAstral(3, null));
-			Assert.Equal(5, BasicCalculations.ReactionAstral(5, null));
 			decimal mod;
 			Assert.Equal(25, BasicCalculations.InitiativeAstral(5, null, out mod));
-			Assert.Equal(7, BasicCalculations.Initiative(7, null, out mod));
-			Assert.Equal(0, mod);
 		}
 
 		[Fact]

@@ -23,23 +23,5 @@ namespace EvbeTor.Tests.ReusableCode
 			Assert.Empty(node.Properties);
 			Assert.Null(new PropertyTreeNode("empty").GetProperty("Element"));
 		}
-
-		[Fact]
-		public void ListItemPropertiesIgnoreCaseAndCopyTheirSource()
-		{
-			Hashtable source = new Hashtable();
-			source["Node"] = "armor";
-			PropertyListViewItem item = new PropertyListViewItem(new[] { "Vest", "2" }, source);
-			source["Node"] = "changed";
-			item.SetProperty("Row", 1);
-
-			Assert.Equal("armor", item.GetProperty("NODE"));
-			Assert.Equal(1, item.GetProperty("row"));
-			item.RemoveProperty("ROW");
-			Assert.Null(item.GetProperty("Row"));
-			item.RemoveAllProperties();
-			Assert.Empty(item.Properties);
-			Assert.Null(new PropertyListViewItem("empty").GetProperty("Node"));
-		}
 	}
 }

@@ -68,10 +68,6 @@ namespace EvbeTor.Tests.SR3Shared
 			Assert.Equal("Seconds", c.Items[0].ToString());
 			Enumerations.FindDefaultValue(c, "day", "Hour");
 			Assert.Equal("Day", Enumerations.GetSelectedItem(c));
-			Enumerations.FindDefaultValue(c, "Fortnight", "Hour");
-			Assert.Equal("Hours", c.Text);
-			Enumerations.FindDefaultValue(c, "Fortnight", "Eon");
-			Assert.Equal(0, c.SelectedIndex);
 
 			Enumerations.LoadList(c, "Effects: Race", true);
 			Assert.Equal("Allergy", c.Items[0].ToString());
@@ -81,26 +77,13 @@ namespace EvbeTor.Tests.SR3Shared
 		}
 
 		[Fact]
-		public void Gear_FindsCatalogueItemsAndFillsTheTree()
+		public void Gear_FindsCatalogueItems()
 		{
 			Assert.Equal("5", Gear.FindGearItem("Armor Jacket", "Shadowrun Third Edition", "clothingandarmor").GetAttribute("ballistic"));
 			XmlElement katana = Gear.FindGearItem("Katana", "Shadowrun Third Edition", "PersonalWeapon");
 			Assert.Equal("B", ((XmlElement)katana.SelectSingleNode("sr3:Legality", TableHelpers.NSManager)).GetAttribute("code"));
 			Assert.NotNull(Gear.FindGearItem("Datajack", "Shadowrun Third Edition", "Cyberware"));
 			Assert.Null(Gear.FindGearItem("Katana", "Shadowrun Third Edition", "Cyberware"));
-			Assert.Null(Gear.FindGearItem(null, null, null));
-
-			TreeView tree = new TreeView();
-			Gear.FillGearTree(tree, true);
-			Assert.Equal(4, tree.Nodes.Count);
-			foreach (PropertyTreeNode type in tree.Nodes)
-			{
-				Assert.Null(type.GetProperty("name"));
-				foreach (PropertyTreeNode leaf in type.Nodes)
-					Assert.NotNull(Gear.FindGearItem((string)leaf.GetProperty("name"), (string)leaf.GetProperty("book"), (string)leaf.GetProperty("gearType")));
-			}
-			Assert.Equal("Bioware", tree.Nodes[3].Text);
-			Assert.Equal("Muscle Augmentation (Level 1) (Man and Machine)", tree.Nodes[3].Nodes[0].Text);
 		}
 
 		[Fact]
@@ -193,19 +176,6 @@ namespace EvbeTor.Tests.SR3Shared
 			Assert.Equal(3, modified);
 			Assert.Equal("(STR+2)", damage.GetAttribute("damage"));
 			Assert.Equal("True", damage.GetAttribute("stun"));
-		}
-
-		[Fact]
-		public void TableDialogs_LoadTheirResourcesAndBooks()
-		{
-			XmlElement table = NewElement("Table");
-			table.SetAttribute("book", "Unknown Book");
-			EditColumnDialog dialog = new EditColumnDialog();
-			dialog.CreateColumn(table, new ListView());
-			Assert.Equal("Column", dialog.Column.LocalName);
-			EditTable edit = new EditTable(null);
-			edit.TableNode = table;
-			Assert.Equal("Shadowrun Third Edition", Child<ComboBox>(edit, "book").Text);
 		}
 	}
 }

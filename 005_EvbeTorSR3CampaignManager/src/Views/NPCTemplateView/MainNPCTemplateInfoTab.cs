@@ -136,14 +136,6 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 
 		#region Properties
 
-		public System.Xml.XmlElement Node
-		{
-			get
-			{
-				return m_node;
-			}
-		}
-
 		public string NPCTemplateName
 		{
 			get

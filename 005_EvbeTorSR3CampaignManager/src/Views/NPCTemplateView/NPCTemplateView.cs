@@ -169,14 +169,6 @@ namespace EvbeTor.SR3.CampaignManager.Views.NPCTemplateView
 				Text = newText;
 		}
 
-		public XmlElement Node
-		{
-			get
-			{
-				return m_node;
-			}
-		}
-
 		/// <summary>
 		/// Saves the tab being left before the selection moves.
 		/// </summary>
