@@ -684,6 +684,7 @@ namespace EvbeTor.SR3.TableEditor
         private void ViewModified(object sender, System.EventArgs e)
         {
             Modified = true;
+            m_tables.ReshowTable((TableView)sender);
         }
 
         private void MainFrame_Closing(object sender, System.ComponentModel.CancelEventArgs e)

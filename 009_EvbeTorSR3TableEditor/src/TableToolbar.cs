@@ -214,6 +214,16 @@ namespace EvbeTor.SR3.TableEditor
 			tableTree.EndUpdate();
 		}
 
+		/// <summary>
+		/// The table's node is placed again as a new one, so an edited name, page or book shows.
+		/// </summary>
+		internal void ReshowTable(Shared.Tables.TableView view)
+		{
+			((TreeNode)m_tableToNode[view.TableNode]).Remove();
+			view.TreeNode=tableTree.SelectedNode=AddTableToTree(view.TableNode);
+			PruneEmptyBooks();
+		}
+
 		private void PruneEmptyBooks()
 		{
 			// Copy the root nodes first, because removing from tableTree.Nodes while enumerating

@@ -182,7 +182,8 @@ namespace EvbeTor.SR3.Shared.Controls
 		public void SaveState( ApplicationUserConfig config, string key )
 		{
 			if( this.DesignMode ) return;
-			config.WriteProfile( key, "lastBook", m_lastBook );
+			// The book chosen now, since the views write their state before SaveData runs.
+			config.WriteProfile( key, "lastBook", ItemBook );
 		}
 		///
 		/// Function to load the current state of our Control.

@@ -271,7 +271,9 @@ namespace EvbeTor.Tests.GearEditor
 			Docking.Documents[0].Activate();
 			Assert.Same(node, Tree.SelectedNode);
 
-			Fill((Control)Get(view, "m_mait"), new object[] { "type", "Security Armor", "cost", "900" });
+			Control tab = (Control)Get(view, "m_mait");
+			Fill(tab, new object[] { "type", "Security Armor", "cost", "900", "cbShield", true, "cbHelmet", true });
+			AssertFilled(tab, new object[] { "cbShield", false, "cbHelmet", true });
 			Assert.NotNull(Node("Armor/" + SR3 + "/Security Armor/Vest (v1)"));
 			Docking.Documents[0].Close();
 			XmlElement vest = (XmlElement)Frame.Document.SelectSingleNode("//sr3:Armor", Frame.NSManager);

@@ -151,9 +151,13 @@ namespace EvbeTor.Tests.MagicEditor
 
 			spellTab.Activate();
 			Find<TextBox>(ActiveView, "name").Text = "Fire Ball";
+			ComboBox book = Find<ComboBox>(ActiveView, "book");
+			book.SelectedIndex = book.FindStringExact("Magic in the Shadows");
 			spellTab.Close();
 			Assert.Equal("Fire Ball", spell.GetAttribute("name"));
-			Assert.Equal(@"Player's Handbook\Manipulation\F\Fire Ball (v1)", Tree.SelectedNode.FullPath.Substring(9));
+			Assert.Equal(@"Magic in the Shadows\Manipulation\F\Fire Ball (v1)", Tree.SelectedNode.FullPath.Substring(9));
+			Click("mimEdit", "miInsertSpell");
+			Assert.Equal("Magic in the Shadows", Find<ComboBox>(ActiveView, "book").Text);
 		}
 
 		[Fact]

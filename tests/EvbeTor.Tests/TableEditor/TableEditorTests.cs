@@ -285,6 +285,7 @@ namespace EvbeTor.Tests.TableEditor
 			Assert.Equal(new[] { "Level", "ModifierMin (2)", "ModifierMax (2)", "Boxes" }, Headers(view));
 			Assert.Contains("input=\"Boolean\"", table.OuterXml);
 			Assert.Equal("Wound Levels", Docking.ActiveDocument.Text);
+			Assert.Equal(new[] { "Success Table (p. 38)", "Wound Levels (p. 125)" }, Texts(Tree.Nodes[0].Nodes));
 
 			frame.Modified = false;
 			InsertTable("Implants", "Man and Machine", "5", "Name");
@@ -303,9 +304,13 @@ namespace EvbeTor.Tests.TableEditor
 			{
 				Assert.Equal("Cyberware Grades", Find<TextBox>(edit, "tableName").Text);
 				Find<CheckBox>(edit, "cbWebEnhancement").Checked = true;
+				ComboBox books = Find<ComboBox>(edit, "book");
+				books.SelectedIndex = books.FindStringExact("Shadowrun Third Edition");
 				Find<Button>(edit, "bOK").PerformClick();
 			});
 			Item("Edit", "Edit Table...").PerformClick();
+			Assert.Equal(new[] { "Shadowrun Third Edition" }, Texts(Tree.Nodes));
+			Assert.Equal("Cyberware Grades (p. 9)", Tree.Nodes[0].Nodes[0].Text);
 			Assert.Equal("True", Table("Cyberware Grades").GetAttribute("we"));
 			Assert.Equal("Cyberware Grades", Docking.ActiveDocument.Text);
 			Assert.True(frame.Modified);

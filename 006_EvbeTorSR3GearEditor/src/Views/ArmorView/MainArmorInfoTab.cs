@@ -1220,9 +1220,10 @@ namespace EvbeTor.SR3.GearEditor.Views.ArmorView
 			{
 				SetModified();
 				// The shield, helmet and gauntlet boxes clear one another. Clearing raises these
-				// handlers again, but unchecking only clears boxes that are already false, so the
+				// handlers again, but a box clears the others only when it becomes ticked, so the
 				// chain stops.
-				cbHelmet.Checked = cbGauntlet.Checked = false;
+				if(cbShield.Checked)
+					cbHelmet.Checked = cbGauntlet.Checked = false;
 			}
 		}
 
@@ -1231,7 +1232,8 @@ namespace EvbeTor.SR3.GearEditor.Views.ArmorView
 			if(!m_loading)
 			{
 				SetModified();
-				cbShield.Checked = cbGauntlet.Checked = false;
+				if(cbHelmet.Checked)
+					cbShield.Checked = cbGauntlet.Checked = false;
 			}
 		}
 
@@ -1248,7 +1250,8 @@ namespace EvbeTor.SR3.GearEditor.Views.ArmorView
 			if(!m_loading)
 			{
 				SetModified();
-				cbShield.Checked = cbHelmet.Checked = false;
+				if(cbGauntlet.Checked)
+					cbShield.Checked = cbHelmet.Checked = false;
 			}
 		}
 
