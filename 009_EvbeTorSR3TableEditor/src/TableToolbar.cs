@@ -215,13 +215,21 @@ namespace EvbeTor.SR3.TableEditor
 		}
 
 		/// <summary>
-		/// The table's node is placed again as a new one, so an edited name, page or book shows.
+		/// An edited name or page shows in the table's node. Grouped by book, a node whose name,
+		/// page or book changed is placed again as a new one, under its book and by page.
 		/// </summary>
 		internal void ReshowTable(Shared.Tables.TableView view)
 		{
-			((TreeNode)m_tableToNode[view.TableNode]).Remove();
-			view.TreeNode=tableTree.SelectedNode=AddTableToTree(view.TableNode);
-			PruneEmptyBooks();
+			XmlElement table=(XmlElement)view.TableNode;
+			TreeNode node=(TreeNode)m_tableToNode[table];
+			if(node.Parent==null)
+				node.Text=GetTableNameInTree(table);
+			else if(node.Text!=GetTableNameInTree(table) || node.Parent.Text!=table.GetAttribute("book"))
+			{
+				node.Remove();
+				view.TreeNode=tableTree.SelectedNode=AddTableToTree(table);
+				PruneEmptyBooks();
+			}
 		}
 
 		private void PruneEmptyBooks()
