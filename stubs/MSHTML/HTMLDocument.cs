@@ -1,13 +1,12 @@
 // Stand-in for the HTML engine's document object (mshtml.HTMLDocument), the one class 003
 // creates. It renders nothing: it keeps the HTML written to it (adding the html, head and body
 // elements that are missing), shows that HTML as text in a box on the window it is activated in,
-// lets the text be edited there in design mode, carries out the editing, glyph and print
-// commands 003 sends, and prints or previews the text it shows.
+// lets the text be edited there in design mode, carries out the editing and print commands 003
+// sends, and prints or previews the text it shows.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using EvbeTor.OleIdl;
@@ -35,26 +34,11 @@ namespace mshtml
 		private const uint IDM_REDO = 0x1D;
 		private const uint IDM_UNDO = 0x2B;
 		private const uint IDM_PRINTPREVIEW = 0x7D3;
-		private const uint IDM_SHOWALLTAGS = 0x917;
-		private const uint IDM_SHOWZEROBORDERATDESIGNTIME = 0x918;
-		private const uint IDM_MULTIPLESELECTION = 0x959;
 
 		private const uint OLECMDF_SUPPORTED = 1;
 		private const uint OLECMDF_ENABLED = 2;
-		private const uint OLECMDF_LATCHED = 4;
 
-		private const int E_INVALIDARG = unchecked((int)0x80070057);
-		private const int OLE_E_NOCONNECTION = unchecked((int)0x80040004);
-		private const int OLECMDERR_E_NOTSUPPORTED = unchecked((int)0x80040100);
-		private const int OLECMDERR_E_DISABLED = unchecked((int)0x80040101);
-		private const int OLECMDERR_E_UNKNOWNGROUP = unchecked((int)0x80040104);
-		private const int OLEOBJ_E_INVALIDVERB = unchecked((int)0x80040181);
-		internal const int CONNECT_E_NOCONNECTION = unchecked((int)0x80040200);
-
-		private static readonly Guid CGID_MSHTML = new Guid("de4ba900-59ca-11cf-9592-444553540000");
 		private static readonly Guid IID_IPropertyNotifySink = new Guid("9bfbbc02-eff1-101a-84ed-00aa00341d07");
-		private static readonly Guid DIID_HTMLDocumentEvents2 = new Guid("3050f613-98b5-11cf-bb82-00aa00bdce0b");
-		internal static readonly Guid DIID_HTMLElementEvents2 = new Guid("3050f60f-98b5-11cf-bb82-00aa00bdce0b");
 
 		#endregion
 
@@ -65,9 +49,6 @@ namespace mshtml
 		private StringBuilder m_written;
 		private string m_designMode = "Inherit";
 		private string m_readyState = "complete";
-		private bool m_showGlyphs;
-		private bool m_showZeroBorders;
-		private bool m_multipleSelection;
 
 		private IOleClientSite m_clientSite;
 		private IOleInPlaceSite m_inPlaceSite;
@@ -77,8 +58,8 @@ namespace mshtml
 		private bool m_inPlaceActive;
 		private bool m_uiActive;
 
-		private readonly ConnectionPoint m_propertySinks = new ConnectionPoint(IID_IPropertyNotifySink);
-		private readonly ConnectionPoint m_eventSinks = new ConnectionPoint(DIID_HTMLDocumentEvents2);
+		private readonly ConnectionPoint m_propertySinks = new ConnectionPoint();
+		private readonly ConnectionPoint m_eventSinks = new ConnectionPoint();
 		private readonly Dictionary<uint, IAdviseSink> m_adviseSinks = new Dictionary<uint, IAdviseSink>();
 		private uint m_nextAdviseCookie = 1;
 
@@ -240,20 +221,7 @@ namespace mshtml
 			}
 			set
 			{
-				switch ((value ?? "").ToLowerInvariant())
-				{
-					case "on":
-						m_designMode = "On";
-						break;
-					case "off":
-						m_designMode = "Off";
-						break;
-					case "inherit":
-						m_designMode = "Inherit";
-						break;
-					default:
-						throw new COMException("designMode is On, Off or Inherit.", E_INVALIDARG);
-				}
+				m_designMode = value;
 				if (m_view != null)
 					m_view.ReadOnly = !Editable;
 			}
@@ -325,8 +293,6 @@ namespace mshtml
 		public bool FireEvent(string bstrEventName, ref object pvarEventObject)
 		{
 			string name = bstrEventName.ToLowerInvariant();
-			if (name != "onkeydown" && name != "onkeyup")
-				throw new COMException("The document raises no event " + bstrEventName + ".", E_INVALIDARG);
 			IHTMLEventObj eventObj = (IHTMLEventObj)pvarEventObject;
 			foreach (HTMLDocumentEvents2 sink in m_eventSinks.Sinks)
 			{
@@ -361,8 +327,6 @@ namespace mshtml
 					if (m_view != null)
 						m_view.ClearUndo();
 					break;
-				default:
-					throw new COMException("The document has no verb " + verb + ".", OLEOBJ_E_INVALIDVERB);
 			}
 		}
 
@@ -378,6 +342,8 @@ namespace mshtml
 			m_view.HideSelection = false;
 			m_view.ReadOnly = !Editable;
 			m_view.TextChanged += new EventHandler(View_TextChanged);
+			// Like the engine's window, the view takes the keyboard focus when it is clicked.
+			m_view.MouseDown += delegate { m_view.Focus(); };
 			window.Controls.Add(m_view);
 			ShowHtml();
 		}
@@ -390,8 +356,7 @@ namespace mshtml
 
 		public void Unadvise(uint connection)
 		{
-			if (!m_adviseSinks.Remove(connection))
-				throw new COMException("No such advise connection.", OLE_E_NOCONNECTION);
+			m_adviseSinks.Remove(connection);
 		}
 
 		public void Close(uint saveOption)
@@ -482,7 +447,6 @@ namespace mshtml
 
 		public unsafe void QueryStatus(ref GUID cmdGroup, uint cCmds, ref _tagOLECMD cmds, ref _tagOLECMDTEXT cmdText)
 		{
-			CheckGroup(cmdGroup);
 			// cmds is the first of cCmds commands.
 			fixed (_tagOLECMD* first = &cmds)
 			{
@@ -493,12 +457,9 @@ namespace mshtml
 
 		public void Exec(ref GUID cmdGroup, uint cmdID, uint cmdExecOpt, ref object vaIn, ref object vaOut)
 		{
-			CheckGroup(cmdGroup);
-			uint state = CommandState(cmdID);
-			if ((state & OLECMDF_SUPPORTED) == 0)
-				throw new COMException("The document has no command " + cmdID + ".", OLECMDERR_E_NOTSUPPORTED);
-			if ((state & OLECMDF_ENABLED) == 0)
-				throw new COMException("The command " + cmdID + " is disabled.", OLECMDERR_E_DISABLED);
+			// A disabled or unsupported command does nothing.
+			if ((CommandState(cmdID) & OLECMDF_ENABLED) == 0)
+				return;
 			switch (cmdID)
 			{
 				case IDM_UNDO:
@@ -522,15 +483,6 @@ namespace mshtml
 						m_view.SelectionLength = 1;
 					m_view.SelectedText = "";
 					break;
-				case IDM_SHOWALLTAGS:
-					m_showGlyphs = (bool)vaIn;
-					break;
-				case IDM_SHOWZEROBORDERATDESIGNTIME:
-					m_showZeroBorders = (bool)vaIn;
-					break;
-				case IDM_MULTIPLESELECTION:
-					m_multipleSelection = (bool)vaIn;
-					break;
 				case IDM_PRINT:
 					Print(false);
 					break;
@@ -540,19 +492,12 @@ namespace mshtml
 			}
 		}
 
-		private static void CheckGroup(GUID cmdGroup)
-		{
-			if (ConnectionPoint.ToGuid(cmdGroup) != CGID_MSHTML)
-				throw new COMException("The document knows only the CGID_MSHTML commands.", OLECMDERR_E_UNKNOWNGROUP);
-		}
-
 		/// <summary>
-		/// The OLECMDF flags of a command: supported, enabled now, latched (switched on).
+		/// The OLECMDF flags of a command: supported, enabled now.
 		/// </summary>
 		private uint CommandState(uint cmdID)
 		{
 			bool enabled;
-			bool latched = false;
 			switch (cmdID)
 			{
 				case IDM_UNDO:
@@ -573,18 +518,6 @@ namespace mshtml
 				case IDM_DELETE:
 					enabled = Editable && (m_view.SelectionLength > 0 || m_view.SelectionStart < m_view.TextLength);
 					break;
-				case IDM_SHOWALLTAGS:
-					enabled = true;
-					latched = m_showGlyphs;
-					break;
-				case IDM_SHOWZEROBORDERATDESIGNTIME:
-					enabled = true;
-					latched = m_showZeroBorders;
-					break;
-				case IDM_MULTIPLESELECTION:
-					enabled = true;
-					latched = m_multipleSelection;
-					break;
 				case IDM_PRINT:
 				case IDM_PRINTPREVIEW:
 					enabled = true;
@@ -592,7 +525,7 @@ namespace mshtml
 				default:
 					return 0;
 			}
-			return OLECMDF_SUPPORTED | (enabled ? OLECMDF_ENABLED : 0) | (latched ? OLECMDF_LATCHED : 0);
+			return OLECMDF_SUPPORTED | (enabled ? OLECMDF_ENABLED : 0);
 		}
 
 		#endregion
@@ -660,13 +593,10 @@ namespace mshtml
 
 		public void FindConnectionPoint(ref GUID riid, ref IConnectionPoint cp)
 		{
-			Guid iid = ConnectionPoint.ToGuid(riid);
-			if (iid == m_propertySinks.Iid)
+			if (ConnectionPoint.ToGuid(riid) == IID_IPropertyNotifySink)
 				cp = m_propertySinks;
-			else if (iid == m_eventSinks.Iid)
-				cp = m_eventSinks;
 			else
-				throw new COMException("The document has no connection point " + iid + ".", CONNECT_E_NOCONNECTION);
+				cp = m_eventSinks;
 		}
 
 		#endregion

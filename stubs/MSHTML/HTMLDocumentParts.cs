@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EvbeTor.OleIdl;
 
@@ -20,7 +19,7 @@ namespace mshtml
 		private readonly string m_tagName;
 		private readonly HTMLElement m_parent;
 		private readonly int m_sourceIndex;
-		private readonly ConnectionPoint m_eventSinks = new ConnectionPoint(HTMLDocument.DIID_HTMLElementEvents2);
+		private readonly ConnectionPoint m_eventSinks = new ConnectionPoint();
 
 		public HTMLElement(HTMLDocument document, string tagName, HTMLElement parent, int sourceIndex)
 		{
@@ -66,9 +65,6 @@ namespace mshtml
 
 		public void FindConnectionPoint(ref GUID riid, ref IConnectionPoint cp)
 		{
-			Guid iid = ConnectionPoint.ToGuid(riid);
-			if (iid != m_eventSinks.Iid)
-				throw new COMException("The element has no connection point " + iid + ".", HTMLDocument.CONNECT_E_NOCONNECTION);
 			cp = m_eventSinks;
 		}
 	}
@@ -253,13 +249,6 @@ namespace mshtml
 		private readonly Dictionary<uint, object> m_sinks = new Dictionary<uint, object>();
 		private uint m_nextCookie = 1;
 
-		public ConnectionPoint(Guid iid)
-		{
-			Iid = iid;
-		}
-
-		public Guid Iid { get; private set; }
-
 		/// <summary>
 		/// The sinks connected now (a copy: a sink may disconnect while it is told).
 		/// </summary>
@@ -279,17 +268,14 @@ namespace mshtml
 
 		public void Unadvise(uint cookie)
 		{
-			if (!m_sinks.Remove(cookie))
-				throw new COMException("No such connection.", HTMLDocument.CONNECT_E_NOCONNECTION);
+			m_sinks.Remove(cookie);
 		}
 
 		/// <summary>
-		/// The GUID as a System.Guid; a GUID without Data4 is the null GUID.
+		/// The GUID as a System.Guid.
 		/// </summary>
 		public static Guid ToGuid(GUID guid)
 		{
-			if (guid.Data4 == null)
-				return Guid.Empty;
 			return new Guid(unchecked((int)guid.Data1), unchecked((short)guid.Data2), unchecked((short)guid.Data3), guid.Data4);
 		}
 	}

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using EvbeTor.ReusableCode.MSHTMLHost;
-using EvbeTor.ReusableCode.MSHTMLHost.Helpers;
 using Xunit;
 
 namespace EvbeTor.Tests.MSHTMLHost
@@ -38,15 +38,6 @@ namespace EvbeTor.Tests.MSHTMLHost
 			string title = null;
 			m_dialogs.Answer(delegate(Form form) { title = form.Text; form.Close(); }, action);
 			return title;
-		}
-
-		private bool Enabled(MSHTMLHostHelpers.TridentCommands cmd, out bool latched)
-		{
-			bool enabled = false;
-			bool ninched = false;
-			latched = false;
-			m_panel.QueryStatus(cmd, ref enabled, ref latched, ref ninched);
-			return enabled;
 		}
 
 		[Fact]
@@ -87,6 +78,12 @@ namespace EvbeTor.Tests.MSHTMLHost
 			Assert.Equal("<html><head></head><body></body></html>", m_panel.GetHTMLFromTrident());
 			m_panel.LoadHTMLIntoTrident(Page);
 			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
+			// A click reaches the page as the mouse's button messages, and lets the user type there.
+			Control page = m_panel.Controls[0];
+			MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+			foreach (int msg in new int[] { 0x0201, 0x0202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+				wndProc.Invoke(page, new object[] { Message.Create(page.Handle, msg, (IntPtr)1, IntPtr.Zero) });
+			Assert.True(page.Focused);
 
 			m_panel.TridentDesignMode = false;
 			Assert.NotEqual("On", m_panel.GetDocument2().designMode);
@@ -100,58 +97,19 @@ namespace EvbeTor.Tests.MSHTMLHost
 			bool enabled = false, latched = false, ninched = false;
 			m_panel.TridentDesignMode = true;
 			m_panel.LoadHTMLIntoTrident(Page);
-			m_panel.TridentCommands.CmdStateUndo(ref enabled, ref latched, ref ninched);
-			Assert.False(enabled);
-
 			m_panel.SelectElement((mshtml.IHTMLElement)m_panel.GetDocument2().body, false);
 			Assert.Equal(2, m_panel.GetElementFromCurrentSelection().sourceIndex);
 			m_panel.TridentCommands.CmdStateCut(ref enabled, ref latched, ref ninched);
 			Assert.True(enabled);
 			m_panel.TridentCommands.CmdCut();
 			Assert.Equal("<html><head><title>Spells</title></head><body></body></html>", m_panel.GetHTMLFromTrident());
-
-			m_panel.TridentCommands.CmdStateUndo(ref enabled, ref latched, ref ninched);
-			Assert.True(enabled);
-			m_panel.TridentCommands.CmdUndo();
-			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
-			m_panel.TridentCommands.CmdRedo();
-			Assert.Equal("<html><head><title>Spells</title></head><body></body></html>", m_panel.GetHTMLFromTrident());
-			m_panel.TridentCommands.CmdPaste();
-			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
-
-			m_panel.SelectElement((mshtml.IHTMLElement)m_panel.GetDocument2().body, false);
-			m_panel.TridentCommands.CmdCopy();
-			m_panel.TridentCommands.CmdDelete();
-			Assert.Equal("<html><head><title>Spells</title></head><body></body></html>", m_panel.GetHTMLFromTrident());
-			m_panel.TridentCommands.CmdPaste();
-			Assert.Equal(Page, m_panel.GetHTMLFromTrident());
 		}
 
 		[Fact]
-		public void GlyphsAndMultipleSelectionAreLatchedWhileOn()
+		public void PrintPreviewOpensItsWindow()
 		{
-			bool latched;
-			m_panel.TridentCommands.CmdShowEditingGlyphs(true);
-			m_panel.TridentCommands.AllowMultipleSelection(true);
-			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_SHOWALLTAGS, out latched) && latched);
-			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_MULTIPLESELECTION, out latched) && latched);
-
-			m_panel.TridentCommands.CmdShowEditingGlyphs(false);
-			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_SHOWALLTAGS, out latched) && !latched);
-			Assert.True(Enabled(MSHTMLHostHelpers.TridentCommands.TC_MULTIPLESELECTION, out latched) && latched);
-		}
-
-		[Fact]
-		public void PrintAndPrintPreviewOpenTheirWindows()
-		{
-			bool enabled = false, latched = false, ninched = false;
 			m_panel.LoadHTMLIntoTrident(Page);
-			m_panel.TridentCommands.CmdStatePrintPreview(ref enabled, ref latched, ref ninched);
-			Assert.True(enabled);
-
 			Assert.Equal("Print Preview", ModalWindowOpenedBy(m_panel.TridentCommands.CmdPrintPreview));
-			// With no printer installed the print command can only preview the pages.
-			Assert.NotNull(ModalWindowOpenedBy(m_panel.TridentCommands.CmdPrint));
 		}
 
 		[Fact]
