@@ -126,8 +126,8 @@ namespace ActiproSoftware.DockableWindow
 				window.m_item = null;
 				m_strip.Items.Remove(item);
 				window.Child.Parent = null;
-				UpdateView();
 			}
+			UpdateView();
 		}
 
 		private void UpdateView()

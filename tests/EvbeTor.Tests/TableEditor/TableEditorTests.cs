@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using EvbeTor.ReusableCode.Forms;
@@ -148,6 +149,7 @@ namespace EvbeTor.Tests.TableEditor
 			MainFrame second = Start();
 			Assert.Equal(new Size(700, 500), second.Size);
 			Assert.False(Docking.ToolWindows[0].Visible);
+			Assert.Single(Docking.Controls.Cast<Control>(), c => c.Visible); // the documents, no empty pane
 			Assert.Equal(m_file, second.FileName);
 			Assert.Single(Item("File", "Recent Table Files").MenuItems);
 			Assert.Equal(new[] { "Shadowrun Third Edition", "Man and Machine" }, Texts(Tree.Nodes));
