@@ -4,60 +4,14 @@
 // control is never disposed.
 
 using System.Windows.Forms;
-using ActiproSoftware.TabStripPanel;
 
 namespace ActiproSoftware.DockableWindow
 {
-	public class DWDocumentWindow
+	public class DWDocumentWindow : DWWindow
 	{
-		private DWManager m_manager;
-		private string m_key;
-		private string m_text;
-		private int m_imageIndex;
-		private Control m_child;
-		/// <summary>
-		/// The tab, or null while the document is hidden or closed.
-		/// </summary>
-		internal TabStripPanelItem m_item;
-
 		internal DWDocumentWindow(DWManager manager, string key, string text, int imageIndex, Control child)
+			: base(manager, key, text, imageIndex, child)
 		{
-			m_manager = manager;
-			m_key = key;
-			m_text = text;
-			m_imageIndex = imageIndex;
-			m_child = child;
-		}
-
-		internal string Key
-		{
-			get { return m_key; }
-		}
-
-		internal int ImageIndex
-		{
-			get { return m_imageIndex; }
-		}
-
-		public Control Child
-		{
-			get { return m_child; }
-		}
-
-		/// <summary>
-		/// The tab's caption.
-		/// </summary>
-		public string Text
-		{
-			get { return m_text; }
-			set
-			{
-				m_text = value;
-				if (m_item != null)
-				{
-					m_item.Text = value;
-				}
-			}
 		}
 
 		/// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for the commercial docking library (namespace ActiproSoftware.DockableWindow), which no
 // package registry serves: the docking manager. It fills its part of the form with a document area
-// (one closable tab per shown document) and docks panes of tool windows to its sides. The layout of
+// (one closable tab per shown document) and docks panes of tool windows to its left. The layout of
 // the tool windows can be read and applied as XML (LayoutData), matched to the windows by key.
 // Documents may share a key. Child controls are never disposed: a closed or hidden window's child is
 // only taken out of the manager. All of it works before the form has a window handle.
@@ -117,7 +117,7 @@ namespace ActiproSoftware.DockableWindow
 
 		/// <summary>
 		/// The placement of the tool windows: a DockLayout root holding one Pane element per
-		/// pane (dock side, size, front window) with a ToolWindow element (key, visible) per window.
+		/// pane (width, front window) with a ToolWindow element (key, visible) per window.
 		/// Setting it moves the existing windows named in it by key; windows it does not name stay
 		/// as they are and keys it names that no window has are skipped. Then LayoutLoaded is
 		/// raised.
@@ -132,8 +132,7 @@ namespace ActiproSoftware.DockableWindow
 				foreach (DWToolPane pane in m_panes)
 				{
 					XmlElement paneElement = doc.CreateElement("Pane");
-					paneElement.SetAttribute("dock", pane.Dock.ToString());
-					paneElement.SetAttribute("size", pane.DockLength.ToString(CultureInfo.InvariantCulture));
+					paneElement.SetAttribute("size", pane.Width.ToString(CultureInfo.InvariantCulture));
 					if (pane.Strip.SelectedIndex != -1)
 					{
 						paneElement.SetAttribute("selected", ((DWToolWindow)pane.Strip.Items[pane.Strip.SelectedIndex].Tag).Key);
@@ -170,29 +169,13 @@ namespace ActiproSoftware.DockableWindow
 						continue;
 					}
 
-					DockStyle dockStyle;
-					switch (paneElement.GetAttribute("dock"))
-					{
-						case "Right":
-							dockStyle = DockStyle.Right;
-							break;
-						case "Top":
-							dockStyle = DockStyle.Top;
-							break;
-						case "Bottom":
-							dockStyle = DockStyle.Bottom;
-							break;
-						default:
-							dockStyle = DockStyle.Left;
-							break;
-					}
 					int size;
 					if (!int.TryParse(paneElement.GetAttribute("size"), NumberStyles.Integer, CultureInfo.InvariantCulture, out size) || size <= 0)
 					{
 						size = 200;
 					}
 
-					DWToolPane pane = CreatePane(dockStyle, new Size(size, size));
+					DWToolPane pane = CreatePane(new Size(size, size));
 					for (int i = 0; i < windows.Count; i++)
 					{
 						windows[i].MoveTo(pane, visible[i]);
@@ -215,7 +198,7 @@ namespace ActiproSoftware.DockableWindow
 		public DWToolWindow CreateToolWindow(string key, string text, int imageIndex, Control child)
 		{
 			DWToolWindow window = new DWToolWindow(this, key, text, imageIndex, child);
-			m_toolWindows.Add(window);
+			m_toolWindows.m_windows.Add(window);
 			return window;
 		}
 
@@ -224,12 +207,12 @@ namespace ActiproSoftware.DockableWindow
 		/// </summary>
 		public void ClearLayout()
 		{
-			foreach (DWToolWindow window in m_toolWindows)
+			foreach (DWToolWindow window in m_toolWindows.m_windows)
 			{
 				window.Hide();
 				window.m_pane = null;
 			}
-			m_toolWindows.Clear();
+			m_toolWindows.m_windows.Clear();
 			foreach (DWToolPane pane in m_panes.ToArray())
 			{
 				RemovePane(pane);
@@ -237,11 +220,11 @@ namespace ActiproSoftware.DockableWindow
 		}
 
 		/// <summary>
-		/// Docks a new, empty pane inside the ones already docked.
+		/// Docks a new, empty pane on the left, inside the ones already docked.
 		/// </summary>
-		internal DWToolPane CreatePane(DockStyle dockStyle, Size size)
+		internal DWToolPane CreatePane(Size size)
 		{
-			DWToolPane pane = new DWToolPane(dockStyle, size);
+			DWToolPane pane = new DWToolPane(size);
 			pane.Strip.ImageList = m_imageList;
 			m_panes.Add(pane);
 			Controls.Add(pane);

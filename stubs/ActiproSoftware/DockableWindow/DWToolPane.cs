@@ -25,7 +25,7 @@ namespace ActiproSoftware.DockableWindow
 		/// </summary>
 		internal List<DWToolWindow> Windows = new List<DWToolWindow>();
 
-		internal DWToolPane(DockStyle dockStyle, Size size)
+		internal DWToolPane(Size size)
 		{
 			m_captionPanel = new Panel();
 			m_caption = new Label();
@@ -50,7 +50,6 @@ namespace ActiproSoftware.DockableWindow
 			m_captionPanel.Controls.Add(m_caption);
 			m_captionPanel.Controls.Add(m_hideButton);
 
-			m_strip.Alignment = TabStripPanelAlignment.Bottom;
 			m_strip.Dock = DockStyle.Bottom;
 			m_strip.Height = 23;
 			m_strip.Visible = false;
@@ -62,9 +61,8 @@ namespace ActiproSoftware.DockableWindow
 			Controls.Add(m_strip);
 			Controls.Add(m_captionPanel);
 
-			Dock = dockStyle;
+			Dock = DockStyle.Left;
 			Size = size;
-			m_splitter.Dock = dockStyle;
 		}
 
 		internal Splitter Splitter
@@ -75,14 +73,6 @@ namespace ActiproSoftware.DockableWindow
 		internal TabStripPanelBase Strip
 		{
 			get { return m_strip; }
-		}
-
-		/// <summary>
-		/// The width of a pane docked left or right, the height of one docked top or bottom.
-		/// </summary>
-		internal int DockLength
-		{
-			get { return Dock == DockStyle.Top || Dock == DockStyle.Bottom ? Height : Width; }
 		}
 
 		/// <summary>

@@ -1,57 +1,23 @@
 // Stand-in for the commercial docking library (namespace ActiproSoftware.DockableWindow), which no
-// package registry serves: a tool window, shown in a pane docked to a side of its manager. Windows
+// package registry serves: a tool window, shown in a pane docked to the left of its manager. Windows
 // attached to each other share one pane, a tab each. Hiding takes the window out of its pane (its
 // Parent is then null) and Activate puts it back. Its child control is never disposed.
 
 using System.Drawing;
 using System.Windows.Forms;
-using ActiproSoftware.TabStripPanel;
 
 namespace ActiproSoftware.DockableWindow
 {
-	public class DWToolWindow
+	public class DWToolWindow : DWWindow
 	{
-		private DWManager m_manager;
-		private string m_key;
-		private string m_text;
-		private int m_imageIndex;
-		private Control m_child;
 		/// <summary>
 		/// The pane the window belongs to, even while hidden; null before it is first docked.
 		/// </summary>
 		internal DWToolPane m_pane;
-		/// <summary>
-		/// The window's tab in its pane, or null while hidden.
-		/// </summary>
-		internal TabStripPanelItem m_item;
 
 		internal DWToolWindow(DWManager manager, string key, string text, int imageIndex, Control child)
+			: base(manager, key, text, imageIndex, child)
 		{
-			m_manager = manager;
-			m_key = key;
-			m_text = text;
-			m_imageIndex = imageIndex;
-			m_child = child;
-		}
-
-		internal string Key
-		{
-			get { return m_key; }
-		}
-
-		internal string Text
-		{
-			get { return m_text; }
-		}
-
-		internal int ImageIndex
-		{
-			get { return m_imageIndex; }
-		}
-
-		internal Control Child
-		{
-			get { return m_child; }
 		}
 
 		/// <summary>
@@ -71,12 +37,12 @@ namespace ActiproSoftware.DockableWindow
 		}
 
 		/// <summary>
-		/// Moves the window into a new pane docked to the given side of the manager, size giving
-		/// its width (left, right) or height (top, bottom), and shows it.
+		/// Moves the window into a new pane docked on the left of the manager (the side every
+		/// caller names), size giving its width, and shows it.
 		/// </summary>
 		public void DockTo(DWManager manager, DockStyle dockStyle, Size size)
 		{
-			MoveTo(manager.CreatePane(dockStyle, size), true);
+			MoveTo(manager.CreatePane(size), true);
 		}
 
 		/// <summary>
@@ -99,7 +65,7 @@ namespace ActiproSoftware.DockableWindow
 		{
 			if (m_pane == null)
 			{
-				m_pane = m_manager.CreatePane(DockStyle.Left, new Size(200, 300));
+				m_pane = m_manager.CreatePane(new Size(200, 300));
 				m_pane.Windows.Add(this);
 			}
 			m_pane.ShowWindow(this, true);

@@ -1,14 +1,13 @@
 // Stand-in for the commercial docking library (namespace ActiproSoftware.DockableWindow), which no
 // package registry serves: the tool windows of a manager, found by key.
 
-using System.Collections;
 using System.Collections.Generic;
 
 namespace ActiproSoftware.DockableWindow
 {
-	public class DWToolWindowCollection : IEnumerable
+	public class DWToolWindowCollection
 	{
-		private List<DWToolWindow> m_windows = new List<DWToolWindow>();
+		internal List<DWToolWindow> m_windows = new List<DWToolWindow>();
 
 		internal DWToolWindowCollection()
 		{
@@ -17,11 +16,6 @@ namespace ActiproSoftware.DockableWindow
 		public DWToolWindow this[int index]
 		{
 			get { return m_windows[index]; }
-		}
-
-		public int Count
-		{
-			get { return m_windows.Count; }
 		}
 
 		/// <summary>
@@ -37,24 +31,6 @@ namespace ActiproSoftware.DockableWindow
 				}
 			}
 			return -1;
-		}
-
-		internal void Add(DWToolWindow window)
-		{
-			m_windows.Add(window);
-		}
-
-		internal void Clear()
-		{
-			m_windows.Clear();
-		}
-
-		/// <summary>
-		/// Enumerates a copy, so windows may be changed inside a foreach.
-		/// </summary>
-		public IEnumerator GetEnumerator()
-		{
-			return m_windows.ToArray().GetEnumerator();
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the commercial tab strip library (namespace ActiproSoftware.TabStripPanel), which no
-// package registry serves: the document strip. At its end it has a list button, which drops a menu
-// of all tabs to pick one from, and, while CloseButton is set, a close button, which raises
-// CloseButtonClick when a tab is selected; the strip itself removes nothing.
+// package registry serves: the document strip. At its end it has, while CloseButton is set, a close
+// button, which raises CloseButtonClick when a tab is selected; the strip itself removes nothing.
 
 using System;
 using System.Drawing;
@@ -27,17 +26,12 @@ namespace ActiproSoftware.TabStripPanel
 
 		protected override int ButtonsLength
 		{
-			get { return m_closeButton ? 34 : 18; }
+			get { return m_closeButton ? 18 : 0; }
 		}
 
 		private Rectangle CloseButtonBounds
 		{
-			get { return m_closeButton ? GetButtonBounds(0) : Rectangle.Empty; }
-		}
-
-		private Rectangle ListButtonBounds
-		{
-			get { return GetButtonBounds(m_closeButton ? 1 : 0); }
+			get { return m_closeButton ? new Rectangle(Width - 16, (Height - 16) / 2, 16, 16) : Rectangle.Empty; }
 		}
 
 		/// <summary>
@@ -54,43 +48,15 @@ namespace ActiproSoftware.TabStripPanel
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			if (e.Button != MouseButtons.Left)
-			{
-				return;
-			}
-			if (CloseButtonBounds.Contains(e.Location))
+			if (e.Button == MouseButtons.Left && CloseButtonBounds.Contains(e.Location))
 			{
 				OnCloseButtonClick(EventArgs.Empty);
-			}
-			else if (ListButtonBounds.Contains(e.Location) && Items.Count > 0)
-			{
-				ContextMenu menu = new ContextMenu();
-				for (int i = 0; i < Items.Count; i++)
-				{
-					MenuItem menuItem = new MenuItem(Items[i].Text, new EventHandler(ListMenuItem_Click));
-					menuItem.Checked = i == SelectedIndex;
-					menu.MenuItems.Add(menuItem);
-				}
-				menu.Show(this, new Point(ListButtonBounds.Left, ListButtonBounds.Bottom));
-			}
-		}
-
-		private void ListMenuItem_Click(object sender, EventArgs e)
-		{
-			int index = ((MenuItem)sender).Index;
-			if (index < Items.Count)
-			{
-				SelectedIndex = index;
 			}
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			Rectangle list = ListButtonBounds;
-			Point center = new Point(list.Left + list.Width / 2, list.Top + list.Height / 2);
-			e.Graphics.FillPolygon(SystemBrushes.ControlText, new Point[] {
-				new Point(center.X - 4, center.Y - 2), new Point(center.X + 4, center.Y - 2), new Point(center.X, center.Y + 3) });
 			if (m_closeButton)
 			{
 				Rectangle close = Rectangle.Inflate(CloseButtonBounds, -4, -4);

@@ -1,11 +1,10 @@
 // Stand-in for the commercial tab strip library (namespace ActiproSoftware.TabStripPanel), which no
 // package registry serves: the tab strip control all the strip styles share. It draws one tab per
-// item on the side its Alignment names, selects a tab on a click, and shows only the control bound
-// to the selected tab. BeforeSelect is raised while SelectedIndex still holds the tab being left,
-// AfterSelect once the new one is shown. It needs no window handle for any of this.
+// item in a row (callers align it top or bottom), selects a tab on a click, and shows only the
+// control bound to the selected tab. BeforeSelect is raised while SelectedIndex still holds the tab
+// being left, AfterSelect once the new one is shown. It needs no window handle for any of this.
 
 using System;
-using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -37,7 +36,10 @@ namespace ActiproSoftware.TabStripPanel
 		/// Raised before a tab is removed; the sender is the item.
 		/// </summary>
 		public event EventHandler ItemRemoving;
-		public event EventHandler ItemsClearing;
+		/// <summary>
+		/// Never raised, as no caller clears a strip; 001 subscribes to it.
+		/// </summary>
+		public event EventHandler ItemsClearing { add { } remove { } }
 		/// <summary>
 		/// Raised when a tab is double clicked; the sender is the item.
 		/// </summary>
@@ -55,11 +57,7 @@ namespace ActiproSoftware.TabStripPanel
 		public TabStripPanelAlignment Alignment
 		{
 			get { return m_alignment; }
-			set
-			{
-				m_alignment = value;
-				Invalidate();
-			}
+			set { m_alignment = value; }
 		}
 
 		public ImageList ImageList
@@ -109,11 +107,6 @@ namespace ActiproSoftware.TabStripPanel
 			}
 		}
 
-		protected bool Horizontal
-		{
-			get { return m_alignment == TabStripPanelAlignment.Top || m_alignment == TabStripPanelAlignment.Bottom; }
-		}
-
 		/// <summary>
 		/// Room kept free at the end of the strip for buttons.
 		/// </summary>
@@ -124,7 +117,7 @@ namespace ActiproSoftware.TabStripPanel
 
 		protected int TabAreaLength
 		{
-			get { return (Horizontal ? Width : Height) - ButtonsLength; }
+			get { return Width - ButtonsLength; }
 		}
 		#endregion
 
@@ -235,40 +228,6 @@ namespace ActiproSoftware.TabStripPanel
 			Invalidate();
 		}
 
-		internal void OnItemsClearing()
-		{
-			if (ItemsClearing != null)
-			{
-				ItemsClearing(this, EventArgs.Empty);
-			}
-			if (m_selectedIndex != -1)
-			{
-				OnBeforeSelect(EventArgs.Empty);
-			}
-		}
-
-		internal void OnItemsCleared(ArrayList old)
-		{
-			foreach (TabStripPanelItem item in old)
-			{
-				item.m_owner = null;
-				if (item.BoundControl != null)
-				{
-					item.BoundControl.Visible = false;
-				}
-			}
-			m_firstVisible = 0;
-			if (m_selectedIndex != -1)
-			{
-				m_selectedIndex = -1;
-				SelectionChanged();
-			}
-			else
-			{
-				Invalidate();
-			}
-		}
-
 		/// <summary>
 		/// Scrolls the fewest tabs needed to bring the item fully into view.
 		/// </summary>
@@ -309,10 +268,6 @@ namespace ActiproSoftware.TabStripPanel
 
 		protected int GetTabLength(TabStripPanelItem item)
 		{
-			if (!Horizontal)
-			{
-				return Font.Height + 8;
-			}
 			int length = TextRenderer.MeasureText(item.Text == null ? "" : item.Text, Font).Width + 12;
 			if (HasImage(item))
 			{
@@ -327,7 +282,7 @@ namespace ActiproSoftware.TabStripPanel
 
 		protected Rectangle MakeTabBounds(int position, int length)
 		{
-			return Horizontal ? new Rectangle(position, 0, length, Height) : new Rectangle(0, position, Width, length);
+			return new Rectangle(position, 0, length, Height);
 		}
 
 		/// <summary>
@@ -347,23 +302,11 @@ namespace ActiproSoftware.TabStripPanel
 		}
 
 		/// <summary>
-		/// Slot 0 is the button at the far end of the strip, slot 1 the one before it.
-		/// </summary>
-		protected Rectangle GetButtonBounds(int slot)
-		{
-			if (Horizontal)
-			{
-				return new Rectangle(Width - 16 * (slot + 1), (Height - 16) / 2, 16, 16);
-			}
-			return new Rectangle((Width - 16) / 2, Height - 16 * (slot + 1), 16, 16);
-		}
-
-		/// <summary>
 		/// The index of the tab at a point, -1 for none.
 		/// </summary>
 		protected int GetItemAt(Point point)
 		{
-			if ((Horizontal ? point.X : point.Y) >= TabAreaLength)
+			if (point.X >= TabAreaLength)
 			{
 				return -1;
 			}
@@ -401,13 +344,6 @@ namespace ActiproSoftware.TabStripPanel
 			{
 				ItemDoubleClick(m_items[index], EventArgs.Empty);
 			}
-		}
-
-		protected override void OnMouseWheel(MouseEventArgs e)
-		{
-			base.OnMouseWheel(e);
-			m_firstVisible = Math.Max(0, Math.Min(m_items.Count - 1, m_firstVisible - Math.Sign(e.Delta)));
-			Invalidate();
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -459,7 +395,7 @@ namespace ActiproSoftware.TabStripPanel
 		protected virtual void DrawTab(Graphics g, int index, Rectangle bounds)
 		{
 			TabStripPanelItem item = m_items[index];
-			Rectangle r = new Rectangle(bounds.X, bounds.Y + (Horizontal ? 2 : 0), bounds.Width - 1, bounds.Height - (Horizontal ? 3 : 1));
+			Rectangle r = new Rectangle(bounds.X, bounds.Y + 2, bounds.Width - 1, bounds.Height - 3);
 			using (Brush brush = new SolidBrush(TabColor(index)))
 			{
 				g.FillRectangle(brush, r);

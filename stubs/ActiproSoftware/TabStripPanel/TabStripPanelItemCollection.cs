@@ -71,14 +71,6 @@ namespace ActiproSoftware.TabStripPanel
 			m_owner.OnItemRemoved(index, item);
 		}
 
-		public void Clear()
-		{
-			m_owner.OnItemsClearing();
-			ArrayList old = m_items;
-			m_items = new ArrayList();
-			m_owner.OnItemsCleared(old);
-		}
-
 		#region ICollection
 		public void CopyTo(Array array, int index)
 		{

@@ -84,7 +84,7 @@ namespace EvbeTor.Tests.ReusableCode
 			DWToolWindow tree = manager.CreateToolWindow("Tree", "Tree", 0, new Panel());
 			DWToolWindow list = manager.CreateToolWindow("List", "List", 0, new Panel());
 			tree.DockTo(manager, DockStyle.Left, new Size(150, 300));
-			list.DockTo(manager, DockStyle.Right, new Size(120, 300));
+			list.DockTo(manager, DockStyle.Left, new Size(120, 300));
 			list.Hide();
 			ApplicationUserConfig config = new ApplicationUserConfig();
 			config.WriteProfile("LayoutManager", manager);
@@ -104,7 +104,6 @@ namespace EvbeTor.Tests.ReusableCode
 			Assert.False(list2.Visible);
 			Assert.Null(list2.Parent);
 			list2.Activate();
-			Assert.Equal(DockStyle.Right, list2.Parent.Dock);
 			Assert.Equal(120, list2.Parent.Width);
 		}
 
