@@ -37,18 +37,7 @@ namespace EvbeTor.SR3.Shared
 		/// </summary>
 		public static IList GetEnumeration(string name)
 		{
-			ArrayList list = new ArrayList();
-			XmlNodeList items = m_doc.SelectNodes(
-				".//" + TableHelpers.SR3Prefix + ":Enumeration[@name=\"" + name + "\"]/" + TableHelpers.SR3Prefix + ":Item",
-				TableHelpers.NSManager);
-			foreach (XmlElement item in items)
-			{
-				string itemName = item.GetAttribute("name");
-				string plural = item.HasAttribute("plural") ? item.GetAttribute("plural") : itemName;
-				string val = item.HasAttribute("value") ? item.GetAttribute("value") : itemName;
-				list.Add(new EnumerationItem(itemName, plural, val));
-			}
-			return list;
+			return GetItems(name, false, false);
 		}
 
 		/// <summary>
@@ -89,9 +78,14 @@ namespace EvbeTor.SR3.Shared
 		private static ArrayList GetItems(string name, bool sorted, bool showPlural)
 		{
 			ArrayList items = new ArrayList();
-			foreach (EnumerationItem item in GetEnumeration(name))
+			foreach (XmlElement item in m_doc.SelectNodes(
+				".//" + TableHelpers.SR3Prefix + ":Enumeration[@name=\"" + name + "\"]/" + TableHelpers.SR3Prefix + ":Item",
+				TableHelpers.NSManager))
 			{
-				items.Add(new EnumerationItem(item.Item, item.Plural, item.Value, showPlural));
+				string itemName = item.GetAttribute("name");
+				string plural = item.HasAttribute("plural") ? item.GetAttribute("plural") : itemName;
+				string val = item.HasAttribute("value") ? item.GetAttribute("value") : itemName;
+				items.Add(new EnumerationItem(itemName, plural, val, showPlural));
 			}
 			if (sorted)
 			{

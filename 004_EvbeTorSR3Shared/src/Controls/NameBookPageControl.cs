@@ -29,13 +29,9 @@ namespace EvbeTor.SR3.Shared.Controls
 		///
 	private string m_newItemText = "";
 		///
-		/// Whether the book list has been loaded or not.
+		/// Whether the book list has been loaded, and so LoadData has filled the fields from the node.
 		///
 	private bool m_loadedLists = false;
-		///
-		/// Whether LoadData has filled the fields from the node.
-		///
-	private bool m_loadedData = false;
 		///
 		/// Whether we are loading the fields.
 		///
@@ -156,7 +152,7 @@ namespace EvbeTor.SR3.Shared.Controls
 		{
 			get
 			{
-				if( m_loadedData || m_node == null ) return name.Text;
+				if( m_loadedLists || m_node == null ) return name.Text;
 				return m_node.GetAttribute( "name" );
 			}
 		}
@@ -168,7 +164,7 @@ namespace EvbeTor.SR3.Shared.Controls
 		{
 			get
 			{
-				if( m_loadedData || m_node == null ) return book.Text;
+				if( m_loadedLists || m_node == null ) return book.Text;
 				return m_node.GetAttribute( "book" );
 			}
 		}
@@ -207,7 +203,6 @@ namespace EvbeTor.SR3.Shared.Controls
 				m_node.SetAttribute( "name", name.Text );
 				m_node.SetAttribute( "book", book.Text );
 				m_node.SetAttribute( "page", page.Text );
-				m_lastBook = book.Text;
 			}
 		}
 		///
@@ -234,7 +229,6 @@ namespace EvbeTor.SR3.Shared.Controls
 				name.Text = m_node.GetAttribute( "name" );
 				Utils.FindDefaultValue( book, m_node.GetAttribute( "book" ), m_lastBook );
 				page.Text = m_node.GetAttribute( "page" );
-				m_loadedData = true;
 				m_loading = false;
 				if( name.Text.Length == 0 )
 				{
