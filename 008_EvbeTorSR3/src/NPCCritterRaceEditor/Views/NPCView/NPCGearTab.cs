@@ -802,28 +802,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 
 		private void bRemoveGear_Click(object sender, System.EventArgs e)
 		{
-			DialogResult result = MessageBox.Show(this, 
-				"Are you sure you want to remove the selected gear?", "Confirm Remove", 
-				MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-			if (result == DialogResult.Yes) 
-			{
-				// The selection is copied first, because removing items changes SelectedItems
-				// during the loop.
-				ArrayList remList = new ArrayList(gearList.SelectedItems);
-				foreach (PropertyListViewItem item in remList) 
-				{
-					gearList.Items.Remove(item);
-				}
-
-				// A confirmed removal with nothing selected leaves the tab unmodified.
-				if (remList.Count > 0) 
-				{
-					SetModified();
-					// The total has to be recomputed after removal, because rows are only summed
-					// when UpdateWeight runs.
-					UpdateWeight();
-				}
-			}
+			RemoveSelectedItems(gearList, "gear");
 		}
 
 		private void bRemoveCyberware_Click(object sender, System.EventArgs e)
@@ -837,7 +816,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 		}
 
 		/// <summary>
-		/// Removes the selected rows of a list after the user confirms, as Remove Gear does.
+		/// Removes the selected rows of a list (gear, cyberware or bioware) after the user confirms.
 		/// </summary>
 		private void RemoveSelectedItems(ListView list, string what)
 		{
@@ -846,15 +825,21 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 				MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			if (result == DialogResult.Yes) 
 			{
+				// The selection is copied first, because removing items changes SelectedItems
+				// during the loop.
 				ArrayList remList = new ArrayList(list.SelectedItems);
 				foreach (PropertyListViewItem item in remList) 
 				{
 					list.Items.Remove(item);
 				}
 
+				// A confirmed removal with nothing selected leaves the tab unmodified.
 				if (remList.Count > 0) 
 				{
 					SetModified();
+					// The gear total has to be recomputed after removal, because rows are only
+					// summed when UpdateWeight runs.
+					UpdateWeight();
 				}
 			}
 		}
