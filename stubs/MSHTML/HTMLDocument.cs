@@ -56,7 +56,6 @@ namespace mshtml
 		private RichTextBox m_view;
 		private bool m_showingHtml;
 		private bool m_inPlaceActive;
-		private bool m_uiActive;
 
 		private readonly ConnectionPoint m_propertySinks = new ConnectionPoint();
 		private readonly ConnectionPoint m_eventSinks = new ConnectionPoint();
@@ -403,17 +402,14 @@ namespace mshtml
 		public void UIActivate(int uiActivate)
 		{
 			IDocHostUIHandler host = m_clientSite as IDocHostUIHandler;
+			// The document is UI active exactly while it is in place active.
 			if (uiActivate != 0)
 			{
-				if (!m_inPlaceActive)
-				{
-					m_inPlaceSite.CanInPlaceActivate();
-					m_inPlaceActive = true;
-					m_inPlaceSite.OnInPlaceActivate();
-				}
-				if (m_uiActive)
+				if (m_inPlaceActive)
 					return;
-				m_uiActive = true;
+				m_inPlaceSite.CanInPlaceActivate();
+				m_inPlaceActive = true;
+				m_inPlaceSite.OnInPlaceActivate();
 				m_inPlaceSite.OnUIActivate();
 				if (host != null)
 					host.ShowUI(Editable ? DOCHOSTUITYPE_AUTHOR : DOCHOSTUITYPE_BROWSE, this, this, null, null);
@@ -422,9 +418,8 @@ namespace mshtml
 				if (frame != null)
 					frame.SetActiveObject(this, "HTMLDocument");
 			}
-			else if (m_uiActive)
+			else if (m_inPlaceActive)
 			{
-				m_uiActive = false;
 				if (host != null)
 					host.HideUI();
 				m_inPlaceSite.OnUIDeactivate(0);
@@ -445,14 +440,10 @@ namespace mshtml
 
 		#region IOleCommandTarget
 
-		public unsafe void QueryStatus(ref GUID cmdGroup, uint cCmds, ref _tagOLECMD cmds, ref _tagOLECMDTEXT cmdText)
+		public void QueryStatus(ref GUID cmdGroup, uint cCmds, ref _tagOLECMD cmds, ref _tagOLECMDTEXT cmdText)
 		{
-			// cmds is the first of cCmds commands.
-			fixed (_tagOLECMD* first = &cmds)
-			{
-				for (uint i = 0; i < cCmds; i++)
-					first[i].cmdf = CommandState(first[i].cmdID);
-			}
+			// 002 asks for one command at a time.
+			cmds.cmdf = CommandState(cmds.cmdID);
 		}
 
 		public void Exec(ref GUID cmdGroup, uint cmdID, uint cmdExecOpt, ref object vaIn, ref object vaOut)

@@ -135,7 +135,7 @@ namespace mshtml
 
 	public interface IHTMLDataTransfer
 	{
-		string dropEffect { get; set; }
+		string dropEffect { set; }
 	}
 
 	/// <summary>
