@@ -22,20 +22,16 @@ namespace EvbeTor.ReusableCode.Forms
 			//
 			InitializeComponent();
 
-			// The program that is running names itself; with no managed entry assembly the
-			// labels keep their designer text.
+			// The program that is running names itself.
 			Assembly entryAssem = Assembly.GetEntryAssembly();
-			if (entryAssem != null)
+			string title = entryAssem.GetName().Name;
+			foreach (object o in entryAssem.GetCustomAttributes(typeof(AssemblyTitleAttribute), false))
 			{
-				string title = entryAssem.GetName().Name;
-				foreach (object o in entryAssem.GetCustomAttributes(typeof(AssemblyTitleAttribute), false))
-				{
-					title = ((AssemblyTitleAttribute)o).Title;
-				}
-				lblTitle.Text = title;
-				lblVersion.Text = "Version " + entryAssem.GetName().Version.ToString();
-				Text = "About " + title;
+				title = ((AssemblyTitleAttribute)o).Title;
 			}
+			lblTitle.Text = title;
+			lblVersion.Text = "Version " + entryAssem.GetName().Version.ToString();
+			Text = "About " + title;
 		}
 
 		/// <summary>

@@ -77,10 +77,6 @@ namespace ActiproSoftware.DockableWindow
 			{
 				m_imageList = value;
 				m_documentStrip.ImageList = value;
-				foreach (DWToolPane pane in m_panes)
-				{
-					pane.Strip.ImageList = value;
-				}
 			}
 		}
 
@@ -262,12 +258,7 @@ namespace ActiproSoftware.DockableWindow
 		{
 			if (window.m_item == null)
 			{
-				window.Child.Visible = false;
-				window.Child.Dock = DockStyle.Fill;
-				window.Child.Parent = m_documentPanel;
-				window.m_item = new TabStripPanelItem(window.Text, window.ImageIndex, window, window.Child);
-				m_documentStrip.Items.Add(window.m_item);
-				UpdateActiveDocument();
+				window.ShowTab(m_documentStrip, m_documentStrip.Items.Count, m_documentPanel);
 			}
 		}
 
@@ -277,7 +268,6 @@ namespace ActiproSoftware.DockableWindow
 			{
 				ShowDocument(window);
 				m_documentStrip.SelectedIndex = m_documentStrip.Items.IndexOf(window.m_item);
-				UpdateActiveDocument();
 			}
 		}
 
@@ -285,11 +275,7 @@ namespace ActiproSoftware.DockableWindow
 		{
 			if (window.m_item != null)
 			{
-				TabStripPanelItem item = window.m_item;
-				window.m_item = null;
-				m_documentStrip.Items.Remove(item);
-				window.Child.Parent = null;
-				UpdateActiveDocument();
+				window.HideTab(m_documentStrip);
 			}
 		}
 
@@ -305,6 +291,10 @@ namespace ActiproSoftware.DockableWindow
 			}
 		}
 
+		/// <summary>
+		/// Runs on every change of the selected tab, which is the only way the active document
+		/// changes.
+		/// </summary>
 		private void UpdateActiveDocument()
 		{
 			int index = m_documentStrip.SelectedIndex;

@@ -95,11 +95,7 @@ namespace ActiproSoftware.DockableWindow
 						index++;
 					}
 				}
-				window.Child.Visible = false;
-				window.Child.Dock = DockStyle.Fill;
-				window.Child.Parent = m_content;
-				window.m_item = new TabStripPanelItem(window.Text, window.ImageIndex, window, window.Child);
-				m_strip.Items.Insert(index, window.m_item);
+				window.ShowTab(m_strip, index, m_content);
 			}
 			if (select)
 			{
@@ -112,10 +108,7 @@ namespace ActiproSoftware.DockableWindow
 		{
 			if (window.m_item != null)
 			{
-				TabStripPanelItem item = window.m_item;
-				window.m_item = null;
-				m_strip.Items.Remove(item);
-				window.Child.Parent = null;
+				window.HideTab(m_strip);
 			}
 			UpdateView();
 		}

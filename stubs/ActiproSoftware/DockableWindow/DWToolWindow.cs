@@ -50,24 +50,14 @@ namespace ActiproSoftware.DockableWindow
 		/// </summary>
 		public void Attach(DWToolWindow window)
 		{
-			if (window.m_pane == null)
-			{
-				window.DockTo(m_manager, DockStyle.Left, new Size(200, 300));
-			}
 			MoveTo(window.m_pane, true);
 		}
 
 		/// <summary>
-		/// Shows the window if it was hidden (in a new pane on the left if it never had one) and
-		/// brings its tab to the front.
+		/// Shows the window in its pane if it was hidden and brings its tab to the front.
 		/// </summary>
 		public void Activate()
 		{
-			if (m_pane == null)
-			{
-				m_pane = m_manager.CreatePane(new Size(200, 300));
-				m_pane.Windows.Add(this);
-			}
 			m_pane.ShowWindow(this, true);
 		}
 

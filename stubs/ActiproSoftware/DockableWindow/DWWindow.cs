@@ -58,5 +58,28 @@ namespace ActiproSoftware.DockableWindow
 				}
 			}
 		}
+
+		/// <summary>
+		/// Puts the child under a new tab at index in the strip, its control in parent.
+		/// </summary>
+		internal void ShowTab(TabStripPanelBase strip, int index, Control parent)
+		{
+			m_child.Visible = false;
+			m_child.Dock = DockStyle.Fill;
+			m_child.Parent = parent;
+			m_item = new TabStripPanelItem(m_text, m_imageIndex, this, m_child);
+			strip.Items.Insert(index, m_item);
+		}
+
+		/// <summary>
+		/// Takes the window's tab out of the strip and its child out of view.
+		/// </summary>
+		internal void HideTab(TabStripPanelBase strip)
+		{
+			TabStripPanelItem item = m_item;
+			m_item = null;
+			strip.Items.Remove(item);
+			m_child.Parent = null;
+		}
 	}
 }

@@ -38,10 +38,6 @@ namespace ActiproSoftware.TabStripPanel
 
 		public void Insert(int index, TabStripPanelItem item)
 		{
-			if (item == null)
-			{
-				throw new ArgumentNullException("item");
-			}
 			m_items.Insert(index, item);
 			m_owner.OnItemInserted(index, item);
 		}
