@@ -117,6 +117,36 @@ namespace EvbeTor.Tests
 			return null;
 		}
 
+		/// <summary>
+		/// Selects a tree node and double-clicks it; returns the active view.
+		/// </summary>
+		protected Control DoubleClick(TreeNode node)
+		{
+			node.TreeView.SelectedNode = node;
+			Call(node.TreeView, "OnDoubleClick", EventArgs.Empty);
+			Application.DoEvents();
+			return ActiveView;
+		}
+
+		/// <summary>
+		/// The control a view shows on its tab of the given index.
+		/// </summary>
+		protected static Control Tab(Control view, int index)
+		{
+			EvbeTor.ReusableCode.TabStrip.TabStripItemManager tabs = Get<EvbeTor.ReusableCode.TabStrip.TabStripItemManager>(view, "tabStripItemManager");
+			tabs.SelectedIndex = index;
+			Application.DoEvents();
+			return tabs.Items[index].BoundControl;
+		}
+
+		/// <summary>Selects the item of the given text in a combo box found by name.</summary>
+		protected static void Choose(Control parent, string combo, string item)
+		{
+			ComboBox c = Find<ComboBox>(parent, combo);
+			c.SelectedIndex = c.FindStringExact(item);
+			Application.DoEvents();
+		}
+
 		protected MenuItem Menu(string field)
 		{
 			return Get<MenuItem>(Frame, field);

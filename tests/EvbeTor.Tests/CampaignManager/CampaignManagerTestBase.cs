@@ -9,22 +9,9 @@ namespace EvbeTor.Tests.CampaignManager
 	/// </summary>
 	public abstract class CampaignManagerTestBase : ProgramTestBase<MainFrame>
 	{
-		protected CampaignManagerTestBase()
-		{
-			Start();
-		}
-
 		protected TreeView Tree
 		{
 			get { return Get<TreeView>(Frame.Tree, "tree"); }
-		}
-
-		/// <summary>Selects a tree node and double-clicks it.</summary>
-		protected void DoubleClick(TreeNode node)
-		{
-			Tree.SelectedNode = node;
-			Call(Frame.Tree, "Toolbar_DoubleClick", Tree, EventArgs.Empty);
-			Application.DoEvents();
 		}
 
 		/// <summary>Inserts a template through Edit > Insert NPC Template and fills in its Main Info tab.</summary>
@@ -33,8 +20,7 @@ namespace EvbeTor.Tests.CampaignManager
 			Click("mimEdit", "miInsertNPCTemplate");
 			Control view = ActiveView;
 			Find<TextBox>(view, "name").Text = name;
-			ComboBox books = Find<ComboBox>(view, "book");
-			books.SelectedIndex = books.FindStringExact(book);
+			Choose(view, "book", book);
 			Find<TextBox>(view, "type").Text = type;
 			Application.DoEvents();
 			return view;

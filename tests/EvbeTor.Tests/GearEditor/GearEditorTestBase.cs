@@ -15,13 +15,6 @@ namespace EvbeTor.Tests.GearEditor
 		protected GearEditorTestBase()
 		{
 			m_file = TempFile("gear.sr3ge");
-			Start();
-		}
-
-		protected override void Drop(MainFrame frame)
-		{
-			frame.Modified = false;
-			frame.Dispose();
 		}
 
 		/// <summary>What File > Save as... does once its dialog gives the file.</summary>
@@ -72,7 +65,7 @@ namespace EvbeTor.Tests.GearEditor
 				{
 					CheckedListBox list = (CheckedListBox)c;
 					foreach (string item in ((string)v).Split(';'))
-						list.SetItemChecked(list.Items.IndexOf(FindItem(list, item)), true);
+						list.SetItemChecked(list.FindStringExact(item), true);
 				}
 				else if (c is CheckBox)
 					((CheckBox)c).Checked = (bool)v;
@@ -83,14 +76,6 @@ namespace EvbeTor.Tests.GearEditor
 				else
 					((Control)c).Text = (string)v;
 			}
-		}
-
-		private static object FindItem(CheckedListBox list, string text)
-		{
-			foreach (object item in list.Items)
-				if (item.ToString() == text)
-					return item;
-			return null;
 		}
 
 		/// <summary>Asserts the controls hold the values Fill was given.</summary>

@@ -53,10 +53,8 @@ namespace EvbeTor.Tests.GearEditor
 		{
 			Click(menuItem);
 			Control view = ActiveView;
-			Control tab = (Control)Get(view, view is ArmorView ? "m_mait" : "m_mmwit");
-			Fill(tab, values);
-			((TabStripItemManager)Get(view, "tabStripItemManager")).SelectedIndex = 1;
-			Fill((Control)Get(view, "m_dt"), new object[] { "description", description });
+			Fill(Tab(view, 0), values);
+			Fill(Tab(view, 1), new object[] { "description", description });
 			((EvbeTor.ReusableCode.Util.ISave)view).Save();
 			return view;
 		}
@@ -73,11 +71,9 @@ namespace EvbeTor.Tests.GearEditor
 
 		private void AssertView(string path, object[] values, string description)
 		{
-			Frame.DoubleClickOnNode((XmlElement)((EvbeTor.ReusableCode.Forms.PropertyTreeNode)Node(path)).GetProperty(path.StartsWith("Armor") ? "armor" : "meleeWeapon"), Node(path));
-			Control view = ActiveView;
-			AssertFilled((Control)Get(view, view is ArmorView ? "m_mait" : "m_mmwit"), values);
-			((TabStripItemManager)Get(view, "tabStripItemManager")).SelectedIndex = 1;
-			AssertFilled((Control)Get(view, "m_dt"), new object[] { "description", description });
+			Control view = DoubleClick(Node(path));
+			AssertFilled(Tab(view, 0), values);
+			AssertFilled(Tab(view, 1), new object[] { "description", description });
 		}
 
 		[Fact]
@@ -120,7 +116,7 @@ namespace EvbeTor.Tests.GearEditor
 
 			Menu("miRecentGearFiles").MenuItems[0].PerformClick();
 			Assert.Equal("1 Melee Weapon", StatusBar.Panels[1].Text);
-			Frame.DoubleClickOnListView(Node("Melee Weapons"));
+			DoubleClick(Node("Melee Weapons"));
 			Click("miClose");
 			Assert.Empty(Docking.Documents);
 			Assert.Equal("0 Melee Weapons", StatusBar.Panels[1].Text);
@@ -206,7 +202,7 @@ namespace EvbeTor.Tests.GearEditor
 		public void Job7_ItemListsShowOneRowAnItemAndKeepColumnWidths()
 		{
 			MakeFile();
-			Frame.DoubleClickOnListView(Node("Armor"));
+			DoubleClick(Node("Armor"));
 			ListView list = (ListView)Get(ActiveView, "list");
 			Assert.Equal("Armor", ActiveView.Text);
 			Assert.Equal(new[] { "Urban Vest", "Armor Clothing", "Vest (Urban Explorer)", "10", "4", "2", "1", "4/2 Days", "500¥", "0.8", "5P-A" }, Row(list, 1));
@@ -215,15 +211,15 @@ namespace EvbeTor.Tests.GearEditor
 			list.Columns[0].Width = 222;
 			((ItemListView)ActiveView).Save();
 
-			Frame.DoubleClickOnListView(Node("Melee Weapons/" + SR3));
+			DoubleClick(Node("Melee Weapons/" + SR3));
 			list = (ListView)Get(ActiveView, "list");
 			Assert.Equal("Melee Weapons/" + SR3, ActiveView.Text);
 			Assert.Equal(new[] { "Mono Sword", "Edged Weapon", "3/5", "1", "(STR+3)S", "2", "6/3 Days", "1500¥", "1.5", "4-B" }, Row(list, 0));
 			Assert.Single(list.Items);
 
-			Frame.DoubleClickOnListView(Node("Melee Weapons/" + MM));
+			DoubleClick(Node("Melee Weapons/" + MM));
 			Assert.Equal("6S Stun", Row((ListView)Get(ActiveView, "list"), 0)[4]);
-			Frame.DoubleClickOnListView(Node("Armor/" + MM + "/General"));
+			DoubleClick(Node("Armor/" + MM + "/General"));
 			Assert.Equal(222, ((ListView)Get(ActiveView, "list")).Columns[0].Width);
 		}
 
@@ -264,10 +260,10 @@ namespace EvbeTor.Tests.GearEditor
 		{
 			Control view = Insert("miInsertArmor", new object[] { "nameBookPageControl.name", "Vest" }, "");
 			TreeNode node = Node("Armor/" + SR3 + "/General/Vest (v1)");
-			Frame.DoubleClickOnNode((XmlElement)((EvbeTor.ReusableCode.Forms.PropertyTreeNode)node).GetProperty("armor"), node);
+			DoubleClick(node);
 			Assert.Single(Docking.Documents);
 
-			Frame.DoubleClickOnListView(Node("Armor"));
+			DoubleClick(Node("Armor"));
 			Docking.Documents[0].Activate();
 			Assert.Same(node, Tree.SelectedNode);
 

@@ -14,19 +14,13 @@ namespace EvbeTor.Tests.MagicEditor
 	/// </summary>
 	public abstract class MagicEditorTestBase : ProgramTestBase<MainFrame>
 	{
-		protected MagicEditorTestBase()
-		{
-			Start();
-		}
-
 		/// <summary>Inserts a spell through Edit > Insert New Spell and fills in its Main Info tab.</summary>
 		protected void InsertSpell(string name, string book, string page, params object[] levels)
 		{
 			Click("mimEdit", "miInsertSpell");
 			Control view = ActiveView;
 			Find<TextBox>(view, "name").Text = name;
-			ComboBox books = Find<ComboBox>(view, "book");
-			books.SelectedIndex = books.FindStringExact(book);
+			Choose(view, "book", book);
 			Find<TextBox>(view, "page").Text = page;
 			for (int i = 0; i < levels.Length; i += 3)
 				AddLevel(view, (int)levels[i], (string)levels[i + 1], (int)levels[i + 2]);
@@ -35,8 +29,7 @@ namespace EvbeTor.Tests.MagicEditor
 		protected static void AddLevel(Control view, int type, string item, int level)
 		{
 			Find<ComboBox>(view, "levelType").SelectedIndex = type;
-			ComboBox items = Find<ComboBox>(view, "levelItem");
-			items.SelectedIndex = items.FindStringExact(item);
+			Choose(view, "levelItem", item);
 			Find<NumericUpDown>(view, "level").Value = level;
 			Find<Button>(view, "bAddLevels").PerformClick();
 		}
@@ -47,13 +40,6 @@ namespace EvbeTor.Tests.MagicEditor
 			Get<DWToolWindow>(Frame, "twSpellListToolbar").Activate();
 			Application.DoEvents();
 			return Frame.SpellListControl;
-		}
-
-		protected static void Choose(SpellListToolbar control, string combo, string item)
-		{
-			ComboBox c = Find<ComboBox>(control, combo);
-			c.SelectedIndex = c.FindStringExact(item);
-			Application.DoEvents();
 		}
 
 		/// <summary>The spell list's HTML once its generation thread is done and has posted it.</summary>

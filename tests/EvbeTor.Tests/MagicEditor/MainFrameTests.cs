@@ -57,8 +57,7 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Equal("Magic Editor", Frame.Text);
 			Call(Frame, "ReadSpells", TempFile("a.sr3ma"));
 			Assert.NotNull(Spell("Fireball"));
-			Tree.SelectedNode = Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0].Nodes[0];
-			Call(Frame.Tree, "Toolbar_DoubleClick", this, EventArgs.Empty);
+			DoubleClick(Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0].Nodes[0]);
 			Assert.Single(Docking.Documents);
 			Click("mimFile", "miClose");
 			Assert.Empty(Docking.Documents);
@@ -140,10 +139,8 @@ namespace EvbeTor.Tests.MagicEditor
 		{
 			InsertSpell("Fireball", "Player's Handbook", "231");
 			DWDocumentWindow spellTab = Docking.ActiveDocument;
-			ComboBox group = Find<ComboBox>(ActiveView, "group");
-			group.SelectedIndex = group.FindStringExact("Manipulation");
-			ComboBox type = Find<ComboBox>(ActiveView, "type");
-			type.SelectedIndex = type.FindStringExact("Mana");
+			Choose(ActiveView, "group", "Manipulation");
+			Choose(ActiveView, "type", "Mana");
 			Find<Button>(ShowSpellListControl(), "bDisplaySpellList").PerformClick();
 			XmlElement spell = Spell("Fireball");
 			Assert.Equal("Player's Handbook|231|Manipulation|Mana", spell.GetAttribute("book") + "|" + spell.GetAttribute("page") + "|" + spell.GetAttribute("group") + "|" + spell.GetAttribute("type"));
@@ -151,8 +148,7 @@ namespace EvbeTor.Tests.MagicEditor
 
 			spellTab.Activate();
 			Find<TextBox>(ActiveView, "name").Text = "Fire Ball";
-			ComboBox book = Find<ComboBox>(ActiveView, "book");
-			book.SelectedIndex = book.FindStringExact("Magic in the Shadows");
+			Choose(ActiveView, "book", "Magic in the Shadows");
 			spellTab.Close();
 			Assert.Equal("Fire Ball", spell.GetAttribute("name"));
 			Assert.Equal(@"Magic in the Shadows\Manipulation\F\Fire Ball (v1)", Tree.SelectedNode.FullPath.Substring(9));
@@ -253,7 +249,7 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.True(Menu("miPrint").Enabled);
 			Func<string> preview = Answer(null);
 			Menu("miPrintPreview").PerformClick();
-			Assert.NotNull(preview());
+			Assert.StartsWith("Print Preview|", preview());
 		}
 
 		[Fact]

@@ -28,6 +28,17 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 		}
 
 		/// <summary>
+		/// Saves the document and reads it back, as File > Save and Open do.
+		/// </summary>
+		protected void SaveAndReopen()
+		{
+			string path = TempFile("saved.sr3nc");
+			Frame.FileName = path;
+			Click("miSave");
+			Call(Frame, "ReadFile", path);
+		}
+
+		/// <summary>
 		/// The open views, in tab order.
 		/// </summary>
 		protected Control[] Views
@@ -59,33 +70,12 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 		/// </summary>
 		protected Control Open(string text)
 		{
-			Tree.SelectedNode = Node(text);
-			Call(Frame.Tree, "Toolbar_DoubleClick", Tree, EventArgs.Empty);
-			Application.DoEvents();
-			return ActiveView;
-		}
-
-		/// <summary>
-		/// The control a view shows on its tab of the given index.
-		/// </summary>
-		protected static Control Tab(Control view, int index)
-		{
-			EvbeTor.ReusableCode.TabStrip.TabStripItemManager tabs = Get<EvbeTor.ReusableCode.TabStrip.TabStripItemManager>(view, "tabStripItemManager");
-			tabs.SelectedIndex = index;
-			Application.DoEvents();
-			return tabs.Items[index].BoundControl;
+			return DoubleClick(Node(text));
 		}
 
 		protected XmlElement Element(string xpath)
 		{
 			return (XmlElement)Frame.Document.DocumentElement.SelectSingleNode(xpath, Frame.NSManager);
-		}
-
-		protected override void Drop(MainFrame frame)
-		{
-			frame.Modified = false;
-			frame.Close();
-			frame.Dispose();
 		}
 	}
 }

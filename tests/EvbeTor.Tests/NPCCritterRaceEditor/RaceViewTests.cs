@@ -57,10 +57,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Answer(DialogResult.Yes, delegate { Get<Button>(shifter, "bRemoveEffect").PerformClick(); });
 			Assert.Equal(2, effects.Items.Count);
 
-			string path = TempFile("saved.sr3nc");
-			Frame.FileName = path;
-			Click("miSave");
-			Call(Frame, "ReadFile", path);
+			SaveAndReopen();
 			Assert.Equal(4, Frame.RaceCount);
 			shifter = Tab(Open("Shifter (v1)"), 0);
 			Assert.True(Get<CheckBox>(shifter, "cbShapeshifter").Checked);

@@ -18,17 +18,6 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			return Get<Control>(tab, name).Text;
 		}
 
-		/// <summary>
-		/// Saves the document and reads it back, as File > Save and Open do.
-		/// </summary>
-		private void SaveAndReopen()
-		{
-			string path = TempFile("saved.sr3nc");
-			Frame.FileName = path;
-			Click("miSave");
-			Call(Frame, "ReadFile", path);
-		}
-
 		[Fact]
 		public void NPCMainInfoShowsTheDerivedValuesAndSavesThem()
 		{

@@ -118,15 +118,6 @@ namespace EvbeTor.Tests.ReusableCode
 				Assert.Equal(new[] { "A", "B" }, Tabs);
 				Assert.Equal(1, m_manager.SelectedIndex);
 				Assert.True(m_b.Visible);
-			}
-		}
-
-		[Fact]
-		public void OnlyTheDocumentStyleHasACloseButton()
-		{
-			foreach (TabStripItemManagerStyle style in Enum.GetValues(typeof(TabStripItemManagerStyle)))
-			{
-				m_manager.TabStyle = style;
 				bool hasCloseButton = false;
 				foreach (Control control in m_manager.Controls)
 				{

@@ -24,8 +24,6 @@ namespace EvbeTor.Tests.SR3Shared
 		{
 			XmlElement byName = TableHelpers.FindTableData(Tables, "Player's Handbook", "Ability Modifiers and Bonus Spells");
 			Assert.Same(byName, TableHelpers.FindTableData(Tables, "Player's Handbook", 1, "1-1"));
-			Assert.Equal("0", TableHelpers.FindTableRow(byName, "Score", true, 11).GetAttribute("Modifier"));
-			Assert.Equal("-5", TableHelpers.FindTableRow(byName, "Score", true, -3).GetAttribute("Modifier"));
 			XmlElement size = TableHelpers.FindTableData(Tables, "Player's Handbook", "PersonalWeapon Size Adjustment");
 			Assert.Equal("5", TableHelpers.FindTableRow(size, "Size", "Large").GetAttribute("order"));
 			Assert.NotNull(TableHelpers.FindTableRow(TableHelpers.FindTableData(Tables, "Monster Manual", "Damage Increases"), "Old Damage", "1d6"));

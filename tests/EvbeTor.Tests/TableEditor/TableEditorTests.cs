@@ -39,22 +39,6 @@ namespace EvbeTor.Tests.TableEditor
 			return frame;
 		}
 
-		private MenuItem Item(params string[] path)
-		{
-			Menu menu = Frame.Menu;
-			foreach (string text in path)
-			{
-				Menu parent = menu;
-				foreach (MenuItem item in parent.MenuItems)
-				{
-					if (item.Text.Replace("&", "") == text)
-						menu = item;
-				}
-				Assert.NotSame(parent, menu);
-			}
-			return (MenuItem)menu;
-		}
-
 		private TreeView Tree
 		{
 			get { return (TreeView)Frame.Tables.Controls[0]; }
@@ -78,10 +62,7 @@ namespace EvbeTor.Tests.TableEditor
 		/// </summary>
 		private TableView Open(string table)
 		{
-			Tree.SelectedNode = Node(table);
-			Call(Frame.Tables, "TableToolbar_DoubleClick", Tree, EventArgs.Empty);
-			Application.DoEvents();
-			return (TableView)ActiveView;
+			return (TableView)DoubleClick(Node(table));
 		}
 
 		private static DataGrid Grid(TableView view)
@@ -117,8 +98,7 @@ namespace EvbeTor.Tests.TableEditor
 			Answering(delegate(Form edit)
 			{
 				Find<TextBox>(edit, "tableName").Text = name;
-				ComboBox books = Find<ComboBox>(edit, "book");
-				books.SelectedIndex = books.FindStringExact(book);
+				Choose(edit, "book", book);
 				if (page != null)
 					Find<TextBox>(edit, "page").Text = page;
 				Answering(delegate(Form dialog)
@@ -129,7 +109,7 @@ namespace EvbeTor.Tests.TableEditor
 				Find<Button>(edit, "bNewColumn").PerformClick();
 				Find<Button>(edit, "bOK").PerformClick();
 			});
-			Item("Edit", "Insert New Table...").PerformClick();
+			Click("miInsertNewTable");
 		}
 		#endregion
 
@@ -142,8 +122,7 @@ namespace EvbeTor.Tests.TableEditor
 			Assert.Equal(new[] { "Shadowrun Third Edition", "Player's Handbook", "Monster Manual", "Man and Machine", "Magic in the Shadows" }, Texts(Tree.Nodes));
 			Call(first, "ReadTables", m_file);
 			first.Size = new Size(700, 500);
-			Call(first, "mimView_Popup", null, EventArgs.Empty);
-			Item("View", "Table Tree").PerformClick();
+			Click("mimView", "miTableTree");
 			first.Close();
 
 			MainFrame second = Start();
@@ -151,7 +130,7 @@ namespace EvbeTor.Tests.TableEditor
 			Assert.False(Docking.ToolWindows[0].Visible);
 			Assert.Single(Docking.Controls.Cast<Control>(), c => c.Visible); // the documents, no empty pane
 			Assert.Equal(m_file, second.FileName);
-			Assert.Single(Item("File", "Recent Table Files").MenuItems);
+			Assert.Single(Menu("miRecentTables").MenuItems);
 			Assert.Equal(new[] { "Shadowrun Third Edition", "Man and Machine" }, Texts(Tree.Nodes));
 		}
 
@@ -163,27 +142,28 @@ namespace EvbeTor.Tests.TableEditor
 			TableView view = Open("Damage Levels");
 			view.DataTable.Rows[0]["Boxes"] = "2";
 			Assert.Equal("Table Editor - " + m_file + " *", frame.Text);
-			Item("File", "Save").PerformClick();
+			Click("miSave");
 			Assert.Equal("2", ((XmlElement)Saved("Damage Levels").SelectSingleNode("sr3:Data/sr3:Entry", TableHelpers.NSManager)).GetAttribute("Boxes"));
 			Assert.Equal("Table Editor - " + m_file, frame.Text);
 
 			string copy = TempFile("Copy.sr3ta");
 			Call(frame, "SaveTables", copy);
-			Item("File", "New").PerformClick();
+			Click("miNew");
+			Assert.Empty(Docking.Documents);
 			Assert.Equal("Table Editor", frame.Text);
 			Assert.Null(Node("Damage Levels"));
 			Call(frame, "ReadTables", copy);
-			Item("File", "Recent Table Files").MenuItems[1].PerformClick();
+			Menu("miRecentTables").MenuItems[1].PerformClick();
 			Assert.Equal(m_file, frame.FileName);
 
 			// Close with changes: Cancel keeps the file, Yes saves it, and exit asks too.
 			Table("Damage Levels").SetAttribute("page", "113");
 			frame.Modified = true;
 			Answer(DialogResult.Cancel);
-			Item("File", "Close").PerformClick();
+			Click("miClose");
 			Assert.Equal(m_file, frame.FileName);
 			Answer(DialogResult.Yes);
-			Item("File", "Close").PerformClick();
+			Click("miClose");
 			Assert.Equal("", frame.FileName);
 			Assert.Equal("113", Saved("Damage Levels").GetAttribute("page"));
 			frame.Modified = true;
@@ -225,7 +205,7 @@ namespace EvbeTor.Tests.TableEditor
 			rows.AddNew();
 			((DataRowView)rows.Current)["Difficulty"] = "Extreme";
 			rows.EndCurrentEdit();
-			Item("File", "Save").PerformClick();
+			Click("miSave");
 			XmlElement saved = Saved("Success Table");
 			Assert.Equal("180", ((XmlElement)saved.SelectSingleNode("sr3:Schema/sr3:Column[@name='Difficulty']", TableHelpers.NSManager)).GetAttribute("width"));
 			Assert.Equal(4, saved.SelectNodes("sr3:Data/sr3:Entry", TableHelpers.NSManager).Count);
@@ -306,11 +286,10 @@ namespace EvbeTor.Tests.TableEditor
 			{
 				Assert.Equal("Cyberware Grades", Find<TextBox>(edit, "tableName").Text);
 				Find<CheckBox>(edit, "cbWebEnhancement").Checked = true;
-				ComboBox books = Find<ComboBox>(edit, "book");
-				books.SelectedIndex = books.FindStringExact("Shadowrun Third Edition");
+				Choose(edit, "book", "Shadowrun Third Edition");
 				Find<Button>(edit, "bOK").PerformClick();
 			});
-			Item("Edit", "Edit Table...").PerformClick();
+			Click("miEditTable");
 			Assert.Equal(new[] { "Shadowrun Third Edition" }, Texts(Tree.Nodes));
 			Assert.Equal("Cyberware Grades (p. 9)", Tree.Nodes[0].Nodes[0].Text);
 			Assert.Equal("True", Table("Cyberware Grades").GetAttribute("we"));
@@ -319,10 +298,10 @@ namespace EvbeTor.Tests.TableEditor
 
 			frame.Modified = false;
 			Answer(DialogResult.No);
-			Item("Edit", "Delete Table...").PerformClick();
+			Click("miDeleteTable");
 			Assert.NotNull(Table("Cyberware Grades"));
 			Answer(DialogResult.Yes);
-			Item("Edit", "Delete Table...").PerformClick();
+			Click("miDeleteTable");
 			Assert.Null(Table("Cyberware Grades"));
 			Assert.Empty(Docking.Documents);
 			Assert.Null(Node("Cyberware Grades"));
@@ -335,24 +314,23 @@ namespace EvbeTor.Tests.TableEditor
 			MainFrame frame = StartWithFile();
 			Open("Success Table");
 			Open("Damage Levels");
-			Item("View", "Group by", "Book").PerformClick();
+			Click("miGroupByBook");
 			Assert.False(frame.GroupByBook);
 			Assert.Equal(new[] { "Success Table (p. 38)", "Damage Levels (p. 112)", "Cyberware Grades (p. 9)" }, Texts(Tree.Nodes));
 			Docking.Documents[0].Activate();
 			Assert.Same(Tree.Nodes[0], Tree.SelectedNode);
 
-			Call(frame, "mimView_Popup", null, EventArgs.Empty);
-			Item("View", "Table Tree").PerformClick();
-			Call(frame, "mimView_Popup", null, EventArgs.Empty);
-			Assert.False(Item("View", "Table Tree").Checked);
-			Item("View", "Table Tree").PerformClick();
-			Call(frame, "mimView_Popup", null, EventArgs.Empty);
-			Assert.True(Item("View", "Table Tree").Checked);
+			Click("mimView", "miTableTree");
+			Popup("mimView");
+			Assert.False(Menu("miTableTree").Checked);
+			Click("miTableTree");
+			Popup("mimView");
+			Assert.True(Menu("miTableTree").Checked);
 			frame.Close();
 
 			frame = Start();
-			Assert.False(Item("View", "Group by", "Book").Checked);
-			Item("View", "Group by", "Book").PerformClick();
+			Assert.False(Menu("miGroupByBook").Checked);
+			Click("miGroupByBook");
 			Assert.Equal(new[] { "Shadowrun Third Edition", "Man and Machine" }, Texts(Tree.Nodes));
 		}
 
@@ -362,7 +340,7 @@ namespace EvbeTor.Tests.TableEditor
 			Start();
 			string title = null;
 			Answering(delegate(Form about) { title = about.GetType().Name; about.Close(); });
-			Item("Help", "About Table Editor...").PerformClick();
+			Click("miAbout");
 			Assert.Equal("About", title);
 		}
 
@@ -373,7 +351,7 @@ namespace EvbeTor.Tests.TableEditor
 			TableView view = Open("Damage Levels");
 			((CurrencyManager)Grid(view).BindingContext[view.DataTable]).RemoveAt(0);
 			Assert.True(frame.Modified);
-			Item("File", "Save").PerformClick();
+			Click("miSave");
 			Assert.DoesNotContain("Light", Saved("Damage Levels").OuterXml);
 			Assert.Equal(3, Saved("Damage Levels").SelectNodes("sr3:Data/sr3:Entry", TableHelpers.NSManager).Count);
 		}
@@ -391,28 +369,11 @@ namespace EvbeTor.Tests.TableEditor
 				Find<Button>(edit, "bOK").PerformClick();
 			});
 			Find<Button>(view, "editButton").PerformClick();
-			Item("File", "Save").PerformClick();
+			Click("miSave");
 			Assert.Equal(new[] { "Boxes", "Level" }, Headers(view));
 			XmlElement saved = Saved("Damage Levels");
 			Assert.Equal("0", ((XmlElement)saved.SelectSingleNode("sr3:Schema/sr3:Column[@name='Boxes']", TableHelpers.NSManager)).GetAttribute("order"));
 			Assert.Contains("Boxes=\"2\"", saved.OuterXml);
-		}
-
-		[Fact]
-		public void NewOpenAndCloseCloseTheOldViews()
-		{
-			MainFrame frame = StartWithFile();
-			Open("Damage Levels");
-			Item("File", "New").PerformClick();
-			Assert.Empty(Docking.Documents);
-			Call(frame, "ReadTables", m_file);
-			Open("Damage Levels");
-			Call(frame, "ReadTables", m_file);
-			Assert.Empty(Docking.Documents);
-			Open("Damage Levels");
-			Item("File", "Close").PerformClick();
-			Assert.Empty(Docking.Documents);
-			Assert.Null(Docking.ActiveDocument);
 		}
 
 		[Fact]
