@@ -154,9 +154,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Toolbars
 			
 			m_racesNode = new EvbeTor.ReusableCode.Forms.PropertyTreeNode("Races", 0, 0);
 			m_racesNode.SetProperty(leafProperty, false);
-			// The Races root is tagged with the critters root view type, so both roots report the
-			// same view type on double-click.
-			m_racesNode.SetProperty(viewTypeProperty, ViewType.RootCrittersView);
+			m_racesNode.SetProperty(viewTypeProperty, ViewType.RootRacesView);
 			tree.Nodes.Add(m_racesNode);
 		}
 

@@ -9,11 +9,11 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Toolbars
         GroupingView =0,
         RootNPCsView = 1,
         RootCrittersView = 2,
-        RootRacesView = 2,
+        RootRacesView = 3,
         /// <summary>
         /// A node whose double-click opens an ItemListView of the entries under it.
         /// </summary>
-        ListView = 3,
+        ListView = 4,
         /// <summary>
         /// Detail views for a single item are numbered from 100, apart from the grouping and root
         /// views.
