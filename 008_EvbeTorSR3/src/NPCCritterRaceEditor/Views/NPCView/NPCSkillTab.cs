@@ -56,6 +56,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
+			this.Load += new System.EventHandler(this.DescriptionTab_Load);
 		}
 		#endregion
 

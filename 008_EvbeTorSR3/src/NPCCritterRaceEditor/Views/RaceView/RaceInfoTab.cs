@@ -1593,6 +1593,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
                 raceEffects.Items.Add(info);
                 SetModified();
             }
+            dlg.Dispose();
         }
 
         private void bRemoveEffect_Click(object sender, EventArgs e)
