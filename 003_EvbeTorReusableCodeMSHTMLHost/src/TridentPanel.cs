@@ -196,9 +196,10 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         /// <returns></returns>
         public IHTMLElement ElementFromPoint(Point pt)
         {
-            // The point is passed to the engine unchanged, and this throws when no document is
-            // loaded yet.
-            return GetDocument2().elementFromPoint(pt.X, pt.Y);
+            // The engine takes the point in the panel's client coordinates, and this throws when
+            // no document is loaded yet.
+            Point client = PointToClient(pt);
+            return GetDocument2().elementFromPoint(client.X, client.Y);
         }
 
         /// <summary>
@@ -265,6 +266,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             }
             m_site.Close(false);
             m_site = null;
+            Application.RemoveMessageFilter(this);
         }
 
         /// <summary>
@@ -273,8 +275,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         protected override void Dispose(bool disposing)
         {
             // This runs whether or not disposing is set, because the event connections and the
-            // site are unmanaged resources.
-            CleanUpTrident();
+            // site are unmanaged resources. A second Dispose finds the site gone and skips it.
+            if (m_site != null)
+                CleanUpTrident();
             if (disposing)
             {
                 if (components != null) 

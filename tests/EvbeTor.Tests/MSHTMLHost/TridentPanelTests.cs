@@ -124,6 +124,46 @@ namespace EvbeTor.Tests.MSHTMLHost
 			Assert.Null(m_panel.GetSite());
 			Assert.Empty(m_panel.Controls);
 			Assert.Empty(m_form.Controls);
+			// A second Dispose finds nothing left to close.
+			m_panel.Dispose();
+		}
+
+		[Fact]
+		public void AKeyReachesThePanelOnceAfterADesignModeSwitchAndNoMoreOnceItIsDisposed()
+		{
+			KeyCountingPanel panel = new KeyCountingPanel();
+			m_form.Controls.Add(panel);
+			int keyDowns = 0;
+			panel.KeyDown += delegate { keyDowns++; };
+			panel.TridentDesignMode = true;
+			// A key pressed on the panel, as the message loop hands it to the application's filters.
+			Message key = Message.Create(panel.Handle, 0x0100, (IntPtr)Keys.A, IntPtr.Zero); // WM_KEYDOWN
+			Application.FilterMessage(ref key);
+			Assert.Equal(1, keyDowns);
+
+			panel.Dispose();
+			Application.FilterMessage(ref key);
+			Assert.Equal(1, panel.Filtered);
+		}
+
+		private class KeyCountingPanel : TridentPanel
+		{
+			public int Filtered;
+
+			public override bool PreFilterMessage(ref Message m)
+			{
+				Filtered++;
+				return base.PreFilterMessage(ref m);
+			}
+		}
+
+		[Fact]
+		public void ElementFromPointTakesAScreenPoint()
+		{
+			m_form.Location = new System.Drawing.Point(400, 300);
+			m_panel.LoadHTMLIntoTrident(Page);
+			// The page's text starts with its html element's tag, at the panel's top left corner.
+			Assert.Same(m_panel.GetDocument3().documentElement, m_panel.ElementFromPoint(m_panel.PointToScreen(new System.Drawing.Point(2, 2))));
 		}
 	}
 }
