@@ -120,8 +120,9 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
         }
 
         // Deactivation must come before m_IOleObject is closed and cleared, because
-        // OnInPlaceDeactivate calls Activate, which still uses m_IOleObject.
-        m_IOleIPObject.InPlaceDeactivate();
+        // OnInPlaceDeactivate calls Activate, which still uses m_IOleObject. A document that is
+        // not active in place has nothing to deactivate.
+        m_IOleIPObject?.InPlaceDeactivate();
         m_IOleDocView = null;
         m_IOleCommandTarget = null;
         m_IConnectionPoint = null;
@@ -297,13 +298,13 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
 
     public void ActivateMe(IOleDocumentView view)
     {
-        // The null check covers only SetInPlaceSite. The calls that follow still use view, so a
-        // null view fails at UIActivate.
-        if (view != null)
+        // A null view leaves nothing to activate, so activation is skipped.
+        if (view == null)
         {
-            view.SetInPlaceSite(GetIPSite());
+            return;
         }
 
+        view.SetInPlaceSite(GetIPSite());
         SetDocView(view);
         // The view is UI-activated before it is sized and shown, and it is sized from the
         // control's current client area.
