@@ -110,9 +110,9 @@ namespace EvbeTor.SR3.Shared.Tables
 				string width = "";
 				if (ranged)
 				{
-					// A ranged schema column maps to two grid columns; the "Min" or "Max" in the
-					// grid column's name chooses widthMin or widthMax on the shared node.
-					if (column.ColumnName.IndexOf(Min) != -1) width = Min;
+					// A ranged schema column maps to two grid columns; the "Min" or "Max" that ends
+					// the grid column's name chooses widthMin or widthMax on the shared node.
+					if (column.ColumnName.EndsWith(Min)) width = Min;
 					else width = Max;
 				}
 				columnNode.SetAttribute("width" + width, style2.Width.ToString());

@@ -222,6 +222,30 @@ namespace EvbeTor.Tests.TableEditor
 		}
 
 		[Fact]
+		public void ARangedColumnNamedWithMinKeepsBothWidths()
+		{
+			StartWithFile();
+			TableView view = Open("Damage Levels");
+			Answering(delegate(Form edit)
+			{
+				Answering(delegate(Form column)
+				{
+					Find<TextBox>(column, "columnName").Text = "Minutes";
+					Find<CheckBox>(column, "ranged").Checked = true;
+					Find<Button>(column, "bOK").PerformClick();
+				});
+				Find<Button>(edit, "bNewColumn").PerformClick();
+				Find<Button>(edit, "bOK").PerformClick();
+			});
+			Find<Button>(view, "editButton").PerformClick();
+			Grid(view).TableStyles[0].GridColumnStyles["MinutesMax"].Width = 150;
+			Click("miSave");
+			XmlElement column = (XmlElement)Saved("Damage Levels").SelectSingleNode("sr3:Schema/sr3:Column[@name='Minutes']", TableHelpers.NSManager);
+			Assert.Equal("100", column.GetAttribute("widthMin"));
+			Assert.Equal("150", column.GetAttribute("widthMax"));
+		}
+
+		[Fact]
 		public void EditDialogChangesTheTableOnOkOnlyAndInsertAddsANewTable()
 		{
 			MainFrame frame = StartWithFile();
@@ -306,6 +330,20 @@ namespace EvbeTor.Tests.TableEditor
 			Assert.Empty(Docking.Documents);
 			Assert.Null(Node("Cyberware Grades"));
 			Assert.True(frame.Modified);
+		}
+
+		[Fact]
+		public void TickingOnlyTheWebEnhancementIsWrittenOnOk()
+		{
+			StartWithFile();
+			Tree.SelectedNode = Node("Damage Levels");
+			Answering(delegate(Form edit)
+			{
+				Find<CheckBox>(edit, "cbWebEnhancement").Checked = true;
+				Find<Button>(edit, "bOK").PerformClick();
+			});
+			Click("miEditTable");
+			Assert.Equal("True", Table("Damage Levels").GetAttribute("we"));
 		}
 
 		[Fact]
