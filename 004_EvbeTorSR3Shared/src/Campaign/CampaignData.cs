@@ -57,12 +57,18 @@ namespace EvbeTor.SR3.Shared.Campaign
 			doc.AppendChild( doc.CreateElement( TableHelpers.SR3Prefix, "Campaigns", TableHelpers.SR3Namespace ) );
 			doc.DocumentElement.SetAttribute( "xmlns", TableHelpers.MainNamespace );
 			SaveToXml( doc.DocumentElement, TableHelpers.NSManager );
-			// The file is written as indented UTF-8. The writer is closed only when Save succeeds,
-			// so an exception from doc.Save leaves the writer open.
+			// The file is written as indented UTF-8. The writer is closed even when doc.Save
+			// throws.
 			XmlTextWriter textWriter = new XmlTextWriter( fileName, Encoding.UTF8 );
 			textWriter.Formatting = Formatting.Indented;
-			doc.Save( textWriter );
-			textWriter.Close();
+			try
+			{
+				doc.Save( textWriter );
+			}
+			finally
+			{
+				textWriter.Close();
+			}
 		}
 		///
 		/// Load CampaignData from a file.
@@ -139,10 +145,12 @@ namespace EvbeTor.SR3.Shared.Campaign
 		///
 		public void LoadFromXml( XmlElement parentNode, XmlNamespaceManager nsManager )
 		{
-			// Name and the PC list are reset before the lookup. If no Campaign element is found,
-			// the object is left with an empty name and no PCs.
+			// Name and the lists are reset before the lookup. If no Campaign element is found,
+			// the object is left with an empty name, no PCs and no encounters.
 			Name = "";
 			m_pcs.Clear();
+			m_encounterHistory.Clear();
+			m_appliedEncounters.Clear();
 			// Only the first Campaign child of the given element is read. The path is relative to
 			// parentNode, so pass the document root that Save produced.
 			XmlElement campaignElement = ( XmlElement ) parentNode.SelectSingleNode( "./" + TableHelpers.SR3Prefix + ":Campaign", nsManager );

@@ -50,6 +50,7 @@ namespace EvbeTor.Tests.SR3Shared
 			campaign.Save(file);
 			CampaignData loaded = new CampaignData("");
 			loaded.Load(file);
+			loaded.Load(file);
 			File.Delete(file);
 
 			Assert.Equal("Seattle", loaded.Name);
@@ -67,7 +68,9 @@ namespace EvbeTor.Tests.SR3Shared
 			Assert.Equal(0.5, ((EncounterObstacle)docks.Obstacles()[2]).ChallengeRating);
 			Assert.Equal(3.0, ((EncounterObstacle)docks.Obstacles()[3]).ChallengeRating);
 			Assert.Equal(-10, ((EncounterObstacle)docks.Obstacles()[3]).ExpAdjustment);
+			Assert.Single(loaded.GetEncounters());
 			Assert.True(loaded.HasAppliedEncounter("bar"));
+			Assert.Single(loaded.GetAppliedEncounters());
 			Assert.True(((EncounterData)loaded.GetAppliedEncounters()[0]).Applied);
 		}
 
