@@ -84,7 +84,7 @@ namespace EvbeTor.SR3.Shared.Info
         {
             m_movement = type;
             m_speed = speed;
-            m_flyAbility = flyAbility;
+            m_flyAbility = type.ToLower().Equals("fly") ? flyAbility : "";
             m_desc = description;
         }
 
@@ -116,8 +116,8 @@ namespace EvbeTor.SR3.Shared.Info
                 s = m_movement + " ";
 
             s += m_speed + " ft.";
-            // Fly ability is printed whenever it is non-empty, whatever the mode; only FromXml
-            // filters it by mode. Null fields throw here.
+            // Fly ability is only kept for the fly mode (by the constructor and FromXml), so it
+            // is printed for fly alone. Null fields throw here.
             if (m_flyAbility.Length > 0)
                 s += " (" + m_flyAbility + ")";
 

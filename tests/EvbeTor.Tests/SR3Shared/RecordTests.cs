@@ -107,6 +107,7 @@ namespace EvbeTor.Tests.SR3Shared
 			move.FromXml(node);
 			Assert.Equal("swim 20 ft.", move.ToString());
 			Assert.Equal("30 ft.", new MovementInfo("Walk", 30, "", "").ToString());
+			Assert.Equal("swim 20 ft.", new MovementInfo("swim", 20, "good", "").ToString());
 
 			node = NewElement();
 			SkillInfo skill = new SkillInfo("Hide", 5, "");
