@@ -599,6 +599,7 @@ namespace EvbeTor.SR3.Shared.Tables {
 
 				UpdateButtons();
 			}
+			form.Dispose();
 		}
 
 		private void columns_SelectedIndexChanged(object sender, EventArgs e)

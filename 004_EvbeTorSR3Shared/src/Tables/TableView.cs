@@ -544,6 +544,7 @@ namespace EvbeTor.SR3.Shared.Tables
 				CreateGrid();
 				SetModified();
 			}
+			editTableDlg.Dispose();
 		}
 	}
 
