@@ -228,6 +228,7 @@ namespace EvbeTor.ReusableCode.TabStrip {
                     Controls.Remove(old);
                     Controls.Add(tabStrip);
                     ResumeLayout();
+                    old.Dispose();
                 }
             }
         }
@@ -245,9 +246,13 @@ namespace EvbeTor.ReusableCode.TabStrip {
 
             foreach(TabStripPanelItem panel in items) {
                 // New items carry the old items' text, image, tag and bound control; the old item
-                // objects stay with the old strip.
-                to.Items.Add(new TabStripPanelItem(panel.Text, panel.ImageIndex,
-                    panel.Tag, panel.BoundControl));
+                // objects stay with the old strip, so the map moves to the new ones.
+                TabStripPanelItem newItem = new TabStripPanelItem(panel.Text, panel.ImageIndex,
+                    panel.Tag, panel.BoundControl);
+                to.Items.Add(newItem);
+                if(m_controlToTab[panel.BoundControl] == panel) {
+                    m_controlToTab[panel.BoundControl] = newItem;
+                }
             }
 
             // Copied by position, which matches because the items were added in the same order.
@@ -676,6 +681,12 @@ namespace EvbeTor.ReusableCode.TabStrip {
         /// Removals during CopyTabs are not forwarded.
         /// </summary>
         private void tabStrip_ItemRemoving(object sender, System.EventArgs e) {
+            // The removed item's control leaves the map and is no longer listened to.
+            TabStripPanelItem item = (TabStripPanelItem)sender;
+            if(m_controlToTab[item.BoundControl] == item) {
+                m_controlToTab.Remove(item.BoundControl);
+                item.BoundControl.TextChanged -= new EventHandler(this.ControlTextChanged);
+            }
             if(!m_copyingTabs) {
                 OnTabItemRemoving(sender, e);
             }

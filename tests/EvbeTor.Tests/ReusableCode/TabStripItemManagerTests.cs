@@ -113,7 +113,10 @@ namespace EvbeTor.Tests.ReusableCode
 			m_manager.AddTab(m_b, true);
 			foreach (TabStripItemManagerStyle style in Enum.GetValues(typeof(TabStripItemManagerStyle)))
 			{
+				// The strip is the manager's last control; a new style replaces it.
+				Control replaced = m_manager.Controls[m_manager.Controls.Count - 1];
 				m_manager.TabStyle = style;
+				Assert.Equal(style != TabStripItemManagerStyle.Document, replaced.IsDisposed);
 				Assert.Equal(style, m_manager.TabStyle);
 				Assert.Equal(new[] { "A", "B" }, Tabs);
 				Assert.Equal(1, m_manager.SelectedIndex);
@@ -125,6 +128,10 @@ namespace EvbeTor.Tests.ReusableCode
 				}
 				Assert.Equal(style == TabStripItemManagerStyle.Document, hasCloseButton);
 			}
+
+			m_b.Text = "Renamed";
+			m_manager.RemoveTab(m_a);
+			Assert.Equal(new[] { "Renamed" }, Tabs);
 		}
 
 		[Fact]
