@@ -658,8 +658,12 @@ namespace EvbeTor.ReusableCode.Controls
 		protected virtual void ShowControl(int row, int col, Rectangle bounds)
 		{
 			// The current edit is committed before anything else, which also resets the active row
-			// and column.
+			// and column; a cancelled commit keeps the editor open on its cell.
 			HideActiveControl(true);
+			if (m_activeRow != -1)
+			{
+				return;
+			}
 
 			m_activeControl = (Control)m_editingTable[col];
 
@@ -677,7 +681,10 @@ namespace EvbeTor.ReusableCode.Controls
 				str = args.Text;
 
 				//this will force horizontal scrolling as needed
+				Rectangle before = Items[row].Bounds;
 				EnsureVisible(row);
+				// The bounds were taken before the scroll, so they move with the row.
+				bounds.Offset(Items[row].Bounds.Left - before.Left, Items[row].Bounds.Top - before.Top);
 
 				// The active cell is recorded only when an editor is shown, so a column without
 				// one leaves no active cell.

@@ -135,6 +135,19 @@ namespace EvbeTor.Tests.ReusableCode
 		}
 
 		[Fact]
+		public void AMoveBelowTheVisibleRowsScrollsTheEditorWithItsRow()
+		{
+			for (int i = 2; i < 30; i++)
+			{
+				m_list.Items.Add(new ListViewItem(new string[] { "row", "r" + i }));
+			}
+			m_list.ClickCell(0, 1);
+			m_list.PressKey(Keys.Control | Keys.End);
+			Assert.Equal("showing 29,1 r29", m_events[m_events.Count - 1]);
+			Assert.Equal(m_list.Items[29].Bounds.Top, m_editor.Top);
+		}
+
+		[Fact]
 		public void TabWrapsToTheNextRowOnlyWithNavigationWrap()
 		{
 			m_list.ClickCell(0, 4);
@@ -156,7 +169,7 @@ namespace EvbeTor.Tests.ReusableCode
 			};
 			m_list.ClickCell(0, 1);
 			m_editor.Text = "refused";
-			m_list.HideActiveControl(true);
+			m_list.ClickCell(1, 2);
 			Assert.True(m_editor.Visible);
 			Assert.Equal("a", m_list.GetItemText(0, 1));
 
