@@ -166,10 +166,10 @@ namespace EvbeTor.ReusableCode.Windows
 			if( !m_displayHotKey ) {
 				return menuText;
 			}
-			// Strips the prefix up to the first space, so it assumes every item carries one;
-			// unprefixed items containing a space get cut.
+			// Strips the prefix up to the first space, "&1 " to "1&0 " or "&a " to "&y "; the
+			// later items carry none and are returned whole.
 			int pos = menuText.IndexOf( " " );
-			if( pos==-1 ) {
+			if( pos==-1 || !( pos==2 && menuText[0]=='&' || menuText.StartsWith( "1&0 " ) ) ) {
 				return menuText;
 			} else {
 				return menuText.Substring( pos+1 );

@@ -50,17 +50,20 @@ namespace EvbeTor.Tests.ReusableCode
 		[Fact]
 		public void TheTenthFileGetsHotKeyTenAndLaterOnesNone()
 		{
+			m_mru.MaxCount = 11;
 			for (int i = 11; i >= 0; i--)
 			{
-				m_mru.AddMRUItem("/f" + i);
+				m_mru.AddMRUItem("/my files/f" + i);
 			}
-			Assert.Equal("1&0 /f9", m_root.MenuItems[9].Text);
+			Assert.Equal("1&0 /my files/f9", m_root.MenuItems[9].Text);
 			m_root.MenuItems[9].PerformClick();
-			Assert.Equal("/f9", m_opened);
-			Assert.Equal(10, m_root.MenuItems.Count);
+			Assert.Equal("/my files/f9", m_opened);
+			Assert.Equal(11, m_root.MenuItems.Count);
+			m_root.MenuItems[10].PerformClick();
+			Assert.Equal("/my files/f10", m_opened);
 
 			m_mru.NumericHotKey = false;
-			Assert.Equal("&b /f1", m_root.MenuItems[1].Text);
+			Assert.Equal("&b /my files/f1", m_root.MenuItems[1].Text);
 		}
 
 		[Fact]
