@@ -242,8 +242,9 @@ namespace EvbeTor.ReusableCode.AppConfig
 
 			for (count = 0; count < splits.Length; count++)
 			{
-				// A segment that is not valid XPath, or not a valid element name, is skipped
-				// silently and the walk continues from the same node.
+				// An empty segment, from a doubled or trailing separator, is skipped and the walk
+				// continues from the same node; a segment that is not valid XPath, or not a valid
+				// element name, throws.
 				try
 				{
 					XmlNode child = curNode.SelectSingleNode(splits[count]);
@@ -258,6 +259,10 @@ namespace EvbeTor.ReusableCode.AppConfig
 				}
 				catch
 				{
+					if (splits[count].Length > 0)
+					{
+						throw;
+					}
 				}
 			}
 

@@ -68,6 +68,14 @@ namespace EvbeTor.Tests.ReusableCode
 		}
 
 		[Fact]
+		public void AKeyPathSegmentThatIsNoElementNameIsNotWrittenToItsParent()
+		{
+			ApplicationUserConfig config = new ApplicationUserConfig();
+			Assert.Throws<System.Xml.XPath.XPathException>(() => config.WriteProfile("Settings/Main Frame", "x", 5));
+			Assert.Null(config.ReadProfile("Settings", "x"));
+		}
+
+		[Fact]
 		public void AMalformedStoredValueThrowsInsteadOfGivingTheDefault()
 		{
 			ApplicationUserConfig config = new ApplicationUserConfig();
