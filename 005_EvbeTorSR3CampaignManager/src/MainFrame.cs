@@ -585,9 +585,9 @@ namespace EvbeTor.SR3.CampaignManager {
 				DialogResult result = MessageBox.Show(this, "Do you want to save the current campaign file?", "Confirm Save Dirty", MessageBoxButtons.YesNoCancel);
 				if (result == DialogResult.Yes) {
 					// With Yes, this saves, going through Save As when there is no file name yet,
-					// and the caller goes on.
+					// and the caller goes on only once it is saved (Save As may be cancelled).
 					miSave_Click(miSave, new EventArgs());
-					return true;
+					return !Modified;
 				}
 				else if (result == DialogResult.No)
 					return true;

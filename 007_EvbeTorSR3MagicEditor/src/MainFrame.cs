@@ -683,7 +683,8 @@ namespace EvbeTor.SR3.MagicEditor
 
 		/// <summary>
 		/// Returns true when the caller may discard the current document: nothing is modified, the
-		/// user chose No, or the user chose Yes and Save ran. Cancel returns false.
+		/// user chose No, or the user chose Yes and the file was saved. Cancel, or cancelling the Save
+		/// As that Yes opens, returns false.
 		/// </summary>
 		private bool CheckForDirty()
 		{
@@ -693,7 +694,7 @@ namespace EvbeTor.SR3.MagicEditor
 				if (rc == DialogResult.Yes)
 				{
 					miSave_Click (miSave, new EventArgs());
-					return true;
+					return !Modified;
 				}
 				return rc == DialogResult.No;
 			}

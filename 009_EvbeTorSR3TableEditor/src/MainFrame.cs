@@ -552,8 +552,8 @@ namespace EvbeTor.SR3.TableEditor
         }
 
         /// <summary>
-        /// True means the caller may discard the current document; Cancel gives false and leaves
-        /// everything as it is.
+        /// True means the caller may discard the current document; Cancel, or cancelling the Save As
+        /// that Yes opens, gives false and leaves everything as it is.
         /// </summary>
         private bool CheckForDirty()
         {
@@ -566,7 +566,7 @@ namespace EvbeTor.SR3.TableEditor
                 if (result == DialogResult.Yes)
                 {
                     miSave_Click(miSave, new System.EventArgs());
-                    return true;
+                    return !Modified;
                 }
                 return result == DialogResult.No;
             }

@@ -618,7 +618,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 
 		/// <summary>
 		/// Returns true when the caller may discard the current document: on no changes, on No, and
-		/// after Yes has saved. Cancel returns false.
+		/// after Yes has saved. Cancel, or cancelling the Save As that Yes opens, returns false.
 		/// </summary>
 		private bool CheckForDirty()
 		{
@@ -628,7 +628,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 				if (result == DialogResult.Yes)
 				{
 					miSave_Click(miSave, new System.EventArgs());
-					return true;
+					return !Modified;
 				}
 				else if (result == DialogResult.No)
 				{

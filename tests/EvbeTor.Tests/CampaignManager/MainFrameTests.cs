@@ -184,5 +184,16 @@ namespace EvbeTor.Tests.CampaignManager
 			Assert.Equal("Ganger|Street|" + SR3, list.Items[1].Text + "|" + list.Items[1].SubItems[1].Text + "|" + list.Items[1].SubItems[2].Text);
 			Assert.Equal(2, list.Items.Count);
 		}
+
+		[Fact]
+		public void YesToTheSavePromptThenCancellingSaveAsKeepsTheCampaign()
+		{
+			InsertTemplate("Ganger", SR3, "Street");
+			Answer("Yes");
+			Answer(DialogResult.Cancel);
+			Click("mimFile", "miNew");
+			Assert.True(Frame.Modified);
+			Assert.Equal("Ganger", Find<TextBox>(ActiveView, "name").Text);
+		}
 	}
 }

@@ -287,5 +287,16 @@ namespace EvbeTor.Tests.GearEditor
 			Assert.NotNull(Frame.Document.SelectSingleNode("/sr3:Gear/sr3:Armors/sr3:Armor", Frame.NSManager));
 			Assert.NotNull(Frame.Document.SelectSingleNode("/sr3:Gear/sr3:MeleeWeapons/sr3:MeleeWeapon", Frame.NSManager));
 		}
+
+		[Fact]
+		public void YesToTheSavePromptThenCancellingSaveAsKeepsTheGear()
+		{
+			Click("miInsertArmor");
+			Answer("Yes");
+			Answer(DialogResult.Cancel);
+			Click("miNew");
+			Assert.True(Frame.Modified);
+			Assert.Equal(1, Frame.ArmorCount);
+		}
 	}
 }

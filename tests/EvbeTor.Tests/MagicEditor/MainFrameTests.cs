@@ -259,5 +259,16 @@ namespace EvbeTor.Tests.MagicEditor
 			Click("mimHelp", "miAbout");
 			Assert.StartsWith("About", about());
 		}
+
+		[Fact]
+		public void YesToTheSavePromptThenCancellingSaveAsKeepsTheSpells()
+		{
+			InsertSpell("Fireball", "Player's Handbook", "231");
+			Answer("Yes");
+			Answer(DialogResult.Cancel);
+			Click("mimFile", "miNew");
+			Assert.True(Frame.Modified);
+			Assert.Equal("Fireball", Find<TextBox>(ActiveView, "name").Text);
+		}
 	}
 }

@@ -111,5 +111,16 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Answering(delegate(Form f) { shown = f; f.Close(); }, delegate { Click("miAbout"); });
 			Assert.IsType<About>(shown);
 		}
+
+		[Fact]
+		public void YesToTheSavePromptThenCancellingSaveAsKeepsTheFile()
+		{
+			Click("miInsertNPC");
+			Answer("Yes");
+			Answer(DialogResult.Cancel);
+			Click("miNew");
+			Assert.True(Frame.Modified);
+			Assert.Equal(1, Frame.NPCCount);
+		}
 	}
 }

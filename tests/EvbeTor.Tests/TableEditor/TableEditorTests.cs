@@ -385,5 +385,16 @@ namespace EvbeTor.Tests.TableEditor
 			Assert.Same(Tree, book.TreeView);
 			Assert.Equal(new[] { "Critter Powers ()" }, Texts(book.Nodes));
 		}
+
+		[Fact]
+		public void YesToTheSavePromptThenCancellingSaveAsKeepsTheTables()
+		{
+			InsertTable("Critter Powers", "Monster Manual", null, "Power");
+			Answer("Yes");
+			Answer(DialogResult.Cancel);
+			Click("miNew");
+			Assert.True(Frame.Modified);
+			Assert.NotNull(Table("Critter Powers"));
+		}
 	}
 }
