@@ -542,13 +542,21 @@ namespace EvbeTor.SR3.CampaignManager {
 		}
 
 		private void ReadCampaign(string fileName) {
+			XmlDocument doc=new XmlDocument();
+			// With no resolver, external DTDs and entities referenced by the file are not fetched.
+			doc.XmlResolver=null;
+			// A missing or unreadable file is reported and leaves the open campaign as it is.
+			try {
+				doc.Load(fileName);
+			}
+			catch (Exception ex) {
+				MessageBox.Show(this, ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			ResetCampaign();
 			FileName=fileName;
 			m_mru.AddMRUItem(FileName);
-			m_doc=new XmlDocument();
-			// With no resolver, external DTDs and entities referenced by the file are not fetched.
-			m_doc.XmlResolver=null;
-			m_doc.Load(fileName);
+			m_doc=doc;
 			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
 			// XPath queries use the "sr3" prefix, so the root of a loaded file must declare that
 			// prefix.

@@ -626,14 +626,24 @@ namespace EvbeTor.SR3.MagicEditor
 
 		private void ReadSpells (string fileName)
 		{
+			XmlDocument doc = new XmlDocument();
+			// With no resolver, loading never fetches external DTDs or entities.
+			doc.XmlResolver = null;
+			// A missing or unreadable file is reported and leaves the open spells as they are.
+			try
+			{
+				doc.Load (fileName);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show (this, ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			// The reset clears FileName, so the new name is assigned afterwards.
 			ResetSpells();
 			FileName = fileName;
 			MRU.AddMRUItem (FileName);
-			m_doc = new XmlDocument();
-			// With no resolver, loading never fetches external DTDs or entities.
-			m_doc.XmlResolver = null;
-			m_doc.Load (fileName);
+			m_doc = doc;
 			m_nsManager = new XmlNamespaceManager (m_doc.NameTable);
 			m_nsManager.AddNamespace ("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix ("sr3"));
 			m_tree.ReadSpells();

@@ -509,13 +509,23 @@ namespace EvbeTor.SR3.TableEditor
 
         private void ReadTables(string fileName)
         {
+            XmlDocument doc = new XmlDocument();
+            // With no resolver, loading never fetches external DTDs or entities.
+            doc.XmlResolver = null;
+            // A missing or unreadable file is reported and leaves the open tables as they are.
+            try
+            {
+                doc.Load(fileName);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             ResetTables();
             FileName = fileName;
             m_mru.AddMRUItem(FileName);
-            m_doc = new XmlDocument();
-            // With no resolver, loading never fetches external DTDs or entities.
-            m_doc.XmlResolver = null;
-            m_doc.Load(fileName);
+            m_doc = doc;
             m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
             // The prefix URI comes from the loaded file's root, so queries follow what that file
             // declares.

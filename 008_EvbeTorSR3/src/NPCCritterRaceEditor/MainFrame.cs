@@ -566,17 +566,26 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 
 		private void ReadFile( string fileName )
 		{
+			XmlDocument doc = new System.Xml.XmlDocument();
+			// With no resolver, Load does not fetch external DTDs or entities.
+			doc.XmlResolver = null;
+			// A missing or unreadable file is reported and leaves the open file, its name and the
+			// recent list as they are.
+			try
+			{
+				doc.Load( fileName );
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show( this, ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error );
+				return;
+			}
 			// Closes open views and zeroes the counters before the new file replaces the document.
 			ResetFile();
 			this.FileName = fileName;
-			// FileName and the recent list name the file before Load, so if Load throws they
-			// already hold it and the exception propagates to the caller.
 			m_mru.AddMRUItem( FileName );
 
-			this.m_doc = new System.Xml.XmlDocument();
-			// With no resolver, Load does not fetch external DTDs or entities.
-			m_doc.XmlResolver = null;
-			m_doc.Load( fileName );
+			this.m_doc = doc;
 			m_nsManager = new XmlNamespaceManager( m_doc.NameTable );
 			// The sr3 prefix is bound to whatever namespace the loaded root declares for it.
 			m_nsManager.AddNamespace( "sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3") );

@@ -195,5 +195,28 @@ namespace EvbeTor.Tests.CampaignManager
 			Assert.True(Frame.Modified);
 			Assert.Equal("Ganger", Find<TextBox>(ActiveView, "name").Text);
 		}
+
+		[Fact]
+		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
+		{
+			string file = TempFile("a.sr3cm");
+			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
+			config.WriteProfile("Settings", "LastOpenFile", file);
+			config.SaveAppState();
+			Func<string> message = Answer("OK");
+			Start();
+			Assert.Equal("Open|MessageBoxForm", message());
+			Assert.Equal("", Frame.FileName);
+			Assert.Empty(Menu("miRecentCampaignFiles").MenuItems);
+			Frame.Close();
+			Start(); // opens nothing and asks nothing
+
+			Call(Frame, "ReadCampaign", SaveThreeTemplates());
+			System.IO.File.WriteAllText(file, "not a campaign");
+			Answer("OK");
+			Menu("miRecentCampaignFiles").MenuItems[0].PerformClick();
+			Assert.Equal(file, Frame.FileName);
+			Assert.NotNull(Template("Ganger"));
+		}
 	}
 }

@@ -298,5 +298,28 @@ namespace EvbeTor.Tests.GearEditor
 			Assert.True(Frame.Modified);
 			Assert.Equal(1, Frame.ArmorCount);
 		}
+
+		[Fact]
+		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
+		{
+			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
+			config.WriteProfile("Settings", "LastOpenFile", m_file);
+			config.SaveAppState();
+			Func<string> message = Answer("OK");
+			Start();
+			Assert.Equal("Open|MessageBoxForm", message());
+			Assert.Equal("", Frame.FileName);
+			Assert.Empty(Menu("miRecentGearFiles").MenuItems);
+			Frame.Close();
+			Start(); // opens nothing and asks nothing
+
+			Click("miInsertArmor");
+			Save(m_file);
+			File.WriteAllText(m_file, "not gear");
+			Answer("OK");
+			Menu("miRecentGearFiles").MenuItems[0].PerformClick();
+			Assert.Equal(m_file, Frame.FileName);
+			Assert.Equal(1, Frame.ArmorCount);
+		}
 	}
 }

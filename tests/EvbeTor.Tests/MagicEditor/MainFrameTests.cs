@@ -270,5 +270,31 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.True(Frame.Modified);
 			Assert.Equal("Fireball", Find<TextBox>(ActiveView, "name").Text);
 		}
+
+		[Fact]
+		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
+		{
+			string file = TempFile("a.sr3ma");
+			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
+			config.WriteProfile("Settings", "LastOpenFile", file);
+			config.SaveAppState();
+			Func<string> message = Answer("OK");
+			Start();
+			Assert.Equal("Open|MessageBoxForm", message());
+			Assert.Equal("", Frame.FileName);
+			Assert.Empty(Menu("miRecentSpellFiles").MenuItems);
+			Frame.Close();
+			Start(); // opens nothing and asks nothing
+
+			InsertSpell("Fireball", "Player's Handbook", "231");
+			Frame.FileName = file;
+			Click("mimFile", "miSave");
+			Call(Frame, "ReadSpells", file);
+			File.WriteAllText(file, "not spells");
+			Answer("OK");
+			Menu("miRecentSpellFiles").MenuItems[0].PerformClick();
+			Assert.Equal(file, Frame.FileName);
+			Assert.NotNull(Spell("Fireball"));
+		}
 	}
 }

@@ -122,5 +122,30 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 			Assert.True(Frame.Modified);
 			Assert.Equal(1, Frame.NPCCount);
 		}
+
+		[Fact]
+		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
+		{
+			string path = TempFile("a.sr3nc");
+			ApplicationUserConfig config = new ApplicationUserConfig();
+			config.WriteProfile("Settings", "LastOpenFile", path);
+			config.SaveAppState();
+			Func<string> message = Answer("OK");
+			Start();
+			Assert.Equal("Open|MessageBoxForm", message());
+			Assert.Equal("", Frame.FileName);
+			Assert.Empty(Menu("miRecentFiles").MenuItems);
+			Frame.Close();
+			Start(); // opens nothing and asks nothing
+
+			Call(Frame, "ReadFile", WriteFile("a.sr3nc", HandMadeFile));
+			WriteFile("a.sr3nc", "not an NPC file");
+			Answer("OK");
+			Menu("miRecentFiles").MenuItems[0].PerformClick();
+			Assert.Equal(path, Frame.FileName);
+			Assert.NotNull(Node("Ganger"));
+			Click("miInsertNPC");
+			Assert.Equal(2, Frame.NPCCount);
+		}
 	}
 }

@@ -396,5 +396,27 @@ namespace EvbeTor.Tests.TableEditor
 			Assert.True(Frame.Modified);
 			Assert.NotNull(Table("Critter Powers"));
 		}
+
+		[Fact]
+		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
+		{
+			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
+			config.WriteProfile("Settings", "LastOpenFile", TempFile("Missing.sr3ta"));
+			config.SaveAppState();
+			Func<string> message = Answer("OK");
+			MainFrame first = Start();
+			Assert.Equal("Open|MessageBoxForm", message());
+			Assert.Equal("", first.FileName);
+			Assert.Empty(Menu("miRecentTables").MenuItems);
+			first.Close();
+			Start(); // opens nothing and asks nothing
+
+			Call(Frame, "ReadTables", m_file);
+			File.WriteAllText(m_file, "not tables");
+			Answer("OK");
+			Menu("miRecentTables").MenuItems[0].PerformClick();
+			Assert.Equal(m_file, Frame.FileName);
+			Assert.NotNull(Table("Damage Levels"));
+		}
 	}
 }
