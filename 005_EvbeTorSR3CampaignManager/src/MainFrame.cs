@@ -581,10 +581,10 @@ namespace EvbeTor.SR3.CampaignManager {
 		private void SaveCampaign(string fileName) {
 			// Pushes edits held in open views into m_doc before it is written.
 			SaveViews();
-			XmlTextWriter xtw=new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
-			xtw.Formatting = Formatting.Indented;
-			m_doc.Save(xtw);
-			xtw.Close();
+			using (XmlTextWriter xtw=new XmlTextWriter(fileName, System.Text.Encoding.UTF8)) {
+				xtw.Formatting = Formatting.Indented;
+				m_doc.Save(xtw);
+			}
 			Modified=false;
 		}
 

@@ -684,10 +684,11 @@ namespace EvbeTor.SR3.MagicEditor
 		{
 			// Each open ISave view writes its edits into the XmlDocument before it is serialized.
 			SaveViews();
-			XmlTextWriter writer = new XmlTextWriter (fileName, System.Text.Encoding.UTF8);
-			writer.Formatting = Formatting.Indented;
-			Document.Save (writer);
-			writer.Close();
+			using (XmlTextWriter writer = new XmlTextWriter (fileName, System.Text.Encoding.UTF8))
+			{
+				writer.Formatting = Formatting.Indented;
+				Document.Save (writer);
+			}
 			Modified = false;
 		}
 

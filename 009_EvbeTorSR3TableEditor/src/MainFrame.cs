@@ -554,10 +554,11 @@ namespace EvbeTor.SR3.TableEditor
 			// Open views write their edits into the document first; otherwise unsaved view edits
 			// would not reach the file.
 			SaveViews();
-            XmlTextWriter writer = new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
-            writer.Formatting = Formatting.Indented;
-            m_doc.Save(writer);
-            writer.Close();
+            using (XmlTextWriter writer = new XmlTextWriter(fileName, System.Text.Encoding.UTF8))
+            {
+                writer.Formatting = Formatting.Indented;
+                m_doc.Save(writer);
+            }
             Modified = false;
         }
 

@@ -618,10 +618,11 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 		{
             // Open editors write their pending edits into the document before it is serialized.
             SaveViews();
-			XmlTextWriter writer = new System.Xml.XmlTextWriter( fileName, System.Text.Encoding.UTF8 );
-			writer.Formatting = Formatting.Indented;
-			m_doc.Save( writer );
-			writer.Close();
+			using (XmlTextWriter writer = new System.Xml.XmlTextWriter( fileName, System.Text.Encoding.UTF8 ))
+			{
+				writer.Formatting = Formatting.Indented;
+				m_doc.Save( writer );
+			}
             Modified = false;
 		}
 
