@@ -169,7 +169,7 @@ namespace EvbeTor.SR3.TableEditor
 			str=str.Substring(0,i);
 			if(str.Length<=0)
 				return decimal.MaxValue;
-			return decimal.Parse(str);
+			return decimal.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		internal void AddTableToTree(PropertyTreeNode parent,PropertyTreeNode tableNode)
