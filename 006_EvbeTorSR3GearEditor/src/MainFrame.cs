@@ -556,13 +556,21 @@ namespace EvbeTor.SR3.GearEditor {
 		}
 
 		private void ReadGear(string fileName) {
+			XmlDocument doc=new XmlDocument();
+			// With no resolver, external DTDs and entities referenced by the file are not fetched.
+			doc.XmlResolver=null;
+			// A missing or unreadable file is reported and leaves the open gear file as it is.
+			try {
+				doc.Load(fileName);
+			}
+			catch (Exception ex) {
+				MessageBox.Show(this, ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			ResetGear();
 			FileName=fileName;
 			m_mru.AddMRUItem(FileName);
-			m_doc=new XmlDocument();
-			// With no resolver, external DTDs and entities referenced by the file are not fetched.
-			m_doc.XmlResolver=null;
-			m_doc.Load(fileName);
+			m_doc=doc;
 			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
 			// XPath queries use the "sr3" prefix, so the root of a loaded file must declare that
 			// prefix.
@@ -583,10 +591,10 @@ namespace EvbeTor.SR3.GearEditor {
 		private void SaveGear(string fileName) {
 			// Pushes edits held in open views into m_doc before it is written.
 			SaveViews();
-			XmlTextWriter xtw=new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
-			xtw.Formatting = Formatting.Indented;
-			m_doc.Save(xtw);
-			xtw.Close();
+			using (XmlTextWriter xtw=new XmlTextWriter(fileName, System.Text.Encoding.UTF8)) {
+				xtw.Formatting = Formatting.Indented;
+				m_doc.Save(xtw);
+			}
 			Modified=false;
 		}
 
@@ -595,9 +603,9 @@ namespace EvbeTor.SR3.GearEditor {
 				DialogResult result = MessageBox.Show(this, "Do you want to save the current gear file?", "Confirm Save Dirty", MessageBoxButtons.YesNoCancel);
 				if (result == DialogResult.Yes) {
 					// With Yes, this saves, going through Save As when there is no file name yet,
-					// and the caller goes on.
+					// and the caller goes on only once it is saved (Save As may be cancelled).
 					miSave_Click(miSave, new EventArgs());
-					return true;
+					return !Modified;
 				}
 				else if (result == DialogResult.No)
 					return true;

@@ -626,14 +626,24 @@ namespace EvbeTor.SR3.MagicEditor
 
 		private void ReadSpells (string fileName)
 		{
+			XmlDocument doc = new XmlDocument();
+			// With no resolver, loading never fetches external DTDs or entities.
+			doc.XmlResolver = null;
+			// A missing or unreadable file is reported and leaves the open spells as they are.
+			try
+			{
+				doc.Load (fileName);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show (this, ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			// The reset clears FileName, so the new name is assigned afterwards.
 			ResetSpells();
 			FileName = fileName;
 			MRU.AddMRUItem (FileName);
-			m_doc = new XmlDocument();
-			// With no resolver, loading never fetches external DTDs or entities.
-			m_doc.XmlResolver = null;
-			m_doc.Load (fileName);
+			m_doc = doc;
 			m_nsManager = new XmlNamespaceManager (m_doc.NameTable);
 			m_nsManager.AddNamespace ("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix ("sr3"));
 			m_tree.ReadSpells();
@@ -674,16 +684,18 @@ namespace EvbeTor.SR3.MagicEditor
 		{
 			// Each open ISave view writes its edits into the XmlDocument before it is serialized.
 			SaveViews();
-			XmlTextWriter writer = new XmlTextWriter (fileName, System.Text.Encoding.UTF8);
-			writer.Formatting = Formatting.Indented;
-			Document.Save (writer);
-			writer.Close();
+			using (XmlTextWriter writer = new XmlTextWriter (fileName, System.Text.Encoding.UTF8))
+			{
+				writer.Formatting = Formatting.Indented;
+				Document.Save (writer);
+			}
 			Modified = false;
 		}
 
 		/// <summary>
 		/// Returns true when the caller may discard the current document: nothing is modified, the
-		/// user chose No, or the user chose Yes and Save ran. Cancel returns false.
+		/// user chose No, or the user chose Yes and the file was saved. Cancel, or cancelling the Save
+		/// As that Yes opens, returns false.
 		/// </summary>
 		private bool CheckForDirty()
 		{
@@ -693,7 +705,7 @@ namespace EvbeTor.SR3.MagicEditor
 				if (rc == DialogResult.Yes)
 				{
 					miSave_Click (miSave, new EventArgs());
-					return true;
+					return !Modified;
 				}
 				return rc == DialogResult.No;
 			}

@@ -509,13 +509,23 @@ namespace EvbeTor.SR3.TableEditor
 
         private void ReadTables(string fileName)
         {
+            XmlDocument doc = new XmlDocument();
+            // With no resolver, loading never fetches external DTDs or entities.
+            doc.XmlResolver = null;
+            // A missing or unreadable file is reported and leaves the open tables as they are.
+            try
+            {
+                doc.Load(fileName);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             ResetTables();
             FileName = fileName;
             m_mru.AddMRUItem(FileName);
-            m_doc = new XmlDocument();
-            // With no resolver, loading never fetches external DTDs or entities.
-            m_doc.XmlResolver = null;
-            m_doc.Load(fileName);
+            m_doc = doc;
             m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
             // The prefix URI comes from the loaded file's root, so queries follow what that file
             // declares.
@@ -544,16 +554,17 @@ namespace EvbeTor.SR3.TableEditor
 			// Open views write their edits into the document first; otherwise unsaved view edits
 			// would not reach the file.
 			SaveViews();
-            XmlTextWriter writer = new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
-            writer.Formatting = Formatting.Indented;
-            m_doc.Save(writer);
-            writer.Close();
+            using (XmlTextWriter writer = new XmlTextWriter(fileName, System.Text.Encoding.UTF8))
+            {
+                writer.Formatting = Formatting.Indented;
+                m_doc.Save(writer);
+            }
             Modified = false;
         }
 
         /// <summary>
-        /// True means the caller may discard the current document; Cancel gives false and leaves
-        /// everything as it is.
+        /// True means the caller may discard the current document; Cancel, or cancelling the Save As
+        /// that Yes opens, gives false and leaves everything as it is.
         /// </summary>
         private bool CheckForDirty()
         {
@@ -566,7 +577,7 @@ namespace EvbeTor.SR3.TableEditor
                 if (result == DialogResult.Yes)
                 {
                     miSave_Click(miSave, new System.EventArgs());
-                    return true;
+                    return !Modified;
                 }
                 return result == DialogResult.No;
             }

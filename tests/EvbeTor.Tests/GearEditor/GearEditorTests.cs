@@ -287,5 +287,39 @@ namespace EvbeTor.Tests.GearEditor
 			Assert.NotNull(Frame.Document.SelectSingleNode("/sr3:Gear/sr3:Armors/sr3:Armor", Frame.NSManager));
 			Assert.NotNull(Frame.Document.SelectSingleNode("/sr3:Gear/sr3:MeleeWeapons/sr3:MeleeWeapon", Frame.NSManager));
 		}
+
+		[Fact]
+		public void YesToTheSavePromptThenCancellingSaveAsKeepsTheGear()
+		{
+			Click("miInsertArmor");
+			Answer("Yes");
+			Answer(DialogResult.Cancel);
+			Click("miNew");
+			Assert.True(Frame.Modified);
+			Assert.Equal(1, Frame.ArmorCount);
+		}
+
+		[Fact]
+		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
+		{
+			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
+			config.WriteProfile("Settings", "LastOpenFile", m_file);
+			config.SaveAppState();
+			Func<string> message = Answer("OK");
+			Start();
+			Assert.Equal("Open|MessageBoxForm", message());
+			Assert.Equal("", Frame.FileName);
+			Assert.Empty(Menu("miRecentGearFiles").MenuItems);
+			Frame.Close();
+			Start(); // opens nothing and asks nothing
+
+			Click("miInsertArmor");
+			Save(m_file);
+			File.WriteAllText(m_file, "not gear");
+			Answer("OK");
+			Menu("miRecentGearFiles").MenuItems[0].PerformClick();
+			Assert.Equal(m_file, Frame.FileName);
+			Assert.Equal(1, Frame.ArmorCount);
+		}
 	}
 }
