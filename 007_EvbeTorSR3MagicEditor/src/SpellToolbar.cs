@@ -95,6 +95,9 @@ namespace EvbeTor.SR3.MagicEditor
 
 		private void Toolbar_DoubleClick(object sender, System.EventArgs e)
 		{
+			if (tree.SelectedNode == null)
+				return;
+
 			// The cast assumes every node in the tree is a PropertyTreeNode; group and root nodes
 			// carry no "spell" property and are ignored.
 			XmlElement node = (XmlElement)((PropertyTreeNode)tree.SelectedNode).GetProperty("spell");

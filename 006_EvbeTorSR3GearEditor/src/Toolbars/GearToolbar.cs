@@ -96,6 +96,9 @@ namespace EvbeTor.SR3.GearEditor.Toolbars
 		/// </summary>
 		private void Toolbar_DoubleClick(object sender, EventArgs e)
 		{
+			if (tree.SelectedNode == null)
+				return;
+
 			XmlElement busyNode = (XmlElement)((PropertyTreeNode)tree.SelectedNode).GetProperty("meleeWeapon");
 			if (busyNode != null)
 			{

@@ -83,6 +83,9 @@ namespace EvbeTor.Tests.GearEditor
 			Assert.Equal("0 Melee Weapons", StatusBar.Panels[1].Text);
 			Assert.Equal("0 Armors", StatusBar.Panels[2].Text);
 			Assert.Equal("Gear Editor", Frame.Text);
+			Assert.Null(Tree.SelectedNode);
+			Call(Tree, "OnDoubleClick", EventArgs.Empty);
+			Assert.Empty(Docking.Documents);
 
 			Click("miInsertArmor");
 			Save(m_file);

@@ -28,6 +28,9 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.NotEqual(-1, Docking.ToolWindows.IndexOf("Spells"));
 			Assert.NotEqual(-1, Docking.ToolWindows.IndexOf("Spell List Control"));
 			Assert.Equal("Grimoire", Tree.Nodes[0].Text);
+			Assert.Null(Tree.SelectedNode);
+			Call(Tree, "OnDoubleClick", EventArgs.Empty);
+			Assert.Empty(Docking.Documents);
 			InsertSpell("Fireball", "Player's Handbook", "231");
 			Frame.FileName = TempFile("a.sr3ma");
 			Click("mimFile", "miSave");
