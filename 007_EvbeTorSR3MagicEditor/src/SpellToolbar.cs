@@ -389,6 +389,7 @@ namespace EvbeTor.SR3.MagicEditor
 		/// </summary>
 		private void InsertTreeNode(TreeNodeCollection nodes, PropertyTreeNode node, bool leaf)
 		{
+			node.SetProperty(leafProperty, leaf);
 			for (int insertPos = 0; insertPos < nodes.Count; ++insertPos)
 			{
 				TreeNode nextNode = nodes[insertPos];
@@ -401,9 +402,6 @@ namespace EvbeTor.SR3.MagicEditor
 
 			//Wasn't inserted, just add it
 			nodes.Add(node);
-			// The leaf flag is only set when the node is appended at the end; a node inserted
-			// earlier in the list returns before it is set.
-			node.SetProperty(leafProperty, leaf);
 		}
 
 		public bool SelectedDeletableNode

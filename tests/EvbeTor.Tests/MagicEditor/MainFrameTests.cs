@@ -112,6 +112,18 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Equal(0, Frame.SpellCount);
 			Popup("mimEdit");
 			Assert.False(Menu("miDeleteItem").Enabled);
+
+			// A spell left without a name sits under its group, before the letters, and stays there
+			// while others are opened
+			InsertSpell("Fireball", "Player's Handbook", "231");
+			InsertSpell("", "Player's Handbook", "232");
+			Frame.FileName = TempFile("a.sr3ma");
+			Click("mimFile", "miSave");
+			Call(Frame, "ReadSpells", TempFile("a.sr3ma"));
+			node = Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+			Assert.Equal(" (v1)", node.Text);
+			DoubleClick(Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[1].Nodes[0]);
+			Assert.NotNull(node.TreeView);
 		}
 
 		[Fact]
