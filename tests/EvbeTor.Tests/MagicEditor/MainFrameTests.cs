@@ -251,6 +251,14 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Contains("colspan=\"7\"", SpellListHTML());
 			Find<CheckBox>(control, "cbIncludeBookAndPage").Checked = false;
 			Assert.DoesNotContain("p.231", SpellListHTML());
+
+			// A spell without a page shows its book alone
+			InsertSpell("Light", "Player's Handbook", "", 0, "Wizard", 0);
+			Find<CheckBox>(control, "cbIncludeBookAndPage").Checked = true;
+			Find<Button>(control, "bDisplaySpellList").PerformClick();
+			html = SpellListHTML();
+			Assert.Contains("(Player's Handbook, p.231)", html);
+			Assert.Contains("(Player's Handbook)", html);
 		}
 
 		[Fact]

@@ -186,7 +186,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 					title=item+" School Spells";
 				else
 				{
-					displayPanel.LoadHTMLIntoTrident("<html><head></head><body></body></html>");
+					BeginInvoke(new SetHTMLDelegate(SetHTML),new object[] {"<html><head></head><body></body></html>"});
 					return;
 				}
 
@@ -413,12 +413,12 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 
 		private void AppendBookAndPage(XmlElement parent,string book,string page)
 		{
-			// When page is null, only the book is shown, as " (book)". Otherwise the text looks
+			// When page is empty, only the book is shown, as " (book)". Otherwise the text looks
 			// like " (book, p.12)".
-			if(MainFrame.Current.SpellListControl.ShowBookAndPage && book != null)
+			if(MainFrame.Current.SpellListControl.ShowBookAndPage && book != null && book.Length>0)
 			{
 				string text=" ("+book;
-				if(page!=null)
+				if(page!=null && page.Length>0)
 					text+=", p."+page;
 				text+=")";
 				
