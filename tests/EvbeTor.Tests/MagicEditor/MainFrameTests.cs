@@ -169,6 +169,14 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Equal(@"Magic in the Shadows\Manipulation\F\Fire Ball (v1)", Tree.SelectedNode.FullPath.Substring(9));
 			Click("mimEdit", "miInsertSpell");
 			Assert.Equal("Magic in the Shadows", Find<ComboBox>(ActiveView, "book").Text);
+
+			// A spell read without group and type gets the remembered ones it shows
+			File.WriteAllText(TempFile("b.sr3ma"), "<sr3:Spells xmlns=\"http://www.tables.example/Main\" xmlns:sr3=\"http://www.tables.example/Main/Shadowrun\"><sr3:Spells>"
+				+ "<sr3:Spell name=\"Light\" book=\"Player's Handbook\" page=\"248\" version=\"1\" /></sr3:Spells></sr3:Spells>");
+			Call(Frame, "ReadSpells", TempFile("b.sr3ma"));
+			DoubleClick(FindNode(Tree.Nodes, n => n.Text == "Light (v1)"));
+			Docking.ActiveDocument.Close();
+			Assert.Equal("Manipulation|Mana", Spell("Light").GetAttribute("group") + "|" + Spell("Light").GetAttribute("type"));
 		}
 
 		[Fact]

@@ -136,10 +136,12 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
                 EvbeTor.SR3.Shared.Enumerations.LoadList(type, "Spell Type", true);
                 levelType.SelectedIndex = 0;
                 nameBookPageControl.LoadData();
-                // Picks the node's value, falling back to the remembered one, which may mark the
-                // tab modified while m_loading is still true.
+                // Picks the node's value, falling back to the remembered one, which marks the tab
+                // modified while m_loading is still true.
                 EvbeTor.SR3.Shared.Util.Utils.FindDefaultValue(group, m_node.GetAttribute("group"), m_lastGroup);
                 EvbeTor.SR3.Shared.Util.Utils.FindDefaultValue(type, m_node.GetAttribute("type"), m_lastType);
+                if (string.Compare(group.Text, m_node.GetAttribute("group"), true) != 0 || string.Compare(type.Text, m_node.GetAttribute("type"), true) != 0)
+                    m_modified = true;
                 LoadLevelInfo(m_node);
                 UpdateButtons();
                 // Cleared only after every control is filled so the fills above do not count as
