@@ -185,6 +185,7 @@ namespace EvbeTor.Tests.GearEditor
 		public void Job5And6_ArmorAndMeleeWeaponViewsSaveEveryFieldAndReopen()
 		{
 			MakeFile();
+			Assert.Equal("Street", Frame.Config.ReadProfileString("Settings/ArmorView", "lastSubType", ""));
 			XmlElement vest = (XmlElement)Frame.Document.SelectSingleNode("//sr3:Armor[@name='Urban Vest']", Frame.NSManager);
 			Assert.Equal("True", vest.GetAttribute("isHardened"));
 			Assert.Equal("True", ((XmlElement)vest.SelectSingleNode("sr3:ClothingLine", Frame.NSManager)).GetAttribute("componentOutfit"));
@@ -199,6 +200,19 @@ namespace EvbeTor.Tests.GearEditor
 			AssertView("Armor/" + MM + "/General/Urban Pants (v1)", Pants, "Cargo pants.");
 			AssertView("Melee Weapons/" + SR3 + "/Edged Weapon/Mono Sword (v2)", Sword, "Humming blade.");
 			AssertView("Melee Weapons/" + MM + "/Other/Shock Glove (v2)", Glove, "Zaps.");
+
+			// Items read without a type keep the type their tab shows once it closes
+			Click("miClose");
+			File.WriteAllText(m_file, "<sr3:Gear xmlns=\"http://www.tables.example/Main\" xmlns:sr3=\"http://www.tables.example/Main/Shadowrun\">"
+				+ "<sr3:Armors><sr3:Armor name=\"Vest\" book=\"" + SR3 + "\" /></sr3:Armors><sr3:MeleeWeapons><sr3:MeleeWeapon name=\"Knife\" book=\"" + SR3 + "\" /></sr3:MeleeWeapons></sr3:Gear>");
+			Open(m_file);
+			foreach (string path in new[] { "Armor/" + SR3 + "//Vest", "Melee Weapons/" + SR3 + "//Knife" })
+			{
+				Control view = DoubleClick(Node(path));
+				string type = ((Control)Get(Tab(view, 0), "type")).Text;
+				Docking.ActiveDocument.Close();
+				Assert.Equal(type, ((XmlElement)Frame.Document.SelectSingleNode("//*[@name='" + path.Substring(path.LastIndexOf('/') + 1) + "']")).GetAttribute("type"));
+			}
 		}
 
 		[Fact]

@@ -668,7 +668,7 @@ namespace EvbeTor.SR3.GearEditor.Views.ArmorView
 	
 		/// <summary>
 		/// Saves the state of the NameBookPageControl, the Legality Control, and the Armor
-		/// type.
+		/// type and manufacturer.
 		/// </summary>
 		protected virtual void SaveState()
 		{
@@ -686,9 +686,8 @@ namespace EvbeTor.SR3.GearEditor.Views.ArmorView
 			// Save availability control state
 			availability.SaveState(Config, WindowStateConfigLocation + "/AvailabilityControl");
 			
-			// Only the type is written back. lastSubType is read in LoadState but never saved
-			// here, so it always falls back to its default.
 			Config.WriteProfile(WindowStateConfigLocation, "lastType", type.Text);
+			Config.WriteProfile(WindowStateConfigLocation, "lastSubType", subType.Text);
 		}
 		
 		protected virtual void LoadState()
@@ -917,6 +916,13 @@ namespace EvbeTor.SR3.GearEditor.Views.ArmorView
 			// before the subtype list is filled and its default value looked up.
 			UpdateSubType();
 			EvbeTor.SR3.Shared.Enumerations.FindDefaultValue(subType, m_node.GetAttribute("manufacturer"), m_lastSubType);
+			// A type or manufacturer that falls back to the remembered one marks the tab modified,
+			// so Save writes what is shown.
+			if(String.Compare(EvbeTor.SR3.Shared.Enumerations.GetSelectedItem(type), m_node.GetAttribute("type"), true) != 0 ||
+				String.Compare(EvbeTor.SR3.Shared.Enumerations.GetSelectedItem(subType), m_node.GetAttribute("manufacturer"), true) != 0)
+			{
+				m_modified = true;
+			}
 			concealability.Text = m_node.GetAttribute("concealability");
 			weight.Text = m_node.GetAttribute("weight");
 			cost.Text = m_node.GetAttribute("cost");

@@ -1154,8 +1154,12 @@ namespace EvbeTor.SR3.GearEditor.Views.MeleeWeaponView
 		private void MainMeleeWeaponInfoTab_Load(object sender, EventArgs e) {
 			nameBookPageControl.LoadData();
 			// When the node has no type, or one not in the list, the last type chosen by the user
-			// is selected. That value comes from LoadState, whose fallback is "Edged Weapon".
+			// is selected and the tab marked modified, so Save writes it. That value comes from
+			// LoadState, whose fallback is "Edged Weapon".
 			Enumerations.FindDefaultValue(type, m_node.GetAttribute("type"), m_lastType);
+			if(String.Compare(Enumerations.GetSelectedItem(type), m_node.GetAttribute("type"), true) != 0) {
+				m_modified = true;
+			}
 			concealability.Text = m_node.GetAttribute("concealability");
 			// Missing attributes come back as empty strings, so the text boxes show blank rather
 			// than failing.
