@@ -28,6 +28,9 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.NotEqual(-1, Docking.ToolWindows.IndexOf("Spells"));
 			Assert.NotEqual(-1, Docking.ToolWindows.IndexOf("Spell List Control"));
 			Assert.Equal("Grimoire", Tree.Nodes[0].Text);
+			Assert.Null(Tree.SelectedNode);
+			Call(Tree, "OnDoubleClick", EventArgs.Empty);
+			Assert.Empty(Docking.Documents);
 			InsertSpell("Fireball", "Player's Handbook", "231");
 			Frame.FileName = TempFile("a.sr3ma");
 			Click("mimFile", "miSave");
@@ -109,6 +112,18 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Equal(0, Frame.SpellCount);
 			Popup("mimEdit");
 			Assert.False(Menu("miDeleteItem").Enabled);
+
+			// A spell left without a name sits under its group, before the letters, and stays there
+			// while others are opened
+			InsertSpell("Fireball", "Player's Handbook", "231");
+			InsertSpell("", "Player's Handbook", "232");
+			Frame.FileName = TempFile("a.sr3ma");
+			Click("mimFile", "miSave");
+			Call(Frame, "ReadSpells", TempFile("a.sr3ma"));
+			node = Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+			Assert.Equal(" (v1)", node.Text);
+			DoubleClick(Tree.Nodes[0].Nodes[0].Nodes[0].Nodes[1].Nodes[0]);
+			Assert.NotNull(node.TreeView);
 		}
 
 		[Fact]
@@ -154,6 +169,14 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Equal(@"Magic in the Shadows\Manipulation\F\Fire Ball (v1)", Tree.SelectedNode.FullPath.Substring(9));
 			Click("mimEdit", "miInsertSpell");
 			Assert.Equal("Magic in the Shadows", Find<ComboBox>(ActiveView, "book").Text);
+
+			// A spell read without group and type gets the remembered ones it shows
+			File.WriteAllText(TempFile("b.sr3ma"), "<sr3:Spells xmlns=\"http://www.tables.example/Main\" xmlns:sr3=\"http://www.tables.example/Main/Shadowrun\"><sr3:Spells>"
+				+ "<sr3:Spell name=\"Light\" book=\"Player's Handbook\" page=\"248\" version=\"1\" /></sr3:Spells></sr3:Spells>");
+			Call(Frame, "ReadSpells", TempFile("b.sr3ma"));
+			DoubleClick(FindNode(Tree.Nodes, n => n.Text == "Light (v1)"));
+			Docking.ActiveDocument.Close();
+			Assert.Equal("Manipulation|Mana", Spell("Light").GetAttribute("group") + "|" + Spell("Light").GetAttribute("type"));
 		}
 
 		[Fact]
@@ -236,6 +259,14 @@ namespace EvbeTor.Tests.MagicEditor
 			Assert.Contains("colspan=\"7\"", SpellListHTML());
 			Find<CheckBox>(control, "cbIncludeBookAndPage").Checked = false;
 			Assert.DoesNotContain("p.231", SpellListHTML());
+
+			// A spell without a page shows its book alone
+			InsertSpell("Light", "Player's Handbook", "", 0, "Wizard", 0);
+			Find<CheckBox>(control, "cbIncludeBookAndPage").Checked = true;
+			Find<Button>(control, "bDisplaySpellList").PerformClick();
+			html = SpellListHTML();
+			Assert.Contains("(Player's Handbook, p.231)", html);
+			Assert.Contains("(Player's Handbook)", html);
 		}
 
 		[Fact]
