@@ -722,6 +722,7 @@ namespace EvbeTor.SR3.TableEditor
 				CreateNewTableView(table, treeNode);
                 Modified = true;
             }
+            edit.Dispose();
         }
 
         private void miEditTable_Click(object sender, System.EventArgs e)
