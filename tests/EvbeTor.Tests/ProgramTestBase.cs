@@ -192,6 +192,25 @@ namespace EvbeTor.Tests
 			}
 		}
 
+		/// <summary>
+		/// Starts with a last open file that is missing: the start reports it in an "Open" message
+		/// box, opens nothing and leaves the recent menu empty, so the next start, which becomes
+		/// Frame, opens nothing and asks nothing.
+		/// </summary>
+		protected void StartWithMissingLastFile(string file, string recentMenu)
+		{
+			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
+			config.WriteProfile("Settings", "LastOpenFile", file);
+			config.SaveAppState();
+			Func<string> message = Answer("OK");
+			Start();
+			Assert.Equal("Open|MessageBoxForm", message());
+			Assert.Equal("", typeof(TFrame).GetProperty("FileName").GetValue(Frame));
+			Assert.Empty(Menu(recentMenu).MenuItems);
+			Frame.Close();
+			Start();
+		}
+
 		#region Answers to modal windows
 		/// <summary>
 		/// The next modal window shown gets this answer.

@@ -200,16 +200,7 @@ namespace EvbeTor.Tests.CampaignManager
 		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
 		{
 			string file = TempFile("a.sr3cm");
-			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
-			config.WriteProfile("Settings", "LastOpenFile", file);
-			config.SaveAppState();
-			Func<string> message = Answer("OK");
-			Start();
-			Assert.Equal("Open|MessageBoxForm", message());
-			Assert.Equal("", Frame.FileName);
-			Assert.Empty(Menu("miRecentCampaignFiles").MenuItems);
-			Frame.Close();
-			Start(); // opens nothing and asks nothing
+			StartWithMissingLastFile(file, "miRecentCampaignFiles");
 
 			Call(Frame, "ReadCampaign", SaveThreeTemplates());
 			System.IO.File.WriteAllText(file, "not a campaign");

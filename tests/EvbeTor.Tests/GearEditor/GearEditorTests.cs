@@ -319,16 +319,7 @@ namespace EvbeTor.Tests.GearEditor
 		[Fact]
 		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
 		{
-			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
-			config.WriteProfile("Settings", "LastOpenFile", m_file);
-			config.SaveAppState();
-			Func<string> message = Answer("OK");
-			Start();
-			Assert.Equal("Open|MessageBoxForm", message());
-			Assert.Equal("", Frame.FileName);
-			Assert.Empty(Menu("miRecentGearFiles").MenuItems);
-			Frame.Close();
-			Start(); // opens nothing and asks nothing
+			StartWithMissingLastFile(m_file, "miRecentGearFiles");
 
 			Click("miInsertArmor");
 			Save(m_file);

@@ -306,16 +306,7 @@ namespace EvbeTor.Tests.MagicEditor
 		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
 		{
 			string file = TempFile("a.sr3ma");
-			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
-			config.WriteProfile("Settings", "LastOpenFile", file);
-			config.SaveAppState();
-			Func<string> message = Answer("OK");
-			Start();
-			Assert.Equal("Open|MessageBoxForm", message());
-			Assert.Equal("", Frame.FileName);
-			Assert.Empty(Menu("miRecentSpellFiles").MenuItems);
-			Frame.Close();
-			Start(); // opens nothing and asks nothing
+			StartWithMissingLastFile(file, "miRecentSpellFiles");
 
 			InsertSpell("Fireball", "Player's Handbook", "231");
 			Frame.FileName = file;

@@ -127,16 +127,7 @@ namespace EvbeTor.Tests.NPCCritterRaceEditor
 		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
 		{
 			string path = TempFile("a.sr3nc");
-			ApplicationUserConfig config = new ApplicationUserConfig();
-			config.WriteProfile("Settings", "LastOpenFile", path);
-			config.SaveAppState();
-			Func<string> message = Answer("OK");
-			Start();
-			Assert.Equal("Open|MessageBoxForm", message());
-			Assert.Equal("", Frame.FileName);
-			Assert.Empty(Menu("miRecentFiles").MenuItems);
-			Frame.Close();
-			Start(); // opens nothing and asks nothing
+			StartWithMissingLastFile(path, "miRecentFiles");
 
 			Call(Frame, "ReadFile", WriteFile("a.sr3nc", HandMadeFile));
 			WriteFile("a.sr3nc", "not an NPC file");

@@ -438,16 +438,7 @@ namespace EvbeTor.Tests.TableEditor
 		[Fact]
 		public void AMissingLastFileOrABrokenRecentFileIsReportedAndChangesNothing()
 		{
-			EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig config = new EvbeTor.ReusableCode.AppConfig.ApplicationUserConfig();
-			config.WriteProfile("Settings", "LastOpenFile", TempFile("Missing.sr3ta"));
-			config.SaveAppState();
-			Func<string> message = Answer("OK");
-			MainFrame first = Start();
-			Assert.Equal("Open|MessageBoxForm", message());
-			Assert.Equal("", first.FileName);
-			Assert.Empty(Menu("miRecentTables").MenuItems);
-			first.Close();
-			Start(); // opens nothing and asks nothing
+			StartWithMissingLastFile(TempFile("Missing.sr3ta"), "miRecentTables");
 
 			Call(Frame, "ReadTables", m_file);
 			File.WriteAllText(m_file, "not tables");
