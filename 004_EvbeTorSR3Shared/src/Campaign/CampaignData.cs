@@ -59,15 +59,10 @@ namespace EvbeTor.SR3.Shared.Campaign
 			SaveToXml( doc.DocumentElement, TableHelpers.NSManager );
 			// The file is written as indented UTF-8. The writer is closed even when doc.Save
 			// throws.
-			XmlTextWriter textWriter = new XmlTextWriter( fileName, Encoding.UTF8 );
-			textWriter.Formatting = Formatting.Indented;
-			try
+			using ( XmlTextWriter textWriter = new XmlTextWriter( fileName, Encoding.UTF8 ) )
 			{
+				textWriter.Formatting = Formatting.Indented;
 				doc.Save( textWriter );
-			}
-			finally
-			{
-				textWriter.Close();
 			}
 		}
 		///
