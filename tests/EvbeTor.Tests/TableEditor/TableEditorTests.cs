@@ -25,10 +25,10 @@ namespace EvbeTor.Tests.TableEditor
 		public TableEditorTests()
 		{
 			string dir = Path.GetDirectoryName(typeof(TableEditorTests).Assembly.Location);
-			while (!Directory.Exists(Path.Combine(dir, "009_EvbeTorSR3TableEditor")))
+			while (!Directory.Exists(Path.Combine(dir, "EvbeTor.SR3.TableEditor")))
 				dir = Path.GetDirectoryName(dir.TrimEnd('/'));
 			m_file = TempFile("Example.sr3ta");
-			File.Copy(Path.Combine(dir, "009_EvbeTorSR3TableEditor/examples/Example.sr3ta"), m_file);
+			File.Copy(Path.Combine(dir, "EvbeTor.SR3.TableEditor/examples/Example.sr3ta"), m_file);
 		}
 
 		#region Helpers
