@@ -489,12 +489,12 @@ namespace EvbeTor.SR3.CampaignManager {
 		/// just "Campaign Manager" for a new, clean campaign.
 		/// </summary>
 		public void UpdateTitle() {
-			string Name="Campaign Manager";
+			string title="Campaign Manager";
 			if (FileName.Length>0)
-				Name=Name+" - "+FileName;
+				title=title+" - "+FileName;
 			if (Modified)
-				Name+=" *";
-			Text=Name;
+				title+=" *";
+			Text=title;
 
 		}
 		public string FileName {
