@@ -220,7 +220,7 @@ namespace EvbeTor.SR3.TableEditor
 		/// </summary>
 		internal void ReshowTable(Shared.Tables.TableView view)
 		{
-			XmlElement table=(XmlElement)view.TableNode;
+			XmlElement table=view.TableNode;
 			TreeNode node=(TreeNode)m_tableToNode[table];
 			if(node.Parent==null)
 				node.Text=GetTableNameInTree(table);
