@@ -175,15 +175,15 @@ namespace EvbeTor.SR3.TableEditor
 		internal void AddTableToTree(PropertyTreeNode parent,PropertyTreeNode tableNode)
 		{
 			XmlElement table=(XmlElement)tableNode.GetProperty("table");
-			int num1=GetPageOrChapter(table.GetAttribute("page"));
+			int page=GetPageOrChapter(table.GetAttribute("page"));
 			// The children are kept sorted by page, and the new node goes before the first sibling
 			// with a higher page. On equal pages it lands after the existing ones, so file order
 			// is kept.
 			foreach(PropertyTreeNode node in parent.Nodes)
 			{
 				XmlElement compareTable=(XmlElement)node.GetProperty("table");
-				int num2=GetPageOrChapter(compareTable.GetAttribute("page"));
-				if(num1<num2)
+				int comparePage=GetPageOrChapter(compareTable.GetAttribute("page"));
+				if(page<comparePage)
 				{
 					parent.Nodes.Insert(node.Index,tableNode);
 					return;
