@@ -499,7 +499,7 @@ namespace EvbeTor.SR3.TableEditor
             m_doc = new XmlDocument();
             // A new document gets an sr3-prefixed root with the main namespace as default,
             // matching the shape of a loaded file.
-            m_doc.AppendChild(m_doc.CreateElement(TableHelpers.SR3Prefix, TableTreeName, TableHelpers.SR3Namespace));
+            m_doc.AppendChild(m_doc.CreateElement(TableHelpers.SR3Prefix, "Tables", TableHelpers.SR3Namespace));
             m_doc.DocumentElement.SetAttribute("xmlns", TableHelpers.MainNamespace);
             m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
             // XPath queries use the "sr3" prefix, so it is bound to whatever URI the root declares
