@@ -18,7 +18,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.CritterView
 	/// </summary>
 	public class CritterView : TreeNodeUserControl, ISave
 	{
-		public const string ArmorVersion = "1";
+		public const string CritterVersion = "1";
 
 		private TabStripItemManager tabStripItemManager;
 		private bool m_modified = false;
@@ -82,7 +82,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.CritterView
 			// 
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.tabStripItemManager});
-			this.Name = "ArmorView";
+			this.Name = "CritterView";
 			this.Size = new System.Drawing.Size(376, 360);
 			this.ResumeLayout(false);
 
@@ -97,7 +97,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.CritterView
 
 			// Stamps the element with this view's format version before tabs write their data, so
 			// the tree label gains the "(v1)" suffix on refresh.
-			m_node.SetAttribute("version", ArmorVersion);
+			m_node.SetAttribute("version", CritterVersion);
 			foreach (ActiproSoftware.TabStripPanel.TabStripPanelItem item in tabStripItemManager.Items)
 			{
 				if (item.BoundControl is ISave)

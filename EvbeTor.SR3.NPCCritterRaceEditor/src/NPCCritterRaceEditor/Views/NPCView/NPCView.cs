@@ -90,7 +90,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 			// 
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.tabStripItemManager});
-			this.Name = "ArmorView";
+			this.Name = "NPCView";
 			this.Size = new System.Drawing.Size(376, 360);
 			this.ResumeLayout(false);
 		}
