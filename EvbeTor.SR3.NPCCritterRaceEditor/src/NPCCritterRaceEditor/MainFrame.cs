@@ -358,7 +358,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 			// 
 			this.miMainTree.Index = 2;
 			this.miMainTree.Text = "NPC and Critter &Tree";
-			this.miMainTree.Click += new System.EventHandler(this.miCampaignTree_Click);
+			this.miMainTree.Click += new System.EventHandler(this.miMainTree_Click);
 			// 
 			// mainMenu
 			// 
@@ -882,7 +882,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 		private void mimView_Popup(object sender, System.EventArgs e)
 		{
 			// Keeps the check mark in step with the tool window's visibility, which
-			// miCampaignTree_Click relies on.
+			// miMainTree_Click relies on.
 			this.miMainTree.Checked = this.twTreeToolbar.Visible;
 		}
 
@@ -977,7 +977,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 			window.Text = view.Text;
 		}
 
-		private void miCampaignTree_Click(object sender, System.EventArgs e)
+		private void miMainTree_Click(object sender, System.EventArgs e)
 		{
 			if (miMainTree.Checked)
 			{

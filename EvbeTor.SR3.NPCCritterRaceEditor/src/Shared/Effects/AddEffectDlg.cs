@@ -107,7 +107,7 @@ namespace EvbeTor.SR3.Shared.Effects
 			this.effect.Name = "effect";
 			this.effect.Size = new System.Drawing.Size(296, 21);
 			this.effect.TabIndex = 1;
-			this.effect.SelectedIndexChanged += new System.EventHandler(this.benefit_SelectedIndexChanged);
+			this.effect.SelectedIndexChanged += new System.EventHandler(this.effect_SelectedIndexChanged);
 			// 
 			// effectSub1
 			// 
@@ -246,7 +246,7 @@ namespace EvbeTor.SR3.Shared.Effects
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Add Effect";
-			this.Load += new System.EventHandler(this.AddBenefitDlg_Load);
+			this.Load += new System.EventHandler(this.AddEffectDlg_Load);
 			((System.ComponentModel.ISupportInitialize)(this.benefitAmount)).EndInit();
 			this.ResumeLayout(false);
 
@@ -263,10 +263,10 @@ namespace EvbeTor.SR3.Shared.Effects
 			effectSubToText.Size = effectSub1.Size;
 		}
 
-		private void AddBenefitDlg_Load(object sender, System.EventArgs e)
+		private void AddEffectDlg_Load(object sender, System.EventArgs e)
 		{
 			Enumerations.LoadList(effect, "Effects: Race", true);
-			// Selecting the first effect fires benefit_SelectedIndexChanged, which fills the
+			// Selecting the first effect fires effect_SelectedIndexChanged, which fills the
 			// sub-option lists. This needs at least one loaded effect.
 			effect.SelectedIndex = 0;
 			if (m_shapeshifter == false)
@@ -299,7 +299,7 @@ namespace EvbeTor.SR3.Shared.Effects
 			effectSub1.SelectedIndex = 0;
 		}
 
-		private void benefit_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void effect_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// The effect list is filled only with EnumerationItem entries, so the cast holds.
 			EnumerationItem item = (EnumerationItem)effect.SelectedItem;

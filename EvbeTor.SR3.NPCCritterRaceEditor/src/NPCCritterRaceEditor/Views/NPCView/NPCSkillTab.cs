@@ -56,7 +56,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.Load += new System.EventHandler(this.DescriptionTab_Load);
+			this.Load += new System.EventHandler(this.NPCSkillTab_Load);
 		}
 		#endregion
 
@@ -84,7 +84,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 		/// not raise Modified. If the flag was already set before load finished, the change is
 		/// reported now, once loading is false.
 		/// </summary>
-		private void DescriptionTab_Load(object sender, System.EventArgs e)
+		private void NPCSkillTab_Load(object sender, System.EventArgs e)
 		{
 			UpdateButtons();
 			m_loading = false;
