@@ -2336,7 +2336,6 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 
 			// Reaction for the main column is taken from the totals: natural plus adjustment.
 			decimal reactionN = BasicCalculations.ReactionN(quicknessN.Value + quicknessA.Value, intelligenceN.Value + intelligenceA.Value, gear);
-			decimal reactionN2 = BasicCalculations.ReactionN(quicknessN.Value, intelligenceN.Value, gear);
 			decimal reaction = reactionN + this.reactionA.Value;
 			decimal reactionA = BasicCalculations.ReactionAWithGear(quicknessN.Value + quicknessA.Value, intelligenceN.Value + intelligenceA.Value, gear) + this.reactionA.Value;
 

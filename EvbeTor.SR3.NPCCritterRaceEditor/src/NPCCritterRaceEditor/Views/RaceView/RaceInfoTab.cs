@@ -1372,8 +1372,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.RaceView
         {
             raceEffects.Items.Clear();
 
-			XmlElement elem = stats;
-			XmlNodeList list = elem.SelectNodes("./" + TableHelpers.SR3Prefix + ":Effects/" + TableHelpers.SR3Prefix + ":Effect", TableHelpers.NSManager);
+			XmlNodeList list = stats.SelectNodes("./" + TableHelpers.SR3Prefix + ":Effects/" + TableHelpers.SR3Prefix + ":Effect", TableHelpers.NSManager);
 			foreach (XmlElement effect in list) 
 			{
                 EffectInfo info = new EffectInfo(effect);
