@@ -2495,10 +2495,10 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor.Views.NPCView
 			hackingPool.Text = BasicCalculations.HackingPool(intelligenceN.Value + intelligenceA.Value, gear).ToString();
 			spellPool.Text = BasicCalculations.SpellPool(intelligenceN.Value + intelligenceA.Value, willpowerN.Value + willpowerA.Value, essence.Value, gear).ToString();
 
-			decimal bodyArmor = 0, impactArmor = 0;
+			decimal ballisticArmor = 0, impactArmor = 0;
 
-			BasicCalculations.Armor(gear, out bodyArmor, out impactArmor);
-			armor.Text = "" + bodyArmor + "/" + impactArmor;
+			BasicCalculations.Armor(gear, out ballisticArmor, out impactArmor);
+			armor.Text = "" + ballisticArmor + "/" + impactArmor;
 		}
 
 		private void bodyN_TextChanged(object sender, System.EventArgs e)
