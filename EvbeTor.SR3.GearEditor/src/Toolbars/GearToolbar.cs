@@ -99,17 +99,17 @@ namespace EvbeTor.SR3.GearEditor.Toolbars
 			if (tree.SelectedNode == null)
 				return;
 
-			XmlElement busyNode = (XmlElement)((PropertyTreeNode)tree.SelectedNode).GetProperty("meleeWeapon");
-			if (busyNode != null)
+			XmlElement itemNode = (XmlElement)((PropertyTreeNode)tree.SelectedNode).GetProperty("meleeWeapon");
+			if (itemNode != null)
 			{
-				MainFrame.Current.DoubleClickOnNode(busyNode, tree.SelectedNode);
+				MainFrame.Current.DoubleClickOnNode(itemNode, tree.SelectedNode);
 				return;
 			}
 
-			busyNode = (XmlElement)((PropertyTreeNode)tree.SelectedNode).GetProperty("armor");
-			if (busyNode != null)
+			itemNode = (XmlElement)((PropertyTreeNode)tree.SelectedNode).GetProperty("armor");
+			if (itemNode != null)
 			{
-				MainFrame.Current.DoubleClickOnNode(busyNode, tree.SelectedNode);
+				MainFrame.Current.DoubleClickOnNode(itemNode, tree.SelectedNode);
 				return;
 			}
 
@@ -241,7 +241,7 @@ namespace EvbeTor.SR3.GearEditor.Toolbars
 		public void ShowNode(XmlNode node, string newName, string newBook, string newType, bool select, TreeNodeUserControl view, ViewType viewType, bool pruneEmpty)
 		{
 			PropertyTreeNode treeNode = null;
-			string puttableName = newName;
+			string displayName = newName;
 			string version = ((XmlElement)node).GetAttribute("version");
 			int imageNum = 1;
 			if (viewType == ViewType.ArmorView)
@@ -249,7 +249,7 @@ namespace EvbeTor.SR3.GearEditor.Toolbars
 			else if (viewType == ViewType.MeleeWeaponView)
 				imageNum = 3;
 			if (version.Length > 0)
-				puttableName += " (v"+version+")";
+				displayName += " (v"+version+")";
 			if (m_nodeToTreeItem.Contains(node))
 			{
 				treeNode = (PropertyTreeNode)m_nodeToTreeItem[node];
@@ -264,11 +264,11 @@ namespace EvbeTor.SR3.GearEditor.Toolbars
 				else
 					treeNode.Parent.Nodes.Remove(treeNode);
 
-				treeNode.Text = puttableName;
+				treeNode.Text = displayName;
 			}
 			else
 			{
-				treeNode = new PropertyTreeNode(puttableName, imageNum, imageNum);
+				treeNode = new PropertyTreeNode(displayName, imageNum, imageNum);
 				treeNode.SetProperty(GetPropertyName(viewType), node);
 				treeNode.SetProperty(viewTypeProperty, viewType);
 				m_nodeToTreeItem.Add(node, treeNode);
@@ -396,7 +396,7 @@ namespace EvbeTor.SR3.GearEditor.Toolbars
 		{
             for (int i = 0; i < nodes.Count; i++)
             {
-                TreeNode treeNode = nodes[i] as TreeNode;
+                TreeNode treeNode = nodes[i];
 
                 if (treeNode.Text.ToLower().CompareTo(node.Text.ToLower()) > 0)
                 {
