@@ -1110,8 +1110,8 @@ namespace EvbeTor.SR3.GearEditor.Views.ArmorView
 			// selected line and componentOutfit exactly "True". That spelling matches what
 			// bool.ToString() writes in SaveClothingLine; any other casing would not be found
 			// here.
-			string combatShapingRestrictions							= ".//" + TableHelpers.SR3Prefix + ":Armors/" + TableHelpers.SR3Prefix + ":Armor/" + TableHelpers.SR3Prefix + ":ClothingLine[@clothingLine=" + ToXPathLiteral(this.cbClothingLine.Text) + " and @componentOutfit=\"True\"]";
-			System.Xml.XmlNodeList restrictions										= MainFrame.Current.Document.SelectNodes(combatShapingRestrictions, MainFrame.Current.NSManager);
+			string componentOutfitQuery							= ".//" + TableHelpers.SR3Prefix + ":Armors/" + TableHelpers.SR3Prefix + ":Armor/" + TableHelpers.SR3Prefix + ":ClothingLine[@clothingLine=" + ToXPathLiteral(this.cbClothingLine.Text) + " and @componentOutfit=\"True\"]";
+			System.Xml.XmlNodeList restrictions										= MainFrame.Current.Document.SelectNodes(componentOutfitQuery, MainFrame.Current.NSManager);
 			
 			foreach(System.Xml.XmlElement restriction in restrictions)
 			{
