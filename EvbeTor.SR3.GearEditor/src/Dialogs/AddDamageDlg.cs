@@ -409,22 +409,22 @@ namespace EvbeTor.SR3.GearEditor.Dialogs {
 
 		//-------------------------------------------------------------------
 		private void AddDamageDlg_Load(object sender, System.EventArgs e) {
-			int count = 0;
+			int d6Index = 0;
 
 			// Select the 'd6' die type by default
 			foreach (EnumerationItem item in Enumerations.GetEnumeration("Dice")) {
-				// Items with an empty name are skipped, so count indexes the added items, not the
+				// Items with an empty name are skipped, so d6Index indexes the added items, not the
 				// enumeration.
 				if (item.Item.Length > 0) {
 					dieType.Items.Add(item);
 					if (item.Item.Equals("d6")) {
-						count = dieType.Items.Count - 1;
+						d6Index = dieType.Items.Count - 1;
 					}
 				}
 			}
 
 			// Stays 0, the first added item, when there is no d6.
-			dieType.SelectedIndex = count;
+			dieType.SelectedIndex = d6Index;
 
 			// No CheckedChanged has fired yet, so this sets the initial state: OK is disabled
 			// until a damage type is checked.
