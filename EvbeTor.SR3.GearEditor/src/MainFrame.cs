@@ -71,7 +71,7 @@ namespace EvbeTor.SR3.GearEditor {
 		const string TreeToolbarName = "Gear";
 
 		/// <summary>
-		/// Gear files, also the format of the shared gear catalogue (004 data/Gear.sr3ge).
+		/// Gear files, also the format of the shared gear catalogue (EvbeTor.SR3.Shared data/Gear.sr3ge).
 		/// </summary>
 		const string GearFileExtension = "sr3ge";
 		const string GearFileFilter = "Gear Files (*.sr3ge)|*.sr3ge";
@@ -497,12 +497,12 @@ namespace EvbeTor.SR3.GearEditor {
 		/// "Gear Editor" for a new, clean gear file.
 		/// </summary>
 		public void UpdateTitle() {
-			string Name="Gear Editor";
+			string title="Gear Editor";
 			if (FileName.Length>0)
-				Name=Name+" - "+FileName;
+				title=title+" - "+FileName;
 			if (Modified)
-				Name+=" *";
-			Text=Name;
+				title+=" *";
+			Text=title;
 		}
 
 		public string FileName {
@@ -550,7 +550,7 @@ namespace EvbeTor.SR3.GearEditor {
 			XmlElement meleeWeapons=m_doc.CreateElement(TableHelpers.SR3Prefix, "MeleeWeapons", TableHelpers.SR3Namespace);
 			node.AppendChild(meleeWeapons);
 			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
-			m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+			m_nsManager.AddNamespace(TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix));
 
 			MeleeWeaponCount=ArmorCount=0;
 		}
@@ -574,7 +574,7 @@ namespace EvbeTor.SR3.GearEditor {
 			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
 			// XPath queries use the "sr3" prefix, so the root of a loaded file must declare that
 			// prefix.
-			m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+			m_nsManager.AddNamespace(TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix));
 			// The tree is rebuilt only after both the document and the namespace manager have been
 			// replaced.
 			m_tree.ReadGear();
