@@ -417,25 +417,25 @@
   				string availability = "";
   				string legality = "";
   				string damage = "";
-  				string concial = "";
+  				string concealability = "";
   				string extendConceal = "";
   				if(viewType == ViewType.MeleeWeaponView)
   				{
   					availability = GetAvailability(meleeWeapon);
   					legality = GetLegality(meleeWeapon);
   					damage = GetDamage(meleeWeapon);
-  					concial = meleeWeapon.GetAttribute("concealability");
+  					concealability = meleeWeapon.GetAttribute("concealability");
   					extendConceal = meleeWeapon.GetAttribute("extendedConcealability");
 
   					// Shown as "normal/extended", e.g. "4/6", only when an extended value exists.
   					if(extendConceal.Length > 0)
   					{
-  						concial += "/" + extendConceal;
+  						concealability += "/" + extendConceal;
   					}
 
   					PropertyListViewItem item = new PropertyListViewItem(meleeWeapon.GetAttribute("name"));
   					item.SubItems.Add(meleeWeapon.GetAttribute("type"));
-  					item.SubItems.Add(concial);
+  					item.SubItems.Add(concealability);
   					item.SubItems.Add(meleeWeapon.GetAttribute("reach"));
   					item.SubItems.Add(damage);
   					item.SubItems.Add(meleeWeapon.GetAttribute("weight"));

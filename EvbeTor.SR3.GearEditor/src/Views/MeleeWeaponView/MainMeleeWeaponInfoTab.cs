@@ -79,7 +79,7 @@ namespace EvbeTor.SR3.GearEditor.Views.MeleeWeaponView
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.Container components = null;
-		private System.Boolean m_loading = true;
+		private bool m_loading = true;
 		private bool m_modified = false;
 		/// <summary>
 		/// Initializes a new instance of <see cref="MainMeleeWeaponInfoTab"/>
