@@ -34,7 +34,7 @@ namespace EvbeTor.ReusableCode.Controls
 		{
 			// Ctrl plus a navigation key moves between cells instead of changing the number, so it
 			// is caught before the base control sees it.
-			if(m.Msg == Win32.WM_KEYDOWN || m.Msg == Win32.WM_SYSKEYDOWN)
+			if(m.Msg == (int)WindowMessages.WM_KEYDOWN || m.Msg == (int)WindowMessages.WM_SYSKEYDOWN)
 			{
 				bool control = (ModifierKeys & Keys.Control) == Keys.Control;
 				bool shift = (ModifierKeys & Keys.Shift) == Keys.Shift;
@@ -47,7 +47,7 @@ namespace EvbeTor.ReusableCode.Controls
 				{
 					// Only key-down forwards the move; a system key-down is still marked handled
 					// so it does nothing.
-					if(m.Msg == Win32.WM_KEYDOWN && m_parent!=null)
+					if(m.Msg == (int)WindowMessages.WM_KEYDOWN && m_parent!=null)
 					{
 						m_parent.HandleMovement(key, shift);
 					}
