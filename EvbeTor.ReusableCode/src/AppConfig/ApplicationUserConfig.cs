@@ -124,7 +124,7 @@ namespace EvbeTor.ReusableCode.AppConfig
 		/// </summary>
 		public bool ReadProfileBool(string keyPath, string keyName, bool defaultValue)
 		{
-			string str = (string) ReadProfile(keyPath, keyName);
+			string str = ReadProfile(keyPath, keyName);
 			if (str == null)  return defaultValue;
 
 			// bool.Parse throws FormatException on anything but "True" or "False" in any letter
@@ -140,7 +140,7 @@ namespace EvbeTor.ReusableCode.AppConfig
 		/// </summary>
 		public string ReadProfileString(string keyPath, string keyName, string defaultValue)
 		{
-			string str = (string) ReadProfile(keyPath, keyName);
+			string str = ReadProfile(keyPath, keyName);
 			if (str == null)  return defaultValue;
 			
 			return str;
@@ -153,7 +153,7 @@ namespace EvbeTor.ReusableCode.AppConfig
 		/// </summary>
 		public int ReadProfileInt(string keyPath, string keyName, int defaultValue)
 		{
-			string str = (string)ReadProfile(keyPath, keyName);
+			string str = ReadProfile(keyPath, keyName);
 			if (str == null)  return defaultValue;
 
 			// The parse uses the current culture, so a file written under one culture's number
@@ -169,7 +169,7 @@ namespace EvbeTor.ReusableCode.AppConfig
 		/// </summary>
 		public decimal ReadProfileDecimal(string keyPath, string keyName, decimal defaultValue)
 		{
-			string str = (string)ReadProfile(keyPath, keyName);
+			string str = ReadProfile(keyPath, keyName);
 			if (str == null)  return defaultValue;
 
 			return decimal.Parse(str);
@@ -182,7 +182,7 @@ namespace EvbeTor.ReusableCode.AppConfig
 		/// </summary>
 		public float ReadProfileFloat(string keyPath, string keyName, float defaultValue)
 		{
-			string str = (string)ReadProfile(keyPath, keyName);
+			string str = ReadProfile(keyPath, keyName);
 			if (str == null)  return defaultValue;
 
 			return float.Parse(str);
@@ -195,7 +195,7 @@ namespace EvbeTor.ReusableCode.AppConfig
 		/// </summary>
 		public uint ReadProfileUInt(string keyPath, string keyName, uint defaultValue)
 		{
-			string str = (string)ReadProfile(keyPath, keyName);
+			string str = ReadProfile(keyPath, keyName);
 			if (str == null)  return defaultValue;
 
 			return uint.Parse(str);

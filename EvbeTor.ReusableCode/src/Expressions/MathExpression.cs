@@ -167,7 +167,7 @@ namespace EvbeTor.ReusableCode.Expressions
 					string numberBuffer = expression.Substring(startPos, loc - startPos);
 
 					// Apply operator and set left operand to new number
-					leftOperand = ApplyOperator(leftOperand, lastOperator, sign * Decimal.Parse(numberBuffer.ToString()));
+					leftOperand = ApplyOperator(leftOperand, lastOperator, sign * Decimal.Parse(numberBuffer));
 					
 					// reset sign
 					sign = 1;

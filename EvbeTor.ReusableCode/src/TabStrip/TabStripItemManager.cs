@@ -173,7 +173,7 @@ namespace EvbeTor.ReusableCode.TabStrip {
                     m_tabStyle = value;
                     TabStripPanelBase newPanel = null;
 
-                    switch((TabStripItemManagerStyle)value) {
+                    switch(value) {
                         case TabStripItemManagerStyle.Document:
                             // Only the document-list strip has a close button, so the close
                             // handler and the remembered CloseButton setting are applied only
