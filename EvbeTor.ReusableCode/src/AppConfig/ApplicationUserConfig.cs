@@ -266,8 +266,8 @@ namespace EvbeTor.ReusableCode.AppConfig
 				}
 			}
 
-			// The cast fails for an empty keyPath, because Split returns one empty segment, which
-			// is skipped, and the document element is returned.
+			// An empty keyPath gives one empty segment, which is skipped, so the document element
+			// itself is returned.
 			return (XmlElement)curNode;
 		}
 
