@@ -19,7 +19,7 @@ namespace EvbeTor.ReusableCode.Controls
 
 
 
-		private Point m_point;
+		private Point m_mouseDownPoint;
 		#endregion private data
 
 		#region Members and Accessors
@@ -326,7 +326,7 @@ namespace EvbeTor.ReusableCode.Controls
 		#region Message Processing
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			m_point = new Point(e.X, e.Y);
+			m_mouseDownPoint = new Point(e.X, e.Y);
 			base.OnMouseDown (e);
 		}
 
@@ -337,8 +337,8 @@ namespace EvbeTor.ReusableCode.Controls
 			Point pt = new Point(e.X,e.Y);
 
 			// A click counts only when the cursor moved less than 10 pixels in Manhattan distance
-			// since m_point, so drags do not open an editor.
-			if(Math.Abs(pt.X - m_point.X) + Math.Abs(pt.Y - m_point.Y) < 10)
+			// since m_mouseDownPoint, so drags do not open an editor.
+			if(Math.Abs(pt.X - m_mouseDownPoint.X) + Math.Abs(pt.Y - m_mouseDownPoint.Y) < 10)
 			{
 				//check to see if the mouse is over a child control like a combobox
 				Control child = this.GetChildAtPoint(pt);
