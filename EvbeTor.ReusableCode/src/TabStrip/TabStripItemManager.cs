@@ -244,14 +244,14 @@ namespace EvbeTor.ReusableCode.TabStrip {
             m_copyingTabs = true;
             ArrayList items = new ArrayList(from.Items);
 
-            foreach(TabStripPanelItem panel in items) {
+            foreach(TabStripPanelItem oldItem in items) {
                 // New items carry the old items' text, image, tag and bound control; the old item
                 // objects stay with the old strip, so the map moves to the new ones.
-                TabStripPanelItem newItem = new TabStripPanelItem(panel.Text, panel.ImageIndex,
-                    panel.Tag, panel.BoundControl);
+                TabStripPanelItem newItem = new TabStripPanelItem(oldItem.Text, oldItem.ImageIndex,
+                    oldItem.Tag, oldItem.BoundControl);
                 to.Items.Add(newItem);
-                if(m_controlToTab[panel.BoundControl] == panel) {
-                    m_controlToTab[panel.BoundControl] = newItem;
+                if(m_controlToTab[oldItem.BoundControl] == oldItem) {
+                    m_controlToTab[oldItem.BoundControl] = newItem;
                 }
             }
 
