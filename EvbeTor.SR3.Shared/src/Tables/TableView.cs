@@ -100,8 +100,8 @@ namespace EvbeTor.SR3.Shared.Tables
 			// Save the column widths and order
 			for (int x=0; x < tableData.TableStyles[0].GridColumnStyles.Count; x++)
 			{
-				DataGridColumnStyle style2 = tableData.TableStyles[0].GridColumnStyles[x];
-				DataColumn column = m_table.Columns[style2.MappingName];
+				DataGridColumnStyle columnStyle = tableData.TableStyles[0].GridColumnStyles[x];
+				DataColumn column = m_table.Columns[columnStyle.MappingName];
 				XmlElement columnNode = (XmlElement)m_columnToNode[column];
 				// get some info about the column
 				string attr = columnNode.GetAttribute("ranged");
@@ -115,7 +115,7 @@ namespace EvbeTor.SR3.Shared.Tables
 					if (column.ColumnName.EndsWith(Min)) width = Min;
 					else width = Max;
 				}
-				columnNode.SetAttribute("width" + width, style2.Width.ToString());
+				columnNode.SetAttribute("width" + width, columnStyle.Width.ToString());
 				// The order comes from the grid's column position, so columns the user dragged
 				// into a new place keep it the next time XmlNodeSorter sorts the schema.
 				columnNode.SetAttribute("order", x.ToString());
@@ -207,11 +207,11 @@ namespace EvbeTor.SR3.Shared.Tables
 						m_columnToNode.Add(columnMin,columnNode);
 						m_columnToNode.Add(columnMax,columnNode);
 
-						string back = columnNode.GetAttribute("width" + Min);
-						string forth = columnNode.GetAttribute("width" + Max);
+						string strMinWidth = columnNode.GetAttribute("width" + Min);
+						string strMaxWidth = columnNode.GetAttribute("width" + Max);
 
-						if (back.Length > 0) minWidth = int.Parse(back);
-						if (forth.Length > 0) maxWidth = int.Parse(forth);
+						if (strMinWidth.Length > 0) minWidth = int.Parse(strMinWidth);
+						if (strMaxWidth.Length > 0) maxWidth = int.Parse(strMaxWidth);
 
 						DataGridColumnStyle styleMin = new DataGridTextBoxColumn();
 						DataGridColumnStyle styleMax = new DataGridTextBoxColumn();
@@ -243,8 +243,8 @@ namespace EvbeTor.SR3.Shared.Tables
 						DataColumn column = column = m_table.Columns.Add(TableHelpers.ConvertToXmlName(name));
 						m_columnToNode.Add(column,columnNode);
 
-						string back = columnNode.GetAttribute("width");
-						if (back.Length > 0) minWidth = int.Parse(back);
+						string strWidth = columnNode.GetAttribute("width");
+						if (strWidth.Length > 0) minWidth = int.Parse(strWidth);
 
 						DataGridColumnStyle style = new DataGridTextBoxColumn();
 						style.MappingName = column.ColumnName;
