@@ -238,9 +238,9 @@ namespace EvbeTor.SR3.Shared.Tables
 					}
 					else
 					{
-						// Either an unknown column or a rollable one adds " (die)" to the header
-						// text only; the mapping name stays the plain converted name.
-						DataColumn column = column = m_table.Columns.Add(TableHelpers.ConvertToXmlName(name));
+						// A rollable column adds " (die)" to the header text only; the mapping
+						// name stays the plain converted name.
+						DataColumn column = m_table.Columns.Add(TableHelpers.ConvertToXmlName(name));
 						m_columnToNode.Add(column,columnNode);
 
 						string strWidth = columnNode.GetAttribute("width");
