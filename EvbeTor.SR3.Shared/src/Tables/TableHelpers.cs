@@ -19,9 +19,7 @@ namespace EvbeTor.SR3.Shared.Tables {
 		static TableHelpers(){
 			XmlDocument		doc = new XmlDocument();
 			m_nsManager = new XmlNamespaceManager( doc.NameTable );
-			// The "sr3" prefix registered here must match SR3Prefix, which every XPath in this
-			// class builds on.
-			m_nsManager.AddNamespace("sr3", SR3Namespace);
+			m_nsManager.AddNamespace(SR3Prefix, SR3Namespace);
 		}
 
 		/// <summary>

@@ -122,7 +122,7 @@ namespace EvbeTor.SR3.Shared.Tables
 			}
 
 			// now sync the table data
-			XmlNode data = m_node.SelectSingleNode("./sr3:Data", TableHelpers.NSManager);
+			XmlNode data = m_node.SelectSingleNode("./" + TableHelpers.SR3Prefix + ":Data", TableHelpers.NSManager);
 			// Without an existing Data element nothing is written back, so rows added to a table
 			// that has none are not kept.
 			if (data != null)
