@@ -111,17 +111,17 @@ namespace EvbeTor.SR3.Shared.Tables {
 			if( m_node != null ){
 				tableName.Text = m_node.GetAttribute( "name" );
 				string bk = m_node.GetAttribute("book");
-				int chapInd;
+				int bookInd;
 				// If the stored book is not in the list, fall back to "Shadowrun Third Edition",
 				// and if that is missing too, to the first entry.
-				if ((chapInd = book.FindStringExact(bk)) == -1)
+				if ((bookInd = book.FindStringExact(bk)) == -1)
 				{
-					if((chapInd = book.FindStringExact("Shadowrun Third Edition")) == -1)
+					if((bookInd = book.FindStringExact("Shadowrun Third Edition")) == -1)
 					{
-						chapInd = 0;
+						bookInd = 0;
 					}
 				}
-				book.SelectedIndex = chapInd;
+				book.SelectedIndex = bookInd;
 
 				page.Text = m_node.GetAttribute( "page" );
 
