@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Resources;
 
-using System.Security.Cryptography;
-
 using EvbeTor.ReusableCode;
 using EvbeTor.ReusableCode.AppConfig;
 using EvbeTor.ReusableCode.Forms;
@@ -132,8 +130,7 @@ namespace EvbeTor.SR3.Shared.Tables {
 					l.Add( child );
 				}
 
-				XmlNodeSorter ns = new XmlNodeSorter();
-				l.Sort( ns );
+				l.Sort( new XmlNodeSorter() );
 
 				foreach( XmlElement child in l){
 					AddColumnItem( child );
