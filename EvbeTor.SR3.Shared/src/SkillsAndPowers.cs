@@ -267,15 +267,15 @@ namespace EvbeTor.SR3.Shared {
                     XmlNodeList benefits = feat.SelectNodes(
                         "./" + TableHelpers.SR3Prefix + ":Benefits/" + TableHelpers.SR3Prefix + ":Benefit[@benefit=\"hp\" or @benefit=\"hp/hd\"]"
                         , TableHelpers.NSManager);
-                    int amount1, amount2;
+                    int amount;
                     foreach (XmlElement currBenefit in benefits) {
                         if (currBenefit.GetAttribute("activated").ToLower().Equals(false.ToString().ToLower())) {
                             if (currBenefit.GetAttribute("benefit").ToLower().Equals("hp")) {
-                                amount1 = int.Parse(currBenefit.GetAttribute("amount"));
-                                hps.Add(new FeatAdjustmentInfo(currInfo.Name, amount1));
+                                amount = int.Parse(currBenefit.GetAttribute("amount"));
+                                hps.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
                             } else if (currBenefit.GetAttribute("benefit").ToLower().Equals("hp/hd")) {
-                                amount2 = int.Parse(currBenefit.GetAttribute("amount"));
-                                hpsPerHD.Add(new FeatAdjustmentInfo(currInfo.Name, amount2));
+                                amount = int.Parse(currBenefit.GetAttribute("amount"));
+                                hpsPerHD.Add(new FeatAdjustmentInfo(currInfo.Name, amount));
                             }
                         }
                     }
