@@ -52,7 +52,7 @@ namespace EvbeTor.SR3.Shared {
     /// The underlying values are fixed, so String is 0 and Boolean is 1.
     /// </summary>
     public enum InputType : uint {
-        Boolean = (uint)0x1,
-        String = (uint)0x0
+        Boolean = 0x1,
+        String = 0x0
     }
 }

@@ -86,7 +86,7 @@ namespace EvbeTor.SR3.Shared.Info
             else if (!m_lowHD.Equals(m_highHD))
                 s += m_lowHD + " - " + m_highHD;
             else
-                s += m_lowHD.ToString();
+                s += m_lowHD;
 
             // Size is always appended, even when empty, giving "HD ()".
             s += " HD (" + m_size + ")";
