@@ -20,7 +20,7 @@ namespace EvbeTor.SR3.Shared.Campaign
 		///
 		/// Was this encounter encountered yet?
 		///
-		public bool m_encountered = true;
+		private bool m_encountered = true;
 		///
 		/// The Date of when the EncounterData was encountered.
 		///
