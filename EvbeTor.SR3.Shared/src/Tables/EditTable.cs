@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Resources;
 
-using System.Security.Cryptography;
-
 using EvbeTor.ReusableCode;
 using EvbeTor.ReusableCode.AppConfig;
 using EvbeTor.ReusableCode.Forms;
@@ -111,17 +109,17 @@ namespace EvbeTor.SR3.Shared.Tables {
 			if( m_node != null ){
 				tableName.Text = m_node.GetAttribute( "name" );
 				string bk = m_node.GetAttribute("book");
-				int chapInd;
+				int bookInd;
 				// If the stored book is not in the list, fall back to "Shadowrun Third Edition",
 				// and if that is missing too, to the first entry.
-				if ((chapInd = book.FindStringExact(bk)) == -1)
+				if ((bookInd = book.FindStringExact(bk)) == -1)
 				{
-					if((chapInd = book.FindStringExact("Shadowrun Third Edition")) == -1)
+					if((bookInd = book.FindStringExact("Shadowrun Third Edition")) == -1)
 					{
-						chapInd = 0;
+						bookInd = 0;
 					}
 				}
-				book.SelectedIndex = chapInd;
+				book.SelectedIndex = bookInd;
 
 				page.Text = m_node.GetAttribute( "page" );
 
@@ -132,8 +130,7 @@ namespace EvbeTor.SR3.Shared.Tables {
 					l.Add( child );
 				}
 
-				XmlNodeSorter ns = new XmlNodeSorter();
-				l.Sort( ns );
+				l.Sort( new XmlNodeSorter() );
 
 				foreach( XmlElement child in l){
 					AddColumnItem( child );
