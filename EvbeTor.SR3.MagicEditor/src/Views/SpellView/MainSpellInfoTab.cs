@@ -128,7 +128,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
         /// OnLoad runs LoadState before raising Load, so m_lastGroup and m_lastType are already
         /// read here.
         /// </summary>
-        private void MainWeaponInfoTab_Load(object sender, System.EventArgs e)
+        private void MainSpellInfoTab_Load(object sender, System.EventArgs e)
 		{
             if (!DesignMode)
             {
@@ -530,7 +530,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
             this.Controls.Add(this.divider);
             this.Name = "MainSpellInfoTab";
             this.Size = new System.Drawing.Size(520, 536);
-            this.Load += new System.EventHandler(this.MainWeaponInfoTab_Load);
+            this.Load += new System.EventHandler(this.MainSpellInfoTab_Load);
             ((System.ComponentModel.ISupportInitialize)(this.level)).EndInit();
             this.ResumeLayout(false);
 

@@ -145,7 +145,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
             // SpellView
             // 
             this.Controls.Add(this.tabStripItemManager);
-            this.Name = "ArmorView";
+            this.Name = "SpellView";
             this.Size = new System.Drawing.Size(376, 360);
             this.ResumeLayout(false);
 
