@@ -741,16 +741,16 @@ namespace EvbeTor.SR3.MagicEditor
 		{
 			if (CheckForDirty())
 			{
-				OpenFileDialog saveDialog = new OpenFileDialog();
-				saveDialog.AddExtension = true;
-				saveDialog.CheckPathExists = true;
-				saveDialog.CheckFileExists = true;
-				saveDialog.DefaultExt = "sr3ma";
-				saveDialog.RestoreDirectory = true;
-				saveDialog.Filter = "Shadowrun Magic Files (*.sr3ma)|*.sr3ma";
-				if (saveDialog.ShowDialog() == DialogResult.OK)
+				OpenFileDialog openDialog = new OpenFileDialog();
+				openDialog.AddExtension = true;
+				openDialog.CheckPathExists = true;
+				openDialog.CheckFileExists = true;
+				openDialog.DefaultExt = "sr3ma";
+				openDialog.RestoreDirectory = true;
+				openDialog.Filter = "Shadowrun Magic Files (*.sr3ma)|*.sr3ma";
+				if (openDialog.ShowDialog() == DialogResult.OK)
 				{
-					ReadSpells (saveDialog.FileName);
+					ReadSpells (openDialog.FileName);
 				}
 			}
 		}
