@@ -32,22 +32,22 @@ namespace EvbeTor.SR3.MagicEditor
             // ties.
             if (m_useElements)
             {
-                string xel1 = xel.GetAttribute("classElement").ToLower();
-                string yel1 = yel.GetAttribute("classElement").ToLower();
-                if (xel1 != null && xel1.Length > 0)
+                string xClassElement = xel.GetAttribute("classElement").ToLower();
+                string yClassElement = yel.GetAttribute("classElement").ToLower();
+                if (xClassElement != null && xClassElement.Length > 0)
                 {
-                    if (yel1 != null && yel1.Length > 0) 
+                    if (yClassElement != null && yClassElement.Length > 0) 
                     {
-                        if (xel1.Equals("all") && !yel1.Equals("all")) return -1;
-                        else if (yel1.Equals("all") && !xel1.Equals("all")) return 1;
-                        else if (!yel1.Equals(xel1)) return xel1.CompareTo(yel1);
+                        if (xClassElement.Equals("all") && !yClassElement.Equals("all")) return -1;
+                        else if (yClassElement.Equals("all") && !xClassElement.Equals("all")) return 1;
+                        else if (!yClassElement.Equals(xClassElement)) return xClassElement.CompareTo(yClassElement);
                     }
                     else
                     {
                         return -1;
                     }
                 }
-                else if (yel1 != null && yel1.Length > 0)
+                else if (yClassElement != null && yClassElement.Length > 0)
                 {
                     return 1;
                 }
