@@ -93,8 +93,8 @@ namespace EvbeTor.SR3.MagicEditor
 				return;
 			}
 			WindowState = (FormWindowState) Config.ReadProfileInt (WindowStateConfigLocation, "windowState", (int) FormWindowState.Normal);
-			Width = (int) Config.ReadProfileInt (WindowStateConfigLocation, "width", 800);
-			Height = (int) Config.ReadProfileInt (WindowStateConfigLocation, "height", 600);
+			Width = Config.ReadProfileInt (WindowStateConfigLocation, "width", 800);
+			Height = Config.ReadProfileInt (WindowStateConfigLocation, "height", 600);
 			// -32000 is the fallback when no position was saved, and it is also the coordinate
 			// Windows reports for minimized windows. The -100 test treats either case as "no
 			// usable position" and lets Windows place the frame.

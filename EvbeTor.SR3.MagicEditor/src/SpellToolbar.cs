@@ -111,7 +111,7 @@ namespace EvbeTor.SR3.MagicEditor
             // no longer in the tree.
             m_nodeToTreeItem.Clear();
             tree.Nodes.Clear();
-            m_spellNode = new PropertyTreeNode("Grimoire", (int)0, (int)0);
+            m_spellNode = new PropertyTreeNode("Grimoire", 0, 0);
             // The root is marked as a non-leaf so pruning may treat it like a group; it has no
             // parent, so it is never removed.
             m_spellNode.SetProperty(leafProperty, false);
@@ -315,7 +315,7 @@ namespace EvbeTor.SR3.MagicEditor
 				//If we got no hit, create one
 				if (bookNode == null)
 				{
-					bookNode = new PropertyTreeNode(book, (int)0, (int)0);
+					bookNode = new PropertyTreeNode(book, 0, 0);
 					InsertTreeNode(rootNode.Nodes, bookNode, false);
 				}
 			}
@@ -340,7 +340,7 @@ namespace EvbeTor.SR3.MagicEditor
 				//If we got no hit, create one
 				if (groupNode == null)
 				{
-					groupNode = new PropertyTreeNode(group, (int)0, (int)0);
+					groupNode = new PropertyTreeNode(group, 0, 0);
 					InsertTreeNode(parentNodes, groupNode, false);
 				}
 			}
@@ -369,7 +369,7 @@ namespace EvbeTor.SR3.MagicEditor
 				//If we got no hit, create one
 				if (nameNode == null)
 				{
-					nameNode = new PropertyTreeNode(letter, (int)0, (int)0);
+					nameNode = new PropertyTreeNode(letter, 0, 0);
 					InsertTreeNode(parentNodes, nameNode, false);
 				}
 			}

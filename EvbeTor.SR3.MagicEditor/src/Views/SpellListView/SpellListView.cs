@@ -222,7 +222,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 				SetHTMLDelegate handler=new SetHTMLDelegate(SetHTML);
 				// Generation runs on a worker thread, so the finished markup is posted back to the
 				// control's UI thread rather than loaded into the browser panel directly.
-				BeginInvoke(handler,new object[] {(string)writer.ToString()});
+				BeginInvoke(handler,new object[] {writer.ToString()});
 			}
 			catch(ThreadAbortException)
 			{
