@@ -487,8 +487,8 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 					{
 						XmlElement tr=doc.CreateElement("TR");
 						table.AppendChild(tr);
-						XmlElement dCell=cell=HTMLGenerationUtils.InsertFullWidthCell(tr);
-						HTMLGenerationUtils.InsertHorizontalLine(cell,"100%");
+						XmlElement dCell=HTMLGenerationUtils.InsertFullWidthCell(tr);
+						HTMLGenerationUtils.InsertHorizontalLine(dCell,"100%");
 						// Each row has one spacer cell plus a label cell and a name cell per
 						// column, so 3 columns span 3*2+1 = 7 cells.
 						dCell.SetAttribute("colspan",""+(columnCount*2+1));
