@@ -333,10 +333,10 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 					if(index==0)
 						HTMLGenerationUtils.InsertBoldTextWithNoBrakes(HTMLGenerationUtils.InsertFont(td,"12px"),""+level);
 
-					XmlElement br=HTMLGenerationUtils.InsertNoBrakes(tdCell);
-					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(br,"12px"),spell.GetAttribute("name"));
+					XmlElement nobr=HTMLGenerationUtils.InsertNoBrakes(tdCell);
+					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(nobr,"12px"),spell.GetAttribute("name"));
 
-					AppendBookAndPage(br,spell.GetAttribute("book"),spell.GetAttribute("page"));
+					AppendBookAndPage(nobr,spell.GetAttribute("book"),spell.GetAttribute("page"));
 
 					AppendNotes(HTMLGenerationUtils.InsertNoBrakes(tdCell),levelInfo.GetAttribute("notes"));
 
@@ -397,10 +397,10 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 					if(index==0)
 						HTMLGenerationUtils.InsertBoldTextWithNoBrakes(HTMLGenerationUtils.InsertFont(td,"12px"),""+level);
 
-					XmlElement br=HTMLGenerationUtils.InsertNoBrakes(tdCell);
-					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(br,"12px"),spell.GetAttribute("name"));
+					XmlElement nobr=HTMLGenerationUtils.InsertNoBrakes(tdCell);
+					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(nobr,"12px"),spell.GetAttribute("name"));
 
-					AppendBookAndPage(br,spell.GetAttribute("book"),spell.GetAttribute("page"));
+					AppendBookAndPage(nobr,spell.GetAttribute("book"),spell.GetAttribute("page"));
 
 					AppendNotes(HTMLGenerationUtils.InsertNoBrakes(tdCell),levelInfo.GetAttribute("notes"));
 
