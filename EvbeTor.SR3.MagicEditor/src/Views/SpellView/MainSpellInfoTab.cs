@@ -83,16 +83,16 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
         #endregion
 
         #region Saving/loading
-        private void SaveLevelInfo(System.Xml.XmlElement stats)
+        private void SaveLevelInfo(System.Xml.XmlElement spell)
         {
             string prefix = EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Prefix;
             string ns = EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Namespace;
-            System.Xml.XmlNode levelInfos = stats.SelectSingleNode("./" + prefix + ":LevelInfos", EvbeTor.SR3.Shared.Tables.TableHelpers.NSManager);
-            if (levelInfos != null) stats.RemoveChild(levelInfos);
-            levelInfos = stats.AppendChild(stats.OwnerDocument.CreateElement(prefix, "LevelInfos", ns));
+            System.Xml.XmlNode levelInfos = spell.SelectSingleNode("./" + prefix + ":LevelInfos", EvbeTor.SR3.Shared.Tables.TableHelpers.NSManager);
+            if (levelInfos != null) spell.RemoveChild(levelInfos);
+            levelInfos = spell.AppendChild(spell.OwnerDocument.CreateElement(prefix, "LevelInfos", ns));
             foreach (SpellLevelInfo info in levels.Items)
             {
-                info.ToXml((System.Xml.XmlElement)levelInfos.AppendChild(stats.OwnerDocument.CreateElement(prefix, "LevelInfo", ns)));
+                info.ToXml((System.Xml.XmlElement)levelInfos.AppendChild(spell.OwnerDocument.CreateElement(prefix, "LevelInfo", ns)));
             }
         }
 		/// <summary>
@@ -110,11 +110,11 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellView
             m_modified = false;
             UpdateButtons();
 		}
-        private void LoadLevelInfo(System.Xml.XmlElement stats)
+        private void LoadLevelInfo(System.Xml.XmlElement spell)
         {
             string prefix = EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Prefix;
             System.Collections.ArrayList nodes = new System.Collections.ArrayList();
-            foreach (System.Xml.XmlElement node in stats.SelectNodes("./" + prefix + ":LevelInfos/" + prefix + ":LevelInfo", EvbeTor.SR3.Shared.Tables.TableHelpers.NSManager))
+            foreach (System.Xml.XmlElement node in spell.SelectNodes("./" + prefix + ":LevelInfos/" + prefix + ":LevelInfo", EvbeTor.SR3.Shared.Tables.TableHelpers.NSManager))
                 nodes.Add(node);
             nodes.Sort(new SpellsLevelInfoComparer());
             foreach (System.Xml.XmlElement node in nodes)
