@@ -141,8 +141,8 @@ namespace EvbeTor.SR3.MagicEditor
 
 		internal void RereadTree()
 		{
-			// ResetSpells and ReadSpells each call BeginUpdate and EndUpdate themselves; this
-			// outer pair keeps the tree from redrawing between the clear and the refill.
+			// ReadSpells calls BeginUpdate and EndUpdate itself; this outer pair keeps the tree
+			// from redrawing between the clear and the refill.
 			tree.BeginUpdate();
 			
 			ResetSpells();

@@ -46,8 +46,7 @@ namespace EvbeTor.SR3.MagicEditor.Views
         }
         public override string ToString()
         {
-            // Two spaces separate name and level, for example "Sight 2 (Fire) (note)" with "Sight
-            // 2".
+            // Two spaces separate name and level, for example "Sight  2 (Fire) (note)".
             string retVal = m_itemName + "  " + m_level;
             if (m_classElement != null && m_classElement.Length > 0) retVal += " (" + m_classElement + ")";
             if (m_notes != null && m_notes.Length > 0) retVal += " (" + m_notes + ")";
