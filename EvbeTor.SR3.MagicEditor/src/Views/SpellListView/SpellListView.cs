@@ -222,7 +222,7 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 				SetHTMLDelegate handler=new SetHTMLDelegate(SetHTML);
 				// Generation runs on a worker thread, so the finished markup is posted back to the
 				// control's UI thread rather than loaded into the browser panel directly.
-				BeginInvoke(handler,new object[] {(string)writer.ToString()});
+				BeginInvoke(handler,new object[] {writer.ToString()});
 			}
 			catch(ThreadAbortException)
 			{
@@ -333,10 +333,10 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 					if(index==0)
 						HTMLGenerationUtils.InsertBoldTextWithNoBrakes(HTMLGenerationUtils.InsertFont(td,"12px"),""+level);
 
-					XmlElement br=HTMLGenerationUtils.InsertNoBrakes(tdCell);
-					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(br,"12px"),spell.GetAttribute("name"));
+					XmlElement nobr=HTMLGenerationUtils.InsertNoBrakes(tdCell);
+					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(nobr,"12px"),spell.GetAttribute("name"));
 
-					AppendBookAndPage(br,spell.GetAttribute("book"),spell.GetAttribute("page"));
+					AppendBookAndPage(nobr,spell.GetAttribute("book"),spell.GetAttribute("page"));
 
 					AppendNotes(HTMLGenerationUtils.InsertNoBrakes(tdCell),levelInfo.GetAttribute("notes"));
 
@@ -397,10 +397,10 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 					if(index==0)
 						HTMLGenerationUtils.InsertBoldTextWithNoBrakes(HTMLGenerationUtils.InsertFont(td,"12px"),""+level);
 
-					XmlElement br=HTMLGenerationUtils.InsertNoBrakes(tdCell);
-					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(br,"12px"),spell.GetAttribute("name"));
+					XmlElement nobr=HTMLGenerationUtils.InsertNoBrakes(tdCell);
+					HTMLGenerationUtils.InsertBoldText(HTMLGenerationUtils.InsertFont(nobr,"12px"),spell.GetAttribute("name"));
 
-					AppendBookAndPage(br,spell.GetAttribute("book"),spell.GetAttribute("page"));
+					AppendBookAndPage(nobr,spell.GetAttribute("book"),spell.GetAttribute("page"));
 
 					AppendNotes(HTMLGenerationUtils.InsertNoBrakes(tdCell),levelInfo.GetAttribute("notes"));
 
@@ -487,8 +487,8 @@ namespace EvbeTor.SR3.MagicEditor.Views.SpellListView
 					{
 						XmlElement tr=doc.CreateElement("TR");
 						table.AppendChild(tr);
-						XmlElement dCell=cell=HTMLGenerationUtils.InsertFullWidthCell(tr);
-						HTMLGenerationUtils.InsertHorizontalLine(cell,"100%");
+						XmlElement dCell=HTMLGenerationUtils.InsertFullWidthCell(tr);
+						HTMLGenerationUtils.InsertHorizontalLine(dCell,"100%");
 						// Each row has one spacer cell plus a label cell and a name cell per
 						// column, so 3 columns span 3*2+1 = 7 cells.
 						dCell.SetAttribute("colspan",""+(columnCount*2+1));
