@@ -518,7 +518,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                     MSHTMLHostHelpers.OleCommands curCommand = (MSHTMLHostHelpers.OleCommands)curCmd->cmdID;
                     switch(curCommand)
                     {
-                        case MSHTMLHostHelpers.OleCommands.OLECMD_SHOWSCRIPTERROR:
+                        case MSHTMLHostHelpers.OleCommands.OLECMDID_SHOWSCRIPTERROR:
                             // Only script-error display is reported as supported; every other
                             // command gets flags of 0. Exec then shows the script error text in
                             // the status control.
@@ -541,11 +541,11 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             {
                 // Progress position and download state are silently accepted. Open, progress max
                 // and every other command are reported as unsupported.
-                case MSHTMLHostHelpers.OleCommands.OLECMD_OPEN:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_OPEN:
                     throw new CommandUnsupportedException();
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SETPROGRESSPOS:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETPROGRESSPOS:
                     break;
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SHOWSCRIPTERROR:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SHOWSCRIPTERROR:
                     try
                     {
                         // Script error text goes to the status control when one is set. Input that
@@ -559,9 +559,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                     }
 
                     break;
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SETPROGRESSMAX:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETPROGRESSMAX:
                     throw new CommandUnsupportedException();
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SETDOWNLOADSTATE:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETDOWNLOADSTATE:
                     break;
 
                 default:

@@ -91,58 +91,58 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// form of its hex value.
         /// </summary>
         public enum OleCommands {
-            OLECMD_UPDATEPAGESTATUS                 = 0x30, // 48
-            OLECMD_DONTDOWNLOADCSS                  = 0x2f, // 47
-            OLECMD_ALLOWUILESSSAVEAS                = 0x2e, // 46
+            OLECMDID_UPDATEPAGESTATUS               = 0x30, // 48
+            OLECMDID_DONTDOWNLOADCSS                = 0x2f, // 47
+            OLECMDID_ALLOWUILESSSAVEAS              = 0x2e, // 46
             /// <summary>
-            /// OLECMD_CLOSE, OLECMD_STOPDOWNLOAD and OLECMD_SETDOWNLOADSTATE use uppercase hex
+            /// OLECMDID_CLOSE, OLECMDID_STOPDOWNLOAD and OLECMDID_SETDOWNLOADSTATE use uppercase hex
             /// digits while their neighbours use lowercase; the numbers are the same either way.
             /// </summary>
-            OLECMD_CLOSE                            = 0x2D, // 45
-            OLECMD_SHOWPRINT                        = 0x2c, // 44
-            OLECMD_SHOWPAGESETUP                    = 0x2b, // 43
-            OLECMD_SHOWFIND                         = 0x2a, // 42
-            OLECMD_SHOWMESSAGE                      = 0x29, // 41
-            OLECMD_SHOWSCRIPTERROR                  = 0x28, // 40
-            OLECMD_PREREFRESH                       = 0x27, // 39
-            OLECMD_PROPERTYBAG2                     = 0x26, // 38
-            OLECMD_ONUNLOAD                         = 0x25, // 37
-            OLECMD_ENABLE_INTERACTION               = 0x24, // 36
-            OLECMD_HTTPEQUIV_DONE                   = 0x23, // 35
-            OLECMD_HTTPEQUIV                        = 0x22, // 34
-            OLECMD_DELETE                           = 0x21, // 33
-            OLECMD_FIND                             = 0x20, // 32
-            OLECMD_ONTOOLBARACTIVATED               = 0x1f, // 31
-            OLECMD_STOPDOWNLOAD                     = 0x1E, // 30
-            OLECMD_SETDOWNLOADSTATE                 = 0x1D, // 29
-            OLECMD_SETTITLE                         = 0x1c, // 28
-            OLECMD_SETPROGRESSTEXT                  = 0x1b, // 27
-            OLECMD_SETPROGRESSPOS                   = 0x1a, // 26
-            OLECMD_SETPROGRESSMAX                   = 0x19, // 25
-            OLECMD_HIDETOOLBARS                     = 0x18, // 24
-            OLECMD_STOP                             = 0x17, // 23
-            OLECMD_REFRESH                          = 0x16, // 22
-            OLECMD_UPDATECOMMANDS                   = 0x15, // 21
-            OLECMD_GETZOOMRANGE                     = 0x14, // 20
-            OLECMD_ZOOM                             = 0x13, // 19
-            OLECMD_CLEARSELECTION                   = 0x12, // 18
-            OLECMD_SELECTALL                        = 0x11, // 17
-            OLECMD_REDO                             = 0x10, // 16
-            OLECMD_UNDO                             = 0x0F, // 15
-            OLECMD_PASTESPECIAL                     = 0x0E, // 14
-            OLECMD_PASTE                            = 0x0D, // 13
-            OLECMD_COPY                             = 0x0C, // 12
-            OLECMD_CUT                              = 0x0B, // 11
-            OLECMD_PROPERTIES                       = 0x0A, // 10
-            OLECMD_SPELL                            = 0x09, // 9
-            OLECMD_PAGESETUP                        = 0x08, // 8
-            OLECMD_PRINTPREVIEW                     = 0x07, // 7
-            OLECMD_PRINT                            = 0x06, // 6
-            OLECMD_SAVECOPYAS                       = 0x05, // 5
-            OLECMD_SAVEAS                           = 0x04, // 4
-            OLECMD_SAVE                             = 0x03, // 3
-            OLECMD_NEW                              = 0x02, // 2
-            OLECMD_OPEN                             = 0x01, // 1
+            OLECMDID_CLOSE                          = 0x2D, // 45
+            OLECMDID_SHOWPRINT                      = 0x2c, // 44
+            OLECMDID_SHOWPAGESETUP                  = 0x2b, // 43
+            OLECMDID_SHOWFIND                       = 0x2a, // 42
+            OLECMDID_SHOWMESSAGE                    = 0x29, // 41
+            OLECMDID_SHOWSCRIPTERROR                = 0x28, // 40
+            OLECMDID_PREREFRESH                     = 0x27, // 39
+            OLECMDID_PROPERTYBAG2                   = 0x26, // 38
+            OLECMDID_ONUNLOAD                       = 0x25, // 37
+            OLECMDID_ENABLE_INTERACTION             = 0x24, // 36
+            OLECMDID_HTTPEQUIV_DONE                 = 0x23, // 35
+            OLECMDID_HTTPEQUIV                      = 0x22, // 34
+            OLECMDID_DELETE                         = 0x21, // 33
+            OLECMDID_FIND                           = 0x20, // 32
+            OLECMDID_ONTOOLBARACTIVATED             = 0x1f, // 31
+            OLECMDID_STOPDOWNLOAD                   = 0x1E, // 30
+            OLECMDID_SETDOWNLOADSTATE               = 0x1D, // 29
+            OLECMDID_SETTITLE                       = 0x1c, // 28
+            OLECMDID_SETPROGRESSTEXT                = 0x1b, // 27
+            OLECMDID_SETPROGRESSPOS                 = 0x1a, // 26
+            OLECMDID_SETPROGRESSMAX                 = 0x19, // 25
+            OLECMDID_HIDETOOLBARS                   = 0x18, // 24
+            OLECMDID_STOP                           = 0x17, // 23
+            OLECMDID_REFRESH                        = 0x16, // 22
+            OLECMDID_UPDATECOMMANDS                 = 0x15, // 21
+            OLECMDID_GETZOOMRANGE                   = 0x14, // 20
+            OLECMDID_ZOOM                           = 0x13, // 19
+            OLECMDID_CLEARSELECTION                 = 0x12, // 18
+            OLECMDID_SELECTALL                      = 0x11, // 17
+            OLECMDID_REDO                           = 0x10, // 16
+            OLECMDID_UNDO                           = 0x0F, // 15
+            OLECMDID_PASTESPECIAL                   = 0x0E, // 14
+            OLECMDID_PASTE                          = 0x0D, // 13
+            OLECMDID_COPY                           = 0x0C, // 12
+            OLECMDID_CUT                            = 0x0B, // 11
+            OLECMDID_PROPERTIES                     = 0x0A, // 10
+            OLECMDID_SPELL                          = 0x09, // 9
+            OLECMDID_PAGESETUP                      = 0x08, // 8
+            OLECMDID_PRINTPREVIEW                   = 0x07, // 7
+            OLECMDID_PRINT                          = 0x06, // 6
+            OLECMDID_SAVECOPYAS                     = 0x05, // 5
+            OLECMDID_SAVEAS                         = 0x04, // 4
+            OLECMDID_SAVE                           = 0x03, // 3
+            OLECMDID_NEW                            = 0x02, // 2
+            OLECMDID_OPEN                           = 0x01, // 1
         }
 
         /// <summary>
