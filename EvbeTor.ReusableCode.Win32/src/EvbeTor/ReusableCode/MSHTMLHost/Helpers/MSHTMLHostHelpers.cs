@@ -19,34 +19,34 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
             /// Bit 31 is set through unchecked casts because 0x80000000 does not fit in a signed
             /// int, so these values are negative when read as int.
             /// </summary>
-            ADC_OFFLINE                             = unchecked((int)0x80000000),
+            DLCTL_OFFLINE                           = unchecked((int)0x80000000),
             /// <summary>
-            /// ADC_OFFLINE and ADC_OFFLINEIFNOTCONNECTED share one bit, so the runtime cannot tell
+            /// DLCTL_OFFLINE and DLCTL_OFFLINEIFNOTCONNECTED share one bit, so the runtime cannot tell
             /// them apart and ToString on a combined value names only one of them.
             /// </summary>
-            ADC_OFFLINEIFNOTCONNECTED               = unchecked((int)0x80000000),
-            ADC_SILENT                              = unchecked((int)0x40000000),
-            ADC_NO_CLIENTPULL                       = unchecked((int)0x20000000),
-            ADC_FORCEOFFLINE                        = unchecked((int)0x10000000),
+            DLCTL_OFFLINEIFNOTCONNECTED             = unchecked((int)0x80000000),
+            DLCTL_SILENT                            = unchecked((int)0x40000000),
+            DLCTL_NO_CLIENTPULL                     = unchecked((int)0x20000000),
+            DLCTL_FORCEOFFLINE                      = unchecked((int)0x10000000),
             /// <summary>
             /// The two UTF-8 URL encoding flags are separate bits, so setting both at once is
             /// possible and nothing in this type prevents it.
             /// </summary>
-            ADC_URL_ENCODING_ENABLE_UTF8            = 0x00040000,
-            ADC_URL_ENCODING_DISABLE_UTF8           = 0x00020000,
-            ADC_NO_METACHARSET                      = 0x00010000,
-            ADC_NO_BEHAVIORS                        = 0x00008000,
-            ADC_PRAGMA_NO_CACHE                     = 0x00004000,
-            ADC_RESYNCHRONIZE                       = 0x00002000,
-            ADC_NO_FRAMEDOWNLOAD                    = 0x00001000,
-            ADC_DOWNLOADONLY                        = 0x00000800,
-            ADC_NO_DLACTIVEXCTLS                    = 0x00000400,
-            ADC_NO_RUNACTIVEXCTLS                   = 0x00000200,
-            ADC_NO_JAVA                             = 0x00000100,
-            ADC_NO_SCRIPTS                          = 0x00000080,
-            ADC_BGSOUNDS                            = 0x00000040,
-            ADC_VIDEOS                              = 0x00000020,
-            ADC_DLIMAGES                            = 0x00000010,
+            DLCTL_URL_ENCODING_ENABLE_UTF8          = 0x00040000,
+            DLCTL_URL_ENCODING_DISABLE_UTF8         = 0x00020000,
+            DLCTL_NO_METACHARSET                    = 0x00010000,
+            DLCTL_NO_BEHAVIORS                      = 0x00008000,
+            DLCTL_PRAGMA_NO_CACHE                   = 0x00004000,
+            DLCTL_RESYNCHRONIZE                     = 0x00002000,
+            DLCTL_NO_FRAMEDOWNLOAD                  = 0x00001000,
+            DLCTL_DOWNLOADONLY                      = 0x00000800,
+            DLCTL_NO_DLACTIVEXCTLS                  = 0x00000400,
+            DLCTL_NO_RUNACTIVEXCTLS                 = 0x00000200,
+            DLCTL_NO_JAVA                           = 0x00000100,
+            DLCTL_NO_SCRIPTS                        = 0x00000080,
+            DLCTL_BGSOUNDS                          = 0x00000040,
+            DLCTL_VIDEOS                            = 0x00000020,
+            DLCTL_DLIMAGES                          = 0x00000010,
         };
 
         /// <summary>
@@ -54,9 +54,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// combined.
         /// </summary>
         public enum OleCloseValues {
-            OC_PROMPTSAVE                           = 2,
-            OC_NOSAVE                               = 1,
-            OC_SAVEIFDIRTY                          = 0,
+            OLECLOSE_PROMPTSAVE                     = 2,
+            OLECLOSE_NOSAVE                         = 1,
+            OLECLOSE_SAVEIFDIRTY                    = 0,
         }
 
         /// <summary>
@@ -65,11 +65,11 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// 0x80040104.
         /// </summary>
         public enum OleCommandErrors {
-            OCERR_E_UNKNOWNGROUP                    = unchecked((int)0x80040104),
-            OCERR_E_CANCELED                        = unchecked((int)0x80040103),
-            OCERR_E_NOHELP                          = unchecked((int)0x80040102),
-            OCERR_E_DISABLED                        = unchecked((int)0x80040101),
-            OCERR_E_NOTSUPPORTED                    = unchecked((int)0x80040100)
+            OLECMDERR_E_UNKNOWNGROUP                = unchecked((int)0x80040104),
+            OLECMDERR_E_CANCELED                    = unchecked((int)0x80040103),
+            OLECMDERR_E_NOHELP                      = unchecked((int)0x80040102),
+            OLECMDERR_E_DISABLED                    = unchecked((int)0x80040101),
+            OLECMDERR_E_NOTSUPPORTED                = unchecked((int)0x80040100)
         }
 
         /// <summary>
@@ -78,12 +78,12 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// </summary>
         [Flags]
         public enum OleCommandState {
-            OCMDF_DEFHIDEONCTXTMENU                 = 0x0020,
-            OCMDF_INVISIBLE                         = 0x0010,
-            OCMDF_NINCHED                           = 0x0008,
-            OCMDF_LATCHED                           = 0x0004,
-            OCMDF_ENABLED                           = 0x0002,
-            OCMDF_SUPPORTED                         = 0x0001,
+            OLECMDF_DEFHIDEONCTXTMENU               = 0x0020,
+            OLECMDF_INVISIBLE                       = 0x0010,
+            OLECMDF_NINCHED                         = 0x0008,
+            OLECMDF_LATCHED                         = 0x0004,
+            OLECMDF_ENABLED                         = 0x0002,
+            OLECMDF_SUPPORTED                       = 0x0001,
         }
 
         /// <summary>
@@ -146,27 +146,27 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         }
 
         /// <summary>
-        /// These values are meant to be used one at a time; OCTEXTF_NONE is zero, so a
+        /// These values are meant to be used one at a time; OLECMDTEXTF_NONE is zero, so a
         /// default-initialised field already holds it.
         /// </summary>
         public enum OleTextCommandValues {
-            OCTEXTF_STATUS                          = 0x02, // 2
-            OCTEXTF_NAME                            = 0x01, // 1
-            OCTEXTF_NONE                            = 0x00, // 0
+            OLECMDTEXTF_STATUS                      = 0x02, // 2
+            OLECMDTEXTF_NAME                        = 0x01, // 1
+            OLECMDTEXTF_NONE                        = 0x00, // 0
         }
 
         /// <summary>
         /// Negative verbs are the standard predefined actions and zero is the primary verb, so a
-        /// default value of this enum means OLEVERB_PRIMARY.
+        /// default value of this enum means OLEIVERB_PRIMARY.
         /// </summary>
         public enum OleVerbs {
-            OLEVERB_DISCARDUNDOSTATE                = -6,
-            OLEVERB_INPLACEACTIVATE                 = -5,
-            OLEVERB_UIACTIVATE                      = -4,
-            OLEVERB_HIDE                            = -3,
-            OLEVERB_OPEN                            = -2,
-            OLEVERB_SHOW                            = -1,
-            OLEVERB_PRIMARY                         = 0
+            OLEIVERB_DISCARDUNDOSTATE               = -6,
+            OLEIVERB_INPLACEACTIVATE                = -5,
+            OLEIVERB_UIACTIVATE                     = -4,
+            OLEIVERB_HIDE                           = -3,
+            OLEIVERB_OPEN                           = -2,
+            OLEIVERB_SHOW                           = -1,
+            OLEIVERB_PRIMARY                        = 0
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// passed exactly as declared.
         /// </summary>
         public enum TridentAdvisoryIDS {
-            TAID_ONREADYSTATECHANGE                 = -525,
+            DISPID_READYSTATE                       = -525,
         }
 
         /// <summary>
@@ -612,9 +612,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
             _tagOLECMDTEXT text = new _tagOLECMDTEXT();
             ((IOleCommandTarget)trident).QueryStatus(ref group, 1, ref command, ref text);
             OleCommandState state = (OleCommandState)command.cmdf;
-            enabled = (state & OleCommandState.OCMDF_ENABLED) != 0;
-            latched = (state & OleCommandState.OCMDF_LATCHED) != 0;
-            ninched = (state & OleCommandState.OCMDF_NINCHED) != 0;
+            enabled = (state & OleCommandState.OLECMDF_ENABLED) != 0;
+            latched = (state & OleCommandState.OLECMDF_LATCHED) != 0;
+            ninched = (state & OleCommandState.OLECMDF_NINCHED) != 0;
         }
 
         public static void ExecCommand(object trident, TridentCommands cmd) {
