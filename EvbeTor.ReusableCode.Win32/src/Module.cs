@@ -9,7 +9,7 @@ internal class Module {
     [DllImport("User32.dll", CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe HWND__* SetFocus(
-        HWND__* param0         // struct HWND__ *
+        HWND__* hWnd           // struct HWND__ *
     );
 
 
@@ -36,7 +36,7 @@ internal class Module {
     [DllImport("shell32.dll", CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int SHGetMalloc(
-        IMalloc** param0         // struct IMalloc * *
+        IMalloc** ppMalloc       // struct IMalloc * *
     );
 
 
@@ -59,7 +59,7 @@ internal class Module {
     [DllImport("shell32.dll", CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe _ITEMIDLIST* SHBrowseForFolderA(  
-        _browseinfoA* param0     // struct _browseinfoA *
+        _browseinfoA* lpbi       // struct _browseinfoA *
     );
 
     /// <summary>
