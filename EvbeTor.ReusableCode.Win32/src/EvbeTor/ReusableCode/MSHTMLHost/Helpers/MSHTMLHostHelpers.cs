@@ -637,13 +637,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// and 6, and eight single bytes at offsets 8 to 15.
         /// </summary>
         private static unsafe Guid ConvertGUID(_GUID* guid) {
-            Guid retGuid = new Guid();
-            {
-                // Reading the words through the native pointer uses the machine's byte order,
-                // which keeps the same layout as the source struct.
-                retGuid = new System.Guid((uint)(*(int*)guid), *(ushort*)&((byte*)guid)[4], *(ushort*)&((byte*)guid)[6], *(byte*)&((byte*)guid)[8], *(byte*)&((byte*)guid)[9], *(byte*)&((byte*)guid)[10], *(byte*)&((byte*)guid)[11], *(byte*)&((byte*)guid)[12], *(byte*)&((byte*)guid)[13], *(byte*)&((byte*)guid)[14], *(byte*)&((byte*)guid)[15]);
-            }
-            return retGuid;
+            // Reading the words through the native pointer uses the machine's byte order,
+            // which keeps the same layout as the source struct.
+            return new Guid(*(uint*)guid, *(ushort*)&((byte*)guid)[4], *(ushort*)&((byte*)guid)[6], ((byte*)guid)[8], ((byte*)guid)[9], ((byte*)guid)[10], ((byte*)guid)[11], ((byte*)guid)[12], ((byte*)guid)[13], ((byte*)guid)[14], ((byte*)guid)[15]);
         }
     }
 }
