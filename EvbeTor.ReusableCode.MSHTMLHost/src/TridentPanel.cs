@@ -89,7 +89,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             m_documentEventHandler = CreateDocumentEventHandler();
 
             //Get Trident up and running
-            m_site.Activate(-1);
+            m_site.Activate((int)MSHTMLHostHelpers.OleVerbs.OLEIVERB_SHOW);
 
             // Connect our event handler for document events
             IConnectionPointContainer spCPC = (IConnectionPointContainer)m_site.GetTrident();
@@ -522,7 +522,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                             // Only script-error display is reported as supported; every other
                             // command gets flags of 0. Exec then shows the script error text in
                             // the status control.
-                            curCmd->cmdf = 1;
+                            curCmd->cmdf = (uint)MSHTMLHostHelpers.OleCommandState.OLECMDF_SUPPORTED;
                             break;
                         default:
                             curCmd->cmdf = 0;

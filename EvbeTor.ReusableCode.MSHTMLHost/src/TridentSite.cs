@@ -129,7 +129,7 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
         m_trident = null;
         // A commit value of 0 is passed when commit is true and 1 when it is false. The object
         // reference is cleared only after the close call returns.
-        m_IOleObject.Close((uint)(commit ? 0 : 1));
+        m_IOleObject.Close((uint)(commit ? Helpers.MSHTMLHostHelpers.OleCloseValues.OLECLOSE_SAVEIFDIRTY : Helpers.MSHTMLHostHelpers.OleCloseValues.OLECLOSE_NOSAVE));
         m_IOleObject = null;
     }
 
@@ -456,7 +456,7 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
     public virtual void OnInPlaceDeactivate()
     {
         // Verb -6 is passed to DoVerb before the in-place object reference is released.
-        Activate(-6);
+        Activate((int)Helpers.MSHTMLHostHelpers.OleVerbs.OLEIVERB_DISCARDUNDOSTATE);
         ReleaseIPObject();
     }
 
