@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.Runtime.InteropServices;
+using EvbeTor.ReusableCode.MSHTMLHost.Helpers;
 
 namespace EvbeTor.ReusableCode.MSHTMLHost
 {
@@ -24,7 +25,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         {
             // Every constructor sets this same HRESULT, so ErrorCode never depends on the message
             // or inner exception.
-            this.m_errorCode = unchecked((int)0x80040100);
+            this.m_errorCode = (int)MSHTMLHostHelpers.OleCommandErrors.OLECMDERR_E_NOTSUPPORTED;
         }
 
         /// <summary>
@@ -33,7 +34,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         public CommandUnsupportedException(String message)
             : base(message)
         {
-            this.m_errorCode = unchecked((int)0x80040100);
+            this.m_errorCode = (int)MSHTMLHostHelpers.OleCommandErrors.OLECMDERR_E_NOTSUPPORTED;
         }
 
         /// <summary>
@@ -44,7 +45,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         {
             // The stored HRESULT is not read from the serialization data; it is reset to the fixed
             // value after the base class deserializes.
-            this.m_errorCode = unchecked((int)0x80040100);
+            this.m_errorCode = (int)MSHTMLHostHelpers.OleCommandErrors.OLECMDERR_E_NOTSUPPORTED;
         }
 
         /// <summary>
@@ -54,7 +55,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         public CommandUnsupportedException(String message, Exception inner)
             : base(message, inner)
         {
-            this.m_errorCode = unchecked((int)0x80040100);
+            this.m_errorCode = (int)MSHTMLHostHelpers.OleCommandErrors.OLECMDERR_E_NOTSUPPORTED;
         }
 
         /// <summary>
