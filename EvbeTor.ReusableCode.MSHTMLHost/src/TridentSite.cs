@@ -487,7 +487,13 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
     {
         // The default ambient download-control flags. A subclass can override this to change what
         // the document downloads or runs.
-        return 1073770896;
+        return (int)(Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_SILENT
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_PRAGMA_NO_CACHE
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_RESYNCHRONIZE
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_NO_FRAMEDOWNLOAD
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_NO_JAVA
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_NO_SCRIPTS
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_DLIMAGES);
     }
 
     // Properties \\
