@@ -212,7 +212,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             IConnectionPointContainer spCPC = (IConnectionPointContainer)GetDocument3().documentElement;
             // This identifier names the engine's HTML element event interface, which is hooked on
             // the root element once loading has finished.
-            GUID guidIDispatch = TridentSite.ConvertGUIDs("3050f60f-98b5-11cf-bb82-00aa00bdce0b");
+            GUID guidHTMLElementEvents = TridentSite.ConvertGUIDs("3050f60f-98b5-11cf-bb82-00aa00bdce0b");
             // A new document replaces the old documentElement, so any earlier element-level
             // subscription is dropped first. uint.MaxValue marks "not connected".
             if (m_connectECookie != uint.MaxValue)
@@ -221,7 +221,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                 m_eConnectionPoint = null;
                 m_connectECookie = uint.MaxValue;
             }
-            spCPC.FindConnectionPoint(ref guidIDispatch, ref m_eConnectionPoint);
+            spCPC.FindConnectionPoint(ref guidHTMLElementEvents, ref m_eConnectionPoint);
             // Use a custom event handler if one is provided
             m_eConnectionPoint.Advise(m_documentEventHandler, ref m_connectECookie);
 
