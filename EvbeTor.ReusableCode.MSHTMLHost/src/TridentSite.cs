@@ -52,7 +52,7 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
         // not implement IOleInPlaceFrame fails here, before any document is created.
         try
         {
-            IOleInPlaceFrame oleInPlaceFrame = (IOleInPlaceFrame)(object)viewControl;
+            IOleInPlaceFrame oleInPlaceFrame = (IOleInPlaceFrame)viewControl;
         }
         catch (InvalidCastException)
         {
