@@ -89,7 +89,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             m_documentEventHandler = CreateDocumentEventHandler();
 
             //Get Trident up and running
-            m_site.Activate(-1);
+            m_site.Activate((int)MSHTMLHostHelpers.OleVerbs.OLEIVERB_SHOW);
 
             // Connect our event handler for document events
             IConnectionPointContainer spCPC = (IConnectionPointContainer)m_site.GetTrident();
@@ -212,7 +212,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             IConnectionPointContainer spCPC = (IConnectionPointContainer)GetDocument3().documentElement;
             // This identifier names the engine's HTML element event interface, which is hooked on
             // the root element once loading has finished.
-            GUID guidIDispatch = TridentSite.ConvertGUIDs("3050f60f-98b5-11cf-bb82-00aa00bdce0b");
+            GUID guidHTMLElementEvents = TridentSite.ConvertGUIDs("3050f60f-98b5-11cf-bb82-00aa00bdce0b");
             // A new document replaces the old documentElement, so any earlier element-level
             // subscription is dropped first. uint.MaxValue marks "not connected".
             if (m_connectECookie != uint.MaxValue)
@@ -221,7 +221,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                 m_eConnectionPoint = null;
                 m_connectECookie = uint.MaxValue;
             }
-            spCPC.FindConnectionPoint(ref guidIDispatch, ref m_eConnectionPoint);
+            spCPC.FindConnectionPoint(ref guidHTMLElementEvents, ref m_eConnectionPoint);
             // Use a custom event handler if one is provided
             m_eConnectionPoint.Advise(m_documentEventHandler, ref m_connectECookie);
 
@@ -518,11 +518,11 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                     MSHTMLHostHelpers.OleCommands curCommand = (MSHTMLHostHelpers.OleCommands)curCmd->cmdID;
                     switch(curCommand)
                     {
-                        case MSHTMLHostHelpers.OleCommands.OLECMD_SHOWSCRIPTERROR:
+                        case MSHTMLHostHelpers.OleCommands.OLECMDID_SHOWSCRIPTERROR:
                             // Only script-error display is reported as supported; every other
                             // command gets flags of 0. Exec then shows the script error text in
                             // the status control.
-                            curCmd->cmdf = 1;
+                            curCmd->cmdf = (uint)MSHTMLHostHelpers.OleCommandState.OLECMDF_SUPPORTED;
                             break;
                         default:
                             curCmd->cmdf = 0;
@@ -541,11 +541,11 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
             {
                 // Progress position and download state are silently accepted. Open, progress max
                 // and every other command are reported as unsupported.
-                case MSHTMLHostHelpers.OleCommands.OLECMD_OPEN:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_OPEN:
                     throw new CommandUnsupportedException();
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SETPROGRESSPOS:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETPROGRESSPOS:
                     break;
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SHOWSCRIPTERROR:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SHOWSCRIPTERROR:
                     try
                     {
                         // Script error text goes to the status control when one is set. Input that
@@ -559,9 +559,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
                     }
 
                     break;
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SETPROGRESSMAX:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETPROGRESSMAX:
                     throw new CommandUnsupportedException();
-                case MSHTMLHostHelpers.OleCommands.OLECMD_SETDOWNLOADSTATE:
+                case MSHTMLHostHelpers.OleCommands.OLECMDID_SETDOWNLOADSTATE:
                     break;
 
                 default:

@@ -52,7 +52,7 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
         // not implement IOleInPlaceFrame fails here, before any document is created.
         try
         {
-            IOleInPlaceFrame oleInPlaceFrame = (IOleInPlaceFrame)(object)viewControl;
+            IOleInPlaceFrame oleInPlaceFrame = (IOleInPlaceFrame)viewControl;
         }
         catch (InvalidCastException)
         {
@@ -129,7 +129,7 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
         m_trident = null;
         // A commit value of 0 is passed when commit is true and 1 when it is false. The object
         // reference is cleared only after the close call returns.
-        m_IOleObject.Close((uint)(commit ? 0 : 1));
+        m_IOleObject.Close((uint)(commit ? Helpers.MSHTMLHostHelpers.OleCloseValues.OLECLOSE_SAVEIFDIRTY : Helpers.MSHTMLHostHelpers.OleCloseValues.OLECLOSE_NOSAVE));
         m_IOleObject = null;
     }
 
@@ -456,7 +456,7 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
     public virtual void OnInPlaceDeactivate()
     {
         // Verb -6 is passed to DoVerb before the in-place object reference is released.
-        Activate(-6);
+        Activate((int)Helpers.MSHTMLHostHelpers.OleVerbs.OLEIVERB_DISCARDUNDOSTATE);
         ReleaseIPObject();
     }
 
@@ -487,7 +487,13 @@ public class TridentSite : IAdviseSink, IOleDocumentSite, IDocHostUIHandler2, ID
     {
         // The default ambient download-control flags. A subclass can override this to change what
         // the document downloads or runs.
-        return 1073770896;
+        return (int)(Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_SILENT
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_PRAGMA_NO_CACHE
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_RESYNCHRONIZE
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_NO_FRAMEDOWNLOAD
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_NO_JAVA
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_NO_SCRIPTS
+            | Helpers.MSHTMLHostHelpers.AmbientDownloadControl.DLCTL_DLIMAGES);
     }
 
     // Properties \\

@@ -19,34 +19,34 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
             /// Bit 31 is set through unchecked casts because 0x80000000 does not fit in a signed
             /// int, so these values are negative when read as int.
             /// </summary>
-            ADC_OFFLINE                             = unchecked((int)0x80000000),
+            DLCTL_OFFLINE                           = unchecked((int)0x80000000),
             /// <summary>
-            /// ADC_OFFLINE and ADC_OFFLINEIFNOTCONNECTED share one bit, so the runtime cannot tell
+            /// DLCTL_OFFLINE and DLCTL_OFFLINEIFNOTCONNECTED share one bit, so the runtime cannot tell
             /// them apart and ToString on a combined value names only one of them.
             /// </summary>
-            ADC_OFFLINEIFNOTCONNECTED               = unchecked((int)0x80000000),
-            ADC_SILENT                              = unchecked((int)0x40000000),
-            ADC_NO_CLIENTPULL                       = unchecked((int)0x20000000),
-            ADC_FORCEOFFLINE                        = unchecked((int)0x10000000),
+            DLCTL_OFFLINEIFNOTCONNECTED             = unchecked((int)0x80000000),
+            DLCTL_SILENT                            = unchecked((int)0x40000000),
+            DLCTL_NO_CLIENTPULL                     = unchecked((int)0x20000000),
+            DLCTL_FORCEOFFLINE                      = unchecked((int)0x10000000),
             /// <summary>
             /// The two UTF-8 URL encoding flags are separate bits, so setting both at once is
             /// possible and nothing in this type prevents it.
             /// </summary>
-            ADC_URL_ENCODING_ENABLE_UTF8            = 0x00040000,
-            ADC_URL_ENCODING_DISABLE_UTF8           = 0x00020000,
-            ADC_NO_METACHARSET                      = 0x00010000,
-            ADC_NO_BEHAVIORS                        = 0x00008000,
-            ADC_PRAGMA_NO_CACHE                     = 0x00004000,
-            ADC_RESYNCHRONIZE                       = 0x00002000,
-            ADC_NO_FRAMEDOWNLOAD                    = 0x00001000,
-            ADC_DOWNLOADONLY                        = 0x00000800,
-            ADC_NO_DLACTIVEXCTLS                    = 0x00000400,
-            ADC_NO_RUNACTIVEXCTLS                   = 0x00000200,
-            ADC_NO_JAVA                             = 0x00000100,
-            ADC_NO_SCRIPTS                          = 0x00000080,
-            ADC_BGSOUNDS                            = 0x00000040,
-            ADC_VIDEOS                              = 0x00000020,
-            ADC_DLIMAGES                            = 0x00000010,
+            DLCTL_URL_ENCODING_ENABLE_UTF8          = 0x00040000,
+            DLCTL_URL_ENCODING_DISABLE_UTF8         = 0x00020000,
+            DLCTL_NO_METACHARSET                    = 0x00010000,
+            DLCTL_NO_BEHAVIORS                      = 0x00008000,
+            DLCTL_PRAGMA_NO_CACHE                   = 0x00004000,
+            DLCTL_RESYNCHRONIZE                     = 0x00002000,
+            DLCTL_NO_FRAMEDOWNLOAD                  = 0x00001000,
+            DLCTL_DOWNLOADONLY                      = 0x00000800,
+            DLCTL_NO_DLACTIVEXCTLS                  = 0x00000400,
+            DLCTL_NO_RUNACTIVEXCTLS                 = 0x00000200,
+            DLCTL_NO_JAVA                           = 0x00000100,
+            DLCTL_NO_SCRIPTS                        = 0x00000080,
+            DLCTL_BGSOUNDS                          = 0x00000040,
+            DLCTL_VIDEOS                            = 0x00000020,
+            DLCTL_DLIMAGES                          = 0x00000010,
         };
 
         /// <summary>
@@ -54,9 +54,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// combined.
         /// </summary>
         public enum OleCloseValues {
-            OC_PROMPTSAVE                           = 2,
-            OC_NOSAVE                               = 1,
-            OC_SAVEIFDIRTY                          = 0,
+            OLECLOSE_PROMPTSAVE                     = 2,
+            OLECLOSE_NOSAVE                         = 1,
+            OLECLOSE_SAVEIFDIRTY                    = 0,
         }
 
         /// <summary>
@@ -65,11 +65,11 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// 0x80040104.
         /// </summary>
         public enum OleCommandErrors {
-            OCERR_E_UNKNOWNGROUP                    = unchecked((int)0x80040104),
-            OCERR_E_CANCELED                        = unchecked((int)0x80040103),
-            OCERR_E_NOHELP                          = unchecked((int)0x80040102),
-            OCERR_E_DISABLED                        = unchecked((int)0x80040101),
-            OCERR_E_NOTSUPPORTED                    = unchecked((int)0x80040100)
+            OLECMDERR_E_UNKNOWNGROUP                = unchecked((int)0x80040104),
+            OLECMDERR_E_CANCELED                    = unchecked((int)0x80040103),
+            OLECMDERR_E_NOHELP                      = unchecked((int)0x80040102),
+            OLECMDERR_E_DISABLED                    = unchecked((int)0x80040101),
+            OLECMDERR_E_NOTSUPPORTED                = unchecked((int)0x80040100)
         }
 
         /// <summary>
@@ -78,12 +78,12 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// </summary>
         [Flags]
         public enum OleCommandState {
-            OCMDF_DEFHIDEONCTXTMENU                 = 0x0020,
-            OCMDF_INVISIBLE                         = 0x0010,
-            OCMDF_NINCHED                           = 0x0008,
-            OCMDF_LATCHED                           = 0x0004,
-            OCMDF_ENABLED                           = 0x0002,
-            OCMDF_SUPPORTED                         = 0x0001,
+            OLECMDF_DEFHIDEONCTXTMENU               = 0x0020,
+            OLECMDF_INVISIBLE                       = 0x0010,
+            OLECMDF_NINCHED                         = 0x0008,
+            OLECMDF_LATCHED                         = 0x0004,
+            OLECMDF_ENABLED                         = 0x0002,
+            OLECMDF_SUPPORTED                       = 0x0001,
         }
 
         /// <summary>
@@ -91,82 +91,82 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// form of its hex value.
         /// </summary>
         public enum OleCommands {
-            OLECMD_UPDATEPAGESTATUS                 = 0x30, // 48
-            OLECMD_DONTDOWNLOADCSS                  = 0x2f, // 47
-            OLECMD_ALLOWUILESSSAVEAS                = 0x2e, // 46
+            OLECMDID_UPDATEPAGESTATUS               = 0x30, // 48
+            OLECMDID_DONTDOWNLOADCSS                = 0x2f, // 47
+            OLECMDID_ALLOWUILESSSAVEAS              = 0x2e, // 46
             /// <summary>
-            /// OLECMD_CLOSE, OLECMD_STOPDOWNLOAD and OLECMD_SETDOWNLOADSTATE use uppercase hex
+            /// OLECMDID_CLOSE, OLECMDID_STOPDOWNLOAD and OLECMDID_SETDOWNLOADSTATE use uppercase hex
             /// digits while their neighbours use lowercase; the numbers are the same either way.
             /// </summary>
-            OLECMD_CLOSE                            = 0x2D, // 45
-            OLECMD_SHOWPRINT                        = 0x2c, // 44
-            OLECMD_SHOWPAGESETUP                    = 0x2b, // 43
-            OLECMD_SHOWFIND                         = 0x2a, // 42
-            OLECMD_SHOWMESSAGE                      = 0x29, // 41
-            OLECMD_SHOWSCRIPTERROR                  = 0x28, // 40
-            OLECMD_PREREFRESH                       = 0x27, // 39
-            OLECMD_PROPERTYBAG2                     = 0x26, // 38
-            OLECMD_ONUNLOAD                         = 0x25, // 37
-            OLECMD_ENABLE_INTERACTION               = 0x24, // 36
-            OLECMD_HTTPEQUIV_DONE                   = 0x23, // 35
-            OLECMD_HTTPEQUIV                        = 0x22, // 34
-            OLECMD_DELETE                           = 0x21, // 33
-            OLECMD_FIND                             = 0x20, // 32
-            OLECMD_ONTOOLBARACTIVATED               = 0x1f, // 31
-            OLECMD_STOPDOWNLOAD                     = 0x1E, // 30
-            OLECMD_SETDOWNLOADSTATE                 = 0x1D, // 29
-            OLECMD_SETTITLE                         = 0x1c, // 28
-            OLECMD_SETPROGRESSTEXT                  = 0x1b, // 27
-            OLECMD_SETPROGRESSPOS                   = 0x1a, // 26
-            OLECMD_SETPROGRESSMAX                   = 0x19, // 25
-            OLECMD_HIDETOOLBARS                     = 0x18, // 24
-            OLECMD_STOP                             = 0x17, // 23
-            OLECMD_REFRESH                          = 0x16, // 22
-            OLECMD_UPDATECOMMANDS                   = 0x15, // 21
-            OLECMD_GETZOOMRANGE                     = 0x14, // 20
-            OLECMD_ZOOM                             = 0x13, // 19
-            OLECMD_CLEARSELECTION                   = 0x12, // 18
-            OLECMD_SELECTALL                        = 0x11, // 17
-            OLECMD_REDO                             = 0x10, // 16
-            OLECMD_UNDO                             = 0x0F, // 15
-            OLECMD_PASTESPECIAL                     = 0x0E, // 14
-            OLECMD_PASTE                            = 0x0D, // 13
-            OLECMD_COPY                             = 0x0C, // 12
-            OLECMD_CUT                              = 0x0B, // 11
-            OLECMD_PROPERTIES                       = 0x0A, // 10
-            OLECMD_SPELL                            = 0x09, // 9
-            OLECMD_PAGESETUP                        = 0x08, // 8
-            OLECMD_PRINTPREVIEW                     = 0x07, // 7
-            OLECMD_PRINT                            = 0x06, // 6
-            OLECMD_SAVECOPYAS                       = 0x05, // 5
-            OLECMD_SAVEAS                           = 0x04, // 4
-            OLECMD_SAVE                             = 0x03, // 3
-            OLECMD_NEW                              = 0x02, // 2
-            OLECMD_OPEN                             = 0x01, // 1
+            OLECMDID_CLOSE                          = 0x2D, // 45
+            OLECMDID_SHOWPRINT                      = 0x2c, // 44
+            OLECMDID_SHOWPAGESETUP                  = 0x2b, // 43
+            OLECMDID_SHOWFIND                       = 0x2a, // 42
+            OLECMDID_SHOWMESSAGE                    = 0x29, // 41
+            OLECMDID_SHOWSCRIPTERROR                = 0x28, // 40
+            OLECMDID_PREREFRESH                     = 0x27, // 39
+            OLECMDID_PROPERTYBAG2                   = 0x26, // 38
+            OLECMDID_ONUNLOAD                       = 0x25, // 37
+            OLECMDID_ENABLE_INTERACTION             = 0x24, // 36
+            OLECMDID_HTTPEQUIV_DONE                 = 0x23, // 35
+            OLECMDID_HTTPEQUIV                      = 0x22, // 34
+            OLECMDID_DELETE                         = 0x21, // 33
+            OLECMDID_FIND                           = 0x20, // 32
+            OLECMDID_ONTOOLBARACTIVATED             = 0x1f, // 31
+            OLECMDID_STOPDOWNLOAD                   = 0x1E, // 30
+            OLECMDID_SETDOWNLOADSTATE               = 0x1D, // 29
+            OLECMDID_SETTITLE                       = 0x1c, // 28
+            OLECMDID_SETPROGRESSTEXT                = 0x1b, // 27
+            OLECMDID_SETPROGRESSPOS                 = 0x1a, // 26
+            OLECMDID_SETPROGRESSMAX                 = 0x19, // 25
+            OLECMDID_HIDETOOLBARS                   = 0x18, // 24
+            OLECMDID_STOP                           = 0x17, // 23
+            OLECMDID_REFRESH                        = 0x16, // 22
+            OLECMDID_UPDATECOMMANDS                 = 0x15, // 21
+            OLECMDID_GETZOOMRANGE                   = 0x14, // 20
+            OLECMDID_ZOOM                           = 0x13, // 19
+            OLECMDID_CLEARSELECTION                 = 0x12, // 18
+            OLECMDID_SELECTALL                      = 0x11, // 17
+            OLECMDID_REDO                           = 0x10, // 16
+            OLECMDID_UNDO                           = 0x0F, // 15
+            OLECMDID_PASTESPECIAL                   = 0x0E, // 14
+            OLECMDID_PASTE                          = 0x0D, // 13
+            OLECMDID_COPY                           = 0x0C, // 12
+            OLECMDID_CUT                            = 0x0B, // 11
+            OLECMDID_PROPERTIES                     = 0x0A, // 10
+            OLECMDID_SPELL                          = 0x09, // 9
+            OLECMDID_PAGESETUP                      = 0x08, // 8
+            OLECMDID_PRINTPREVIEW                   = 0x07, // 7
+            OLECMDID_PRINT                          = 0x06, // 6
+            OLECMDID_SAVECOPYAS                     = 0x05, // 5
+            OLECMDID_SAVEAS                         = 0x04, // 4
+            OLECMDID_SAVE                           = 0x03, // 3
+            OLECMDID_NEW                            = 0x02, // 2
+            OLECMDID_OPEN                           = 0x01, // 1
         }
 
         /// <summary>
-        /// These values are meant to be used one at a time; OCTEXTF_NONE is zero, so a
+        /// These values are meant to be used one at a time; OLECMDTEXTF_NONE is zero, so a
         /// default-initialised field already holds it.
         /// </summary>
         public enum OleTextCommandValues {
-            OCTEXTF_STATUS                          = 0x02, // 2
-            OCTEXTF_NAME                            = 0x01, // 1
-            OCTEXTF_NONE                            = 0x00, // 0
+            OLECMDTEXTF_STATUS                      = 0x02, // 2
+            OLECMDTEXTF_NAME                        = 0x01, // 1
+            OLECMDTEXTF_NONE                        = 0x00, // 0
         }
 
         /// <summary>
         /// Negative verbs are the standard predefined actions and zero is the primary verb, so a
-        /// default value of this enum means OLEVERB_PRIMARY.
+        /// default value of this enum means OLEIVERB_PRIMARY.
         /// </summary>
         public enum OleVerbs {
-            OLEVERB_DISCARDUNDOSTATE                = -6,
-            OLEVERB_INPLACEACTIVATE                 = -5,
-            OLEVERB_UIACTIVATE                      = -4,
-            OLEVERB_HIDE                            = -3,
-            OLEVERB_OPEN                            = -2,
-            OLEVERB_SHOW                            = -1,
-            OLEVERB_PRIMARY                         = 0
+            OLEIVERB_DISCARDUNDOSTATE               = -6,
+            OLEIVERB_INPLACEACTIVATE                = -5,
+            OLEIVERB_UIACTIVATE                     = -4,
+            OLEIVERB_HIDE                           = -3,
+            OLEIVERB_OPEN                           = -2,
+            OLEIVERB_SHOW                           = -1,
+            OLEIVERB_PRIMARY                        = 0
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// passed exactly as declared.
         /// </summary>
         public enum TridentAdvisoryIDS {
-            TAID_ONREADYSTATECHANGE                 = -525,
+            DISPID_READYSTATE                       = -525,
         }
 
         /// <summary>
@@ -612,9 +612,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
             _tagOLECMDTEXT text = new _tagOLECMDTEXT();
             ((IOleCommandTarget)trident).QueryStatus(ref group, 1, ref command, ref text);
             OleCommandState state = (OleCommandState)command.cmdf;
-            enabled = (state & OleCommandState.OCMDF_ENABLED) != 0;
-            latched = (state & OleCommandState.OCMDF_LATCHED) != 0;
-            ninched = (state & OleCommandState.OCMDF_NINCHED) != 0;
+            enabled = (state & OleCommandState.OLECMDF_ENABLED) != 0;
+            latched = (state & OleCommandState.OLECMDF_LATCHED) != 0;
+            ninched = (state & OleCommandState.OLECMDF_NINCHED) != 0;
         }
 
         public static void ExecCommand(object trident, TridentCommands cmd) {
@@ -637,13 +637,9 @@ namespace EvbeTor.ReusableCode.MSHTMLHost.Helpers {
         /// and 6, and eight single bytes at offsets 8 to 15.
         /// </summary>
         private static unsafe Guid ConvertGUID(_GUID* guid) {
-            Guid retGuid = new Guid();
-            {
-                // Reading the words through the native pointer uses the machine's byte order,
-                // which keeps the same layout as the source struct.
-                retGuid = new System.Guid((uint)(*(int*)guid), *(ushort*)&((byte*)guid)[4], *(ushort*)&((byte*)guid)[6], *(byte*)&((byte*)guid)[8], *(byte*)&((byte*)guid)[9], *(byte*)&((byte*)guid)[10], *(byte*)&((byte*)guid)[11], *(byte*)&((byte*)guid)[12], *(byte*)&((byte*)guid)[13], *(byte*)&((byte*)guid)[14], *(byte*)&((byte*)guid)[15]);
-            }
-            return retGuid;
+            // Reading the words through the native pointer uses the machine's byte order,
+            // which keeps the same layout as the source struct.
+            return new Guid(*(uint*)guid, *(ushort*)&((byte*)guid)[4], *(ushort*)&((byte*)guid)[6], ((byte*)guid)[8], ((byte*)guid)[9], ((byte*)guid)[10], ((byte*)guid)[11], ((byte*)guid)[12], ((byte*)guid)[13], ((byte*)guid)[14], ((byte*)guid)[15]);
         }
     }
 }
