@@ -17,25 +17,25 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         public void CmdShowEditingGlyphs(bool showGlyphs)
         {
             m_panel.ExecCommand(
-				MSHTMLHostHelpers.TridentCommands.TC_SHOWALLTAGS, 
+				MSHTMLHostHelpers.TridentCommands.IDM_SHOWALLTAGS, 
 				showGlyphs);
         }
 
         public void CmdShowInvisibleItems(bool showInvisible)
         {
             m_panel.ExecCommand(
-				MSHTMLHostHelpers.TridentCommands.TC_SHOWZEROBORDERATDESIGNTIME,
+				MSHTMLHostHelpers.TridentCommands.IDM_SHOWZEROBORDERATDESIGNTIME,
 				showInvisible);
         }
 
         public void CmdUndo()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_UNDO);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_UNDO);
         }
 
         public void CmdRedo()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_REDO);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_REDO);
         }
 
         /// <summary>
@@ -45,38 +45,38 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         public void AllowMultipleSelection(bool allow)
         {
             m_panel.ExecCommand(
-				MSHTMLHostHelpers.TridentCommands.TC_MULTIPLESELECTION, 
+				MSHTMLHostHelpers.TridentCommands.IDM_MULTIPLESELECTION, 
 				allow);
         }
 
         public void CmdCopy()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_COPY);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_COPY);
         }
 
         public void CmdCut()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_CUT);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_CUT);
         }
 
         public void CmdPaste()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_PASTE);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_PASTE);
         }
 
         public void CmdDelete()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_DELETE);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_DELETE);
         }
 
         public void CmdPrint()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_PRINT);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_PRINT);
         }
 
         public void CmdPrintPreview()
         {
-            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.TC_PRINTPREVIEW);
+            m_panel.ExecCommand(MSHTMLHostHelpers.TridentCommands.IDM_PRINTPREVIEW);
         }
 
         /// <summary>
@@ -85,49 +85,49 @@ namespace EvbeTor.ReusableCode.MSHTMLHost
         /// </summary>
         public void CmdStateUndo(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_UNDO, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_UNDO, 
 				ref enabled, ref latched, ref ninched);
         }
 
         public void CmdStateRedo(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_REDO, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_REDO, 
 				ref enabled, ref latched, ref ninched);
         }
 
         public void CmdStateCopy(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_COPY, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_COPY, 
 				ref enabled, ref latched, ref ninched);
         }
 
         public void CmdStateCut(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_CUT, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_CUT, 
 				ref enabled, ref latched, ref ninched);
         }
 
         public void CmdStatePaste(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_PASTE, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_PASTE, 
 				ref enabled, ref latched, ref ninched);
         }
 
         public void CmdStateDelete(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_DELETE, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_DELETE, 
 				ref enabled, ref latched, ref ninched);
         }
 
         public void CmdStatePrint(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_PRINT, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_PRINT, 
 				ref enabled, ref latched, ref ninched);
         }
 
         public void CmdStatePrintPreview(ref bool enabled, ref bool latched, ref bool ninched)
         {
-            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.TC_PRINTPREVIEW, 
+            m_panel.QueryStatus(MSHTMLHostHelpers.TridentCommands.IDM_PRINTPREVIEW, 
 				ref enabled, ref latched, ref ninched);
         }
 
