@@ -536,7 +536,7 @@ namespace EvbeTor.SR3.CampaignManager {
 			XmlElement NPCTemplates=m_doc.CreateElement(EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Prefix, "NPCTemplates", EvbeTor.SR3.Shared.Tables.TableHelpers.SR3Namespace);
 			node.AppendChild(NPCTemplates);
 			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
-			m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+			m_nsManager.AddNamespace(TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix));
 
 			MeleeWeaponCount=ArmorCount=0;
 		}
@@ -560,7 +560,7 @@ namespace EvbeTor.SR3.CampaignManager {
 			m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
 			// XPath queries use the "sr3" prefix, so the root of a loaded file must declare that
 			// prefix.
-			m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+			m_nsManager.AddNamespace(TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix));
 			// The tree is rebuilt only after both the document and the namespace manager have been
 			// replaced.
 			m_tree.ReadCampaign();
