@@ -620,7 +620,7 @@ namespace EvbeTor.SR3.MagicEditor
 			m_nsManager = new XmlNamespaceManager (m_doc.NameTable);
 			// The "sr3" prefix is mapped to whatever namespace the root element declares for it,
 			// so XPath queries through NSManager follow the document.
-			m_nsManager.AddNamespace ("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix ("sr3"));
+			m_nsManager.AddNamespace (TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix (TableHelpers.SR3Prefix));
 			SpellCount = 0;
 		}
 
@@ -645,7 +645,7 @@ namespace EvbeTor.SR3.MagicEditor
 			MRU.AddMRUItem (FileName);
 			m_doc = doc;
 			m_nsManager = new XmlNamespaceManager (m_doc.NameTable);
-			m_nsManager.AddNamespace ("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix ("sr3"));
+			m_nsManager.AddNamespace (TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix (TableHelpers.SR3Prefix));
 			m_tree.ReadSpells();
 			// This is cleared after the tree is filled, so a freshly opened file shows no "*" in
 			// the title.
