@@ -559,7 +559,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 			XmlElement races = m_doc.CreateElement( TableHelpers.SR3Prefix, "Races", TableHelpers.SR3Namespace );
 			docElem.AppendChild( races );
 			m_nsManager = new XmlNamespaceManager( m_doc.NameTable );
-			m_nsManager.AddNamespace( "sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3") );
+			m_nsManager.AddNamespace( TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix) );
 			// The chained assignment also resets all three status bar texts.
 			NPCCount = CritterCount = RaceCount = 0;
 		}
@@ -588,7 +588,7 @@ namespace EvbeTor.SR3.NPCCritterRaceEditor
 			this.m_doc = doc;
 			m_nsManager = new XmlNamespaceManager( m_doc.NameTable );
 			// The sr3 prefix is bound to whatever namespace the loaded root declares for it.
-			m_nsManager.AddNamespace( "sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3") );
+			m_nsManager.AddNamespace( TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix) );
 
 			m_tree.ReadFile();
 			Modified = false;
