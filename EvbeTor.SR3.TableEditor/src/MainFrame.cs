@@ -504,7 +504,7 @@ namespace EvbeTor.SR3.TableEditor
             m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
             // XPath queries use the "sr3" prefix, so it is bound to whatever URI the root declares
             // for it.
-            m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+            m_nsManager.AddNamespace(TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix));
         }
 
         private void ReadTables(string fileName)
@@ -529,7 +529,7 @@ namespace EvbeTor.SR3.TableEditor
             m_nsManager = new XmlNamespaceManager(m_doc.NameTable);
             // The prefix URI comes from the loaded file's root, so queries follow what that file
             // declares.
-            m_nsManager.AddNamespace("sr3", m_doc.DocumentElement.GetNamespaceOfPrefix("sr3"));
+            m_nsManager.AddNamespace(TableHelpers.SR3Prefix, m_doc.DocumentElement.GetNamespaceOfPrefix(TableHelpers.SR3Prefix));
             m_tables.ReadTables();
             // Cleared last so the title shows the new file name without the modified mark.
             Modified = false;
